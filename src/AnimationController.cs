@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class AnimationController : MonoBehaviour {
+
+    public void PlaySFX(string fileName)
+    {
+        SoundManager.Instance.PlaySFX(fileName, 0f, false);
+    }	
+}

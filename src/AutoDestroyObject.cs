@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AutoDestroyObject : MonoBehaviour
+{
+    public float delayTime;
+
+    void Start()
+    {
+        Destroy(this.gameObject, delayTime);
+    }
+}

@@ -1,0 +1,11 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// CustomTemplate is the only member, so it is also the default value of any NativeAdType
+    /// field.
+    /// </summary>
+    public enum NativeAdType
+    {
+        CustomTemplate
+    }
+}

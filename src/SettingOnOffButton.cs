@@ -1,0 +1,86 @@
+using UnityEngine;
+
+public class SettingOnOffButton : MonoBehaviour
+{
+	public PrefsKeys settingOnOffType;
+
+	bool isOn = false;
+
+    public void OnSettingOnOffButton()
+    {
+        isOn = !Prefs.GetBoolean(settingOnOffType, true);
+        Prefs.SetBoolean(settingOnOffType, isOn);
+		UpdateButton ();
+
+        switch (settingOnOffType)
+        {
+            case PrefsKeys.SettingBGM:
+                SoundManager.Instance.SetEnableBGM(isOn);
+                break;
+
+            case PrefsKeys.SettingSFX:
+                SoundManager.Instance.SetEnableSFX(isOn);
+                break;
+        }
+    }
+
+    void OnEnable()
+    {
+        UpdateButton();
+    }
+
+    public void UpdateButton()
+    {
+        isOn = Prefs.GetBoolean(settingOnOffType, true);
+        string tempStr = null;
+
+        if (isOn)
+        {
+            if (PrefsKeys.SettingBGM == settingOnOffType)
+            {
+                tempStr = StringDatabase.GetString("UI_BGM") + " " + StringDatabase.GetString("UI_SettingOn");
+            }
+            else if (PrefsKeys.SettingSFX == settingOnOffType)
+            {
+                tempStr = StringDatabase.GetString("UI_SFX");
+                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOn");
+            }
+            else if (PrefsKeys.Vibrate == settingOnOffType)
+            {
+                tempStr = StringDatabase.GetString("UI_Vibrate");
+                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOn");
+            }
+            else
+            {
+                tempStr = "";
+            }
+
+            GetComponentInChildren<UISprite>().color = Assets.Scripts.Util.FMUtil.ColorPercentFromBinary(0, 192, 255, 210);
+        }
+        else
+        {
+            if (PrefsKeys.SettingBGM == settingOnOffType)
+            {
+                tempStr = StringDatabase.GetString("UI_BGM") + " " + StringDatabase.GetString("UI_SettingOff");
+            }
+            else if (PrefsKeys.SettingSFX == settingOnOffType)
+            {
+                tempStr = StringDatabase.GetString("UI_SFX");
+                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOff");
+            }
+            else if (PrefsKeys.Vibrate == settingOnOffType)
+            {
+                tempStr = StringDatabase.GetString("UI_Vibrate");
+                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOff");
+            }
+            else
+            {
+                tempStr = "";
+            }
+
+            GetComponentInChildren<UISprite>().color = Assets.Scripts.Util.FMUtil.ColorPercentFromBinary(160, 160, 160, 255);
+        }
+
+        GetComponentInChildren<UILabel>().text = tempStr;
+    }
+}
