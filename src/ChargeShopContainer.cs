@@ -133,12 +133,12 @@ public class ChargeShopContainer : MonoBehaviour {
 		if(purchaseShopData == null)
 			return;
 
-		if((int)GameManager._GamePlayMode.SINGLE_BOSS_MODE <= (int)GameManager.Instance.gamePlayMode && (int)GameManager.Instance.gamePlayMode <= (int)GameManager._GamePlayMode.BOSS_BATTLE_SECOND_FINISH){
+		if((int)GamePlayMode.Multi_1 <= (int)GameManager.Instance.gamePlayMode && (int)GameManager.Instance.gamePlayMode <= (int)GamePlayMode.OfflineBattle){
 			PopupDialogController.Create(StringDatabase.GetString("UI_DialogTitleMessage"), StringDatabase.GetString("UI_MultiplayingItemCanNotBuyDesc"), PopupType.MB_OK, null, "OnConfirm", "OnCancel");
 			return;
 		}
 
-		if(purchaseShopData.type == ShopData.ChargeType._Package){
+		if(purchaseShopData.type == ShopData.ChargeType._Dia){
 			GameManager.Instance.isPurchasing = true;
 			
 			//여기서 인앱으로 결제

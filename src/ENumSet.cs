@@ -1,6 +1,3 @@
-public enum PopupType {
-	MB_OK, MB_OKCancle, Size
-}
 
 public enum GoodsRetentionType {
 	Get, Used

@@ -47,7 +47,7 @@ public class GunBaseController : MonoBehaviour
 
     protected void Update()
     {
-        if (playerManager.playerState == PlayerState.LENS_MODE)
+        if (playerManager.playerState == PlayerActionState.FireZoomReady)
         {
             return;
         }

@@ -126,9 +126,9 @@ public class NetworkManager : MonoBehaviour, IRealTimeMultiplayerListener{
         rivalPlayerID = "";
         // 빈적 없을때 초기화
         if (packetEventHandlers.Count == 0) {
-            // Every header from StartPacket up to but not including EndPacket gets a no-op
+            // Every header from StartPacket up to but not including Size gets a no-op
             // handler, so a known header never misses its dictionary entry.
-            for (PacketHeader header = PacketHeader.StartPacket; header < PacketHeader.EndPacket; ++header) {
+            for (PacketHeader header = PacketHeader.StartPacket; header < PacketHeader.Size; ++header) {
                 packetEventHandlers.Add(header, (recvpacket) => {
                 });
             }
@@ -273,9 +273,9 @@ public class NetworkManager : MonoBehaviour, IRealTimeMultiplayerListener{
     public void ConnectRoom(GamePlayMode gamePlayMode) {
         GameManager.Instance.gamePlayMode = gamePlayMode;
 		uint gamePlayModeIndex = 0;
-        // Modes past BOT_DM all share the NONE index, so they are matched in a single pool.
-        if (gamePlayMode > GamePlayMode.BOT_DM) {
-            gamePlayModeIndex = (uint)GamePlayMode.NONE;
+        // Modes past Multi_5 all share the Size index, so they are matched in a single pool.
+        if (gamePlayMode > GamePlayMode.Multi_5) {
+            gamePlayModeIndex = (uint)GamePlayMode.Size;
         }
 		else {
             gamePlayModeIndex = (uint)gamePlayMode;

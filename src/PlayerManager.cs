@@ -159,7 +159,7 @@ public class PlayerManager : MonoBehaviour
         Common.InGmaeManager.leftButtonsGrid.repositionNow = true;
 
         // The wind and zoom item buttons are shown only in the series and single modes.
-        if(GameManager.Instance.gamePlayMode == GamePlayMode.Series_Mode || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mode || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mini)
+        if(GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mode || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mini)
         {
             Common.InGmaeManager.disableWindUseItemButton.SetActive(true);
             Common.InGmaeManager.zoomUseItemButton.SetActive(true);
@@ -174,7 +174,7 @@ public class PlayerManager : MonoBehaviour
         // is fired.
         if(Common.mainUserInfo.currentStageIndex == 0)
         {
-            if (GameManager.Instance.gamePlayMode == GamePlayMode.Series_Mode)
+            if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage)
             {
                 //tutorial
                 Common.InGmaeManager.tutorial_3_Shot_Desc.SetActive(false);
@@ -419,7 +419,7 @@ public class PlayerManager : MonoBehaviour
 
                                 if (Common.mainUserInfo.currentStageIndex == 0)
                                 {
-                                    if (GameManager.Instance.gamePlayMode == GamePlayMode.Series_Mode)
+                                    if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage)
                                     {
                                         // In the tutorial, the aim hint and the target sphere are
                                         // shown once the rifle is raised.
@@ -472,7 +472,7 @@ public class PlayerManager : MonoBehaviour
                 bool isScoreHitPoint = false;
                 if (Common.mainUserInfo.currentStageIndex == 0)
                 {
-                    if (GameManager.Instance.gamePlayMode == GamePlayMode.Series_Mode)
+                    if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage)
                     {
                         Debug.DrawRay(shootPosition.position, shootPosition.forward * 50, Color.black, 0.0f, true);
                         RaycastHit hit;
@@ -531,7 +531,7 @@ public class PlayerManager : MonoBehaviour
                     {
                         if (Common.mainUserInfo.currentStageIndex == 0)
                         {
-                            if (GameManager.Instance.gamePlayMode == GamePlayMode.Series_Mode)
+                            if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage)
                             {
                                 Debug.DrawRay(shootPosition.position, shootPosition.forward * 50, Color.black, 0.0f, true);
                                 RaycastHit hit;
@@ -644,7 +644,7 @@ public class PlayerManager : MonoBehaviour
         Common.InGmaeManager.changeWeaponButton.SetActive(true);
         Common.InGmaeManager.leftButtonsGrid.repositionNow = true;
 
-        if (GameManager.Instance.gamePlayMode == GamePlayMode.Series_Mode || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mode || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mini)
+        if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mode || GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mini)
         {
             Common.InGmaeManager.disableWindUseItemButton.SetActive(true);
             Common.InGmaeManager.zoomUseItemButton.SetActive(true);

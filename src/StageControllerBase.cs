@@ -166,7 +166,7 @@ public class StageControllerBase : MonoBehaviour {
     {
         while (true)
         {
-            if (Common.mainUserInfo.currentStageIndex == 0 && GameManager.Instance.gamePlayMode == GamePlayMode.Tutorial_Mode)
+            if (Common.mainUserInfo.currentStageIndex == 0 && GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage)
                 yield break;
 
             if (StageEndState.NotYet == this.stageEndState)

@@ -1,0 +1,6 @@
+/// <summary>
+/// Kind of damage a hit area deals (TargetPointValue.damageType); no kind is told apart yet.
+/// </summary>
+public enum DamageType
+{
+}

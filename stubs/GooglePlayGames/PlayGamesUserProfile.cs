@@ -1,0 +1,13 @@
+// Stand-in for the Play Games plugin's PlayGamesUserProfile (only AvatarURL is read).
+namespace GooglePlayGames
+{
+    public class PlayGamesUserProfile
+    {
+        public string AvatarURL { get; private set; }
+
+        internal PlayGamesUserProfile(string avatarURL)
+        {
+            AvatarURL = avatarURL;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for NGUI's UITexture (NGUI, not rebuilt): the texture the scripts set.
+using UnityEngine;
+
+public class UITexture : UIBasicSprite
+{
+    public Texture mainTexture;
+
+    internal override string Describe()
+    {
+        return "texture " + name;
+    }
+}
