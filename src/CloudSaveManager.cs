@@ -126,11 +126,10 @@ public class CloudSaveManager : MonoBehaviour
 	void OnSavedGameUpdated(SavedGame game, string error)
 	{
 		if (string.IsNullOrEmpty(error)) {
-			OnEventListener(StringDatabase.GetString("UI_CloudGameSaveComplete"), StringDatabase.GetString("UI_CloudGameSaved"));
-			
 			// The save time is recorded in UTC, and only after the cloud write succeeded.
 			Common.mainUserInfo.SetSaveDateTime(DateTime.UtcNow);
 			Common.mainUserInfo.SaveData();
+			OnEventListener(StringDatabase.GetString("UI_CloudGameSaveComplete"), StringDatabase.GetString("UI_CloudGameSaved"));
 		}
 		else {
 			OnEventListener(StringDatabase.GetString("UI_CloudGameSaveFailed"), StringDatabase.GetString("UI_CloudGameSavedFailedDesc"));
@@ -193,7 +192,7 @@ public class CloudSaveManager : MonoBehaviour
 	
 	void OnSavedGameRead(SavedGame game, byte[] data, string error)
 	{
-		if (!string.IsNullOrEmpty(error)) {
+		if (!string.IsNullOrEmpty(error) || data.Length == 0) {
 			OnEventListener(StringDatabase.GetString("UI_CloudGameLoadFailed"), StringDatabase.GetString("UI_CloudGameLoadFailedDesc"));
 			return;
 		}
