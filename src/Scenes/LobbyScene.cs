@@ -55,8 +55,7 @@ public static class LobbyScene
         lobby.lobbyViewContainer = StageView(center);
         lobby.timeRaceViewContainer = TimeRaceView(center, loadingTopPanel);
         lobby.multiViewContainer = MultiView(center);
-        lobby.equipmentViewContainer = Ui.Add<EquipmentViewContainer>(center, "EquipmentView", false);
-        lobby.equipmentViewContainer.abilityHelpInfoPopup = Ui.Node(lobby.equipmentViewContainer.transform, "AbilityHelpInfoPopup", false);
+        lobby.equipmentViewContainer = EquipmentViews.Build(center);
         lobby.packageShopContainer = PackageShop(center);
         lobby.chargeShopContainer = ChargeShop(center);
         lobby.settingContainer = Setting(center, loadingTopPanel);
