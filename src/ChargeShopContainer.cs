@@ -150,7 +150,7 @@ public class ChargeShopContainer : MonoBehaviour {
             if (GameServices.IsInitialized())
             {
                 loadingTopPanel.SetActive(true);
-                CloudSaveManager.Instance.CloudSave(gameObject, "EndCloudSave");
+                CloudSaveManager.Instance.CloudSave(gameObject, "EndCloudSave", true);
             }
             else
             {
