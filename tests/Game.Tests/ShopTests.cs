@@ -1,22 +1,33 @@
+using System;
 using System.Collections.Generic;
 using EasyMobile;
 using UnityEngine;
 using Xunit;
 
-public class ShopTests
+public class ShopTests : IDisposable
 {
-    // A new player in the lobby; the list collects every printed line.
-    internal static List<string> Lobby()
+    readonly List<string> lines = new List<string>();
+
+    public ShopTests()
     {
-        List<string> lines = new List<string>();
-        Play.NewPlayer();
         Host.log += lines.Add;
-        Play.Load("0_Intro");
-        Host.Wait(10);
-        return lines;
     }
 
-    static bool Popup(string key)
+    public void Dispose()
+    {
+        Host.log -= lines.Add;
+        Assert.DoesNotContain(lines, l => l.Contains("Exception"));
+    }
+
+    // A new player in the lobby.
+    internal static void Lobby()
+    {
+        Play.NewPlayer();
+        Play.Load("0_Intro");
+        Host.Wait(10);
+    }
+
+    internal static bool Popup(string key)
     {
         return Play.Shows("label ContextLabel: " + StringDatabase.GetString(key));
     }
@@ -24,7 +35,7 @@ public class ShopTests
     [Fact]
     public void ChargeShopSellsGoldForDiamondsAndBillingLeavesDiamondsUnpaid()
     {
-        List<string> lines = Lobby();
+        Lobby();
         // Signed in, as after a match: a purchase is saved to the cloud before its popup.
         GameServices.Init();
         try
@@ -56,8 +67,22 @@ public class ShopTests
         {
             InAppPurchasing.testPurchaseSucceeds = false;
             GameServices.SignOut();
-            Host.log -= lines.Add;
         }
-        Assert.DoesNotContain(lines, l => l.Contains("Exception"));
+    }
+
+    [Fact]
+    public void PackageShopOpensAtRandomAfterTheFirstPlayAndBillingLeavesItUnpaid()
+    {
+        Lobby();
+        Assert.False(Play.Shows("button PackageItemContainer"));
+        for (int i = 0; i < 40 && !Play.Shows("button PackageItemContainer"); i++)
+            Play.Load("1_Lobby");
+        Assert.True(Play.Shows("label TitleLabel: " + StringDatabase.GetString("PACKAGE_TITLE_1")));
+        Play.Tap("PackageItemContainer", 1);
+        Assert.True(Popup("UI_PurchaseFail"));
+        Play.Tap("ConfirmButton");
+        Assert.False(Common.mainUserInfo.package[0]);
+        Play.Tap("PackageShop/Main/CloseButton");
+        Assert.False(Play.Shows("button PackageItemContainer"));
     }
 }
