@@ -11,5 +11,6 @@ public static class Views
         Host.AddScene("1_Lobby", LobbyScene.Build);
         LobbyPrefabs.Register();
         EquipmentViews.Register();
+        Host.AddScene("AdMobMediationTest", AdTestScene.Build);
     }
 }

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene AdMobMediationTest (the ad test screen): AdMobMediationTest with its status label, the
+/// loading panel and one button per handler.
+/// </summary>
+public static class AdTestScene
+{
+    public static void Build()
+    {
+        Transform root = Ui.Add<UIRoot>(null, "UI Root").transform;
+        AdMobMediationTest test = root.gameObject.AddComponent<AdMobMediationTest>();
+        test.m_Status = Ui.Label(root, "Status");
+        foreach (string handler in new[] { "OnRequestSmallBanner", "OnRequestMiddleBanner", "OnHideBanner", "OnDestroyBanner",
+            "OnRequestInterstitial", "OnShowInterstitial", "OnReqeustRewarded", "OnShowRewardBasedVideo", "FaceBook" })
+        {
+            Ui.Button(root, handler, test, handler);
+        }
+        test.loadingTopPanel = Ui.Add<LoadingTopPanel>(root, "LoadingTopPanel", false).gameObject;
+    }
+}

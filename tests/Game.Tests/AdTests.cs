@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class AdTests : IDisposable
+{
+    readonly List<string> lines = new List<string>();
+
+    public AdTests()
+    {
+        Host.log += lines.Add;
+    }
+
+    public void Dispose()
+    {
+        Host.log -= lines.Add;
+        Assert.DoesNotContain(lines, l => l.Contains("Exception") || l.StartsWith("Error"));
+    }
+
+    [Fact]
+    public void RewardVideoPaysGoldAndItsCooldownShowsTheMiniGameUntilTheFreeCoinIsBack()
+    {
+        ShopTests.Lobby();
+        GameDataBase data = GameDataBase.GetInstance();
+        Play.Tap("FreeCoinButton");
+        Host.Wait(1);
+        Assert.Equal((int)data.rewardVideoPrice, (int)Common.mainUserInfo.gold);
+        Assert.True(Play.Shows(string.Format("label ContextLabel: " + StringDatabase.GetString("UI_AdRewardSuccessDesc"), data.rewardVideoPrice)));
+        Play.Tap("ConfirmButton");
+        Assert.True(Play.Shows(string.Format("label RewardVideoRemainTimeLabel: {0:D2}:", data.timePerRewardVideo - 1)));
+        Assert.True(Play.Shows("button MiniGameButton") && !Play.Shows("button FreeCoinButton"));
+
+        // The cooldown runs on the device clock: the video was watched that long ago.
+        Common.mainUserInfo.SetShowRewardVideoTime(DateTime.UtcNow.AddMinutes(-data.timePerRewardVideo));
+        Host.Wait(0.1f);
+        Assert.True(Play.Shows("button FreeCoinButton") && !Play.Shows("button MiniGameButton"));
+        Assert.False(Play.Shows("label RewardVideoRemainTimeLabel"));
+    }
+
+    [Fact]
+    public void AdTestScreenRequestsAndShowsItsAdsAndTheRewardedVideoGrants2000()
+    {
+        Play.NewPlayer();
+        Play.Load("AdMobMediationTest");
+        Play.Tap("OnRequestSmallBanner");
+        Play.Tap("OnHideBanner");
+        Play.Tap("OnRequestInterstitial");
+        Play.Tap("OnShowInterstitial");
+        Host.Wait(1);
+        Assert.Contains("Interstitial ad ca-app-pub-0000000000000000/0000000004 shown", lines);
+        Assert.True(Play.Shows("label ContextLabel: Interstitial Close"));
+        Play.Tap("ConfirmButton");
+        Play.Tap("OnReqeustRewarded");
+        Play.Tap("OnShowRewardBasedVideo");
+        Host.Wait(1);
+        Assert.True(Play.Shows("label ContextLabel: Vidio Reward : 2000"));
+        Assert.Equal(2, lines.FindAll(l => l == "Request Small Banner.").Count);
+        Assert.Contains("Hide Banner.", lines);
+    }
+}
