@@ -19,10 +19,11 @@ public class ShopTests : IDisposable
         Assert.DoesNotContain(lines, l => l.Contains("Exception"));
     }
 
-    // A new player in the lobby.
+    // A new player in the lobby, signed out.
     internal static void Lobby()
     {
         Play.NewPlayer();
+        GameServices.SignOut();
         Play.Load("0_Intro");
         Host.Wait(10);
     }
@@ -84,5 +85,34 @@ public class ShopTests : IDisposable
         Assert.False(Common.mainUserInfo.package[0]);
         Play.Tap("PackageShop/Main/CloseButton");
         Assert.False(Play.Shows("button PackageItemContainer"));
+    }
+
+    [Fact]
+    public void BonusPackageGrantAndRewardCooldownFollowTheirRules()
+    {
+        ShopData charge = new ShopData { value = 250, bonus = 15 };
+        Assert.Equal(new[] { 287, 37 }, new[] { (int)charge.totalValue, (int)charge.bonusValue });
+
+        Lobby();
+        GameDataBase data = GameDataBase.GetInstance();
+        UserInfo user = Common.mainUserInfo;
+        // What a verified receipt runs: the diamonds with their bonus.
+        MainLobbyController._instance.chargeShopContainer.purchaseShopData = data.shopDatase[1];
+        MainLobbyController._instance.chargeShopContainer.SuccessPurchase();
+        Assert.Equal(550, (int)user.cash);
+
+        PackageShopContainer shop = MainLobbyController._instance.packageShopContainer;
+        shop.purchasePackageData = data.packageDatase[1];
+        shop.PurchasePackageCompleteAddItem();
+        Assert.Equal(new[] { 23, 23, 20000, 750 }, new[] { (int)user.noWindItemCount, (int)user.zoomItemCount, (int)user.gold, (int)user.cash });
+        Assert.True(user.package[1] && !user.package[0]);
+        shop.OnPurchase(data.packageDatase[1]);
+        Assert.True(Popup("UI_ReBuyPackageDesc"));
+
+        // Back in the lobby with 90 s of the cooldown left.
+        user.SetShowRewardVideoTime(DateTime.UtcNow.AddMinutes(-data.timePerRewardVideo).AddSeconds(90));
+        Play.Load("1_Lobby");
+        Host.Wait(0.1f);
+        Assert.True(Play.Shows("label RewardVideoRemainTimeLabel: 01:") && Play.Shows("button MiniGameButton"));
     }
 }
