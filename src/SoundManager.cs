@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the background music and the effects by clip name (Sound/BGM, Sound/SFX) and follows the
-/// BGM and SFX settings. It keeps the state of what is sounding.
+/// BGM and SFX settings: muted sources keep playing unheard.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -13,18 +13,12 @@ public class SoundManager : MonoBehaviour
     public bool isEnableBGM = true;
     public bool isEnableSFX = true;
 
+    private AudioSource bgmSource;
+    private AudioSource sfxSource;
     /// <summary>
-    /// The music track playing, "" when stopped; it is heard only while isEnableBGM.
+    /// One source per looping effect, playing until StopSFX.
     /// </summary>
-    public string currentBGM = "";
-    /// <summary>
-    /// The last effect heard.
-    /// </summary>
-    public string lastSFX = "";
-    /// <summary>
-    /// Looping effects playing until StopSFX; heard only while isEnableSFX.
-    /// </summary>
-    public List<string> loopSFX = new List<string>();
+    private Dictionary<string, AudioSource> loopSources = new Dictionary<string, AudioSource>();
 
     public static SoundManager Instance
     {
@@ -49,6 +43,9 @@ public class SoundManager : MonoBehaviour
 
     void Awake()
     {
+        bgmSource = gameObject.AddComponent<AudioSource>();
+        bgmSource.loop = true;
+        sfxSource = gameObject.AddComponent<AudioSource>();
         InitializeBGM();
     }
 
@@ -57,24 +54,24 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void InitializeBGM()
     {
-        isEnableBGM = Prefs.GetBoolean(PrefsKeys.SettingBGM, true);
-        isEnableSFX = Prefs.GetBoolean(PrefsKeys.SettingSFX, true);
+        SetEnableBGM(Prefs.GetBoolean(PrefsKeys.SettingBGM, true));
+        SetEnableSFX(Prefs.GetBoolean(PrefsKeys.SettingSFX, true));
     }
 
     public bool IsPlayBGM()
     {
-        return isEnableBGM && currentBGM != "";
+        return isEnableBGM && bgmSource.isPlaying;
     }
 
     public void PlayBGM(BGMSound bgm)
     {
-        currentBGM = bgm.ToString();
-        Common.ResourceLoad(ResourcePath.BGMDataPath + "/" + currentBGM, FileType.mp3, true);
+        bgmSource.clip = Common.ResourceLoad(ResourcePath.BGMDataPath + "/" + bgm, FileType.mp3, true) as AudioClip;
+        bgmSource.Play();
     }
 
     public void StopBGM()
     {
-        currentBGM = "";
+        bgmSource.Stop();
     }
 
     /// <summary>
@@ -83,16 +80,20 @@ public class SoundManager : MonoBehaviour
     public void SetEnableBGM(bool enable)
     {
         isEnableBGM = enable;
+        bgmSource.mute = !enable;
     }
 
     public void SetEnableSFX(bool enable)
     {
         isEnableSFX = enable;
+        sfxSource.mute = !enable;
+        foreach (AudioSource source in loopSources.Values)
+            source.mute = !enable;
     }
 
-    public void PreloadSFX(string fileName)
+    public AudioClip PreloadSFX(string fileName)
     {
-        Common.ResourceLoad(ResourcePath.SFXDataPath + "/" + fileName, FileType.wav, true);
+        return Common.ResourceLoad(ResourcePath.SFXDataPath + "/" + fileName, FileType.wav, true) as AudioClip;
     }
 
     /// <summary>
@@ -106,11 +107,19 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        PreloadSFX(fileName);
-        if (isLoop && !loopSFX.Contains(fileName))
-            loopSFX.Add(fileName);
-        if (isEnableSFX)
-            lastSFX = fileName;
+        if (!isLoop)
+        {
+            sfxSource.PlayOneShot(PreloadSFX(fileName));
+            return;
+        }
+        if (loopSources.ContainsKey(fileName))
+            return;
+        AudioSource source = gameObject.AddComponent<AudioSource>();
+        source.clip = PreloadSFX(fileName);
+        source.loop = true;
+        source.mute = !isEnableSFX;
+        source.Play();
+        loopSources.Add(fileName, source);
     }
 
     IEnumerator PlaySFXAfter(string fileName, float delay, bool isLoop)
@@ -121,6 +130,12 @@ public class SoundManager : MonoBehaviour
 
     public void StopSFX(string fileName)
     {
-        loopSFX.Remove(fileName);
+        AudioSource source;
+        if (loopSources.TryGetValue(fileName, out source))
+        {
+            source.Stop();
+            Destroy(source);
+            loopSources.Remove(fileName);
+        }
     }
 }

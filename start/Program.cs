@@ -9,6 +9,7 @@ class Program
 {
     static int Main(string[] args)
     {
+        WebServer.Start();
         Views.Register();
         Host.Reset();
         UnityEngine.SceneManagement.SceneManager.LoadScene(args.Length > 0 ? args[0] : "0_Intro");

@@ -26,6 +26,19 @@ namespace EasyMobile
         static bool initialized;
         static readonly HashSet<string> owned = new HashSet<string>();
 
+        // A new run of the game (Host.Reset) has no listeners and is not initialised yet.
+        static InAppPurchasing()
+        {
+            Engine.resetting += () =>
+            {
+                InitializeSucceeded = InitializeFailed = RestoreCompleted = RestoreFailed = null;
+                PurchaseCompleted = null;
+                PurchaseFailed = null;
+                PurchaseDeferred = PromotionalPurchaseIntercepted = null;
+                initialized = false;
+            };
+        }
+
         public static void InitializePurchasing()
         {
             initialized = true;

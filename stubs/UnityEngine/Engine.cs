@@ -39,8 +39,12 @@ namespace UnityEngine
         internal static bool inFixed;
         static string pendingScene;
 
+        // Stand-ins that keep state for the whole process clear it here: a new run starts afresh.
+        internal static event Action resetting;
+
         internal static void Reset()
         {
+            resetting?.Invoke();
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;

@@ -12,6 +12,7 @@ static class Play
 {
     static Play()
     {
+        WebServer.Start();
         Views.Register();
     }
 
