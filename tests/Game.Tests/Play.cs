@@ -13,6 +13,7 @@ static class Play
 {
     static Play()
     {
+        WebServer.Start();
         Views.Register();
     }
 
