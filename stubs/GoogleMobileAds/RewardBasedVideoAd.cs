@@ -6,7 +6,13 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        static RewardBasedVideoAd instance = new RewardBasedVideoAd();
+
+        // A new run of the game (Host.Reset) has its own rewarded video, without the old run's listeners.
+        static RewardBasedVideoAd()
+        {
+            Engine.resetting += () => instance = new RewardBasedVideoAd();
+        }
 
         public static RewardBasedVideoAd Instance
         {

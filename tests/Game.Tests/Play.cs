@@ -36,10 +36,6 @@ static class Play
         foreach (FieldInfo f in typeof(EasyMobile.InAppPurchasing).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
             if (typeof(Delegate).IsAssignableFrom(f.FieldType))
                 f.SetValue(null, null);
-        // So do the listeners on the ad stand-in's one rewarded video, the old AdMobMediationManager's.
-        foreach (FieldInfo f in typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                f.SetValue(GoogleMobileAds.Api.RewardBasedVideoAd.Instance, null);
         Host.Reset();
     }
 
