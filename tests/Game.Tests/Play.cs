@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -32,10 +31,6 @@ static class Play
     {
         GameDataBase.GetInstance().Initialize();
         Common.mainUserInfo = null;
-        // A new run: the billing stand-in's static listeners belong to the old run's InAppManager.
-        foreach (FieldInfo f in typeof(EasyMobile.InAppPurchasing).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                f.SetValue(null, null);
         Host.Reset();
     }
 
