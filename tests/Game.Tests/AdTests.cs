@@ -39,6 +39,28 @@ public class AdTests : IDisposable
     }
 
     [Fact]
+    public void MoreGamesListsTheWebReplacementsGamesForTheCountryEachWithItsImageAndStoreAddress()
+    {
+        Play.NewPlayer("English", "KR");
+        Play.Load("0_Intro");
+        Host.Wait(10);
+        Play.Tap("MoreGamesButton");
+        Host.Wait(1);
+        Assert.EndsWith("hidden", lines.FindLast(l => l.StartsWith("Banner ad")));
+        // The list's third game is denied in KR.
+        MoreGameItemContainer[] items = UnityEngine.Object.FindObjectOfType<MoreGameContainer>().GetComponentsInChildren<MoreGameItemContainer>();
+        Assert.Equal(2, items.Length);
+        Assert.All(items, item => Assert.NotNull(item.ItemBGTexture.mainTexture));
+        Play.Tap("MoreGameItemContainer", 1);
+        Play.Tap("MoreGameItemContainer", 2);
+        Assert.Contains("OpenURL market://details?id=com.example.archery", lines);
+        Assert.Contains("OpenURL market://details?id=com.example.darts", lines);
+        Play.Tap("CloseButton");
+        Assert.False(Play.Shows("button MoreGameItemContainer"));
+        Assert.EndsWith("shown", lines.FindLast(l => l.StartsWith("Banner ad")));
+    }
+
+    [Fact]
     public void AdTestScreenRequestsAndShowsItsAdsAndTheRewardedVideoGrants2000()
     {
         Play.NewPlayer();
