@@ -170,6 +170,24 @@ public class SettingTests : IDisposable
     }
 
     [Fact]
+    public void Job29_SupportRewardIsPaidOnce()
+    {
+        Lobby();
+        Settings();
+        string id = Common.mainUserInfo.userUUID;
+        WebServer.SetReward(id.Substring(id.Length - 12), 300);
+        // The second claim finds nothing held: the failure popup.
+        foreach (string popup in new[] { "label ContextLabel: You got 300 diamonds!", "label TitleLabel: No Reward" })
+        {
+            Play.Tap("SupportButton");
+            Play.Tap("ConfirmButton");
+            Host.Wait(1);
+            Assert.True(Play.Shows(popup) && Play.Shows("label CashLabel: 300"));
+            Play.Tap("ConfirmButton");
+        }
+    }
+
+    [Fact]
     public void Job30_PageButtonsOpenTheirAddresses()
     {
         Lobby();
