@@ -77,8 +77,9 @@ public static class Common
     // wind of 1) moves a 1 s flight by about a quarter unit.
     public const float windPowerAdjustValue = 0.005f;
 
-    // Field of view of the sight camera without a scope's zoom, as the player camera's 60.
-    public const float defaultZoomValue = 60f;
+    // Field of view of the sight camera with the basic scope (zoom 0): a scope's zoom (0..2 in the
+    // data, in tenths) narrows it by as many degrees, so the best scope halves the view.
+    public const float defaultZoomValue = 4f;
 
     public static string PatchFileFullPathFromDisk
     {

@@ -39,9 +39,126 @@ public class InGameManager : MonoBehaviour
     public GameObject tutorial_2_Aim_Desc;
     public GameObject tutorial_3_Shot_Desc;
 
+    public StageInfoTopInfoContainer stageInfoTopInfoContainer;
+    public SingleModeTopInfoContainer singleModeTopInfoContainer;
+    public GameObject hudGroup;
+    public UILabel windLabel;
+    public UILabel remainTimeLabel;
+    public UILabel comboLabel;
+    public UILabel noticeLabel;
+    public GameObject finishEffect;
+    /// <summary>
+    /// Holds StateSprite, ScoreLabel, BestScoreLabel, MedalSprite, GoldLabel, ExpLabel and the
+    /// confirm button.
+    /// </summary>
+    public GameObject resultPopup;
+
+    private Vector3 stageWindVector;
+    private bool isUseZoomItem;
+    private bool isUseNoWindItem;
+    private int bonusGold;
+    private int bonusCash;
+
     void Awake()
     {
         Common.InGmaeManager = this;
+    }
+
+    /// <summary>
+    /// Builds the stage from its prefab, sets up the player, the wind and the top info, plays the
+    /// camera's entrance and hands the control to the player.
+    /// </summary>
+    IEnumerator Start()
+    {
+        StageData stageData = Common.nowStageData;
+        GameObject stage = Instantiate(Common.ResourceLoad(ResourcePath.StageLevelDataPath + "/" + stageData.stagePrefName, FileType.prefab)) as GameObject;
+        stageController = stage.GetComponent<StageControllerBase>();
+        stageController.Initialize();
+        if (stageController.isRandomStage && stageData.distEnd > 0)
+        {
+            stageController.minDist = stageData.distStart;
+            stageController.maxDist = stageData.distEnd;
+        }
+
+        mainPlayer.userInfo = Common.mainUserInfo;
+        mainPlayer.Initilaize();
+        mainPlayer.ResetPlayer(stageData.limitBullet);
+
+        // The wind blows left or right with a power between the stage's limits.
+        float windPower = Random.Range((float)stageData.windMin, (float)stageData.windMax);
+        stageWindVector = windVector = new Vector3(Random.Range(0, 2) == 0 ? -windPower : windPower, 0f, 0f);
+        RefreshWind();
+        RefreshItemCount();
+        InitializeTopInfo();
+        remainTimeLabel.gameObject.SetActive(stageData.limitTime != 0);
+        tutorial_1_EquipRifle_Desc.SetActive(IsTutorial());
+
+        yield return StartCoroutine(mainPlayer.StartDirection());
+
+        gameFlowState = InGameFlowState.Start;
+        StartCoroutine(stageController.LogicUpdate());
+        gameFlowState = InGameFlowState.Wait;
+        mainPlayer.isPlayerControl = true;
+    }
+
+    void InitializeTopInfo()
+    {
+        GamePlayMode mode = GameManager.Instance.gamePlayMode;
+        stageInfoTopInfoContainer.gameObject.SetActive(mode == GamePlayMode.Single_Stage);
+        singleModeTopInfoContainer.gameObject.SetActive(mode == GamePlayMode.Single_Mode || mode == GamePlayMode.Single_Mini);
+        if (mode == GamePlayMode.Single_Stage)
+        {
+            stageInfoTopInfoContainer.Initialize(string.Format(StringDatabase.GetString("UI_StageMission"), (int)Common.nowStageData.score0), Common.nowStageData.limitBullet);
+        }
+        else if (mode == GamePlayMode.Single_Mode)
+        {
+            singleModeTopInfoContainer.Initialize(Common.mainUserInfo.singleModeBestScore[Common.singleModeData.index]);
+        }
+        else if (mode == GamePlayMode.Single_Mini)
+        {
+            singleModeTopInfoContainer.InitializeMini(Common.nowStageData.limitBullet);
+        }
+    }
+
+    /// <summary>
+    /// The first stage of a new player teaches the raise, the aim and the shot.
+    /// </summary>
+    bool IsTutorial()
+    {
+        return GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage && Common.mainUserInfo.currentStageIndex == 0;
+    }
+
+    void Update()
+    {
+        if (gameFlowState == InGameFlowState.Initilaize || gameFlowState == InGameFlowState.End)
+            return;
+
+        remainScopeTimeGameZoomUI.value = mainPlayer.remainZoomTime / mainPlayer.zoomTime;
+        if (mainPlayer.playerState == PlayerActionState.Wait)
+        {
+            remainScopeTimeGameZoomUI.gameObject.SetActive(false);
+        }
+
+        if (Common.nowStageData.limitTime != 0)
+        {
+            remainTimeLabel.text = Mathf.CeilToInt(Mathf.Max(stageController.remainTime, 0f)).ToString();
+            warringAlertUI.gameObject.SetActive(stageController.remainTime < stageController.waringRemainTime && mainPlayer.playerState == PlayerActionState.Wait);
+        }
+
+        // A shot in flight finishes first; the time may run out while the player waits or aims.
+        if (gameFlowState == InGameFlowState.Wait && stageController.isTimeOut && IsGameEnd())
+        {
+            StartCoroutine(EndGame());
+        }
+
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            PopupDialogController popup = FindObjectOfType<PopupDialogController>();
+            if (popup != null)
+                popup.AndroidBackKey();
+            else if (exitButton.activeInHierarchy)
+                OnClickExit();
+        }
     }
 
     void OnDestroy()
@@ -50,10 +167,16 @@ public class InGameManager : MonoBehaviour
             Common.InGmaeManager = null;
     }
 
+    /// <summary>
+    /// Run by the bullet when it is fired: while it flies the player has no control.
+    /// </summary>
     public IEnumerator SetGameState(InGameFlowState state)
     {
         gameFlowState = state;
-        // game flow: issue 5
+        if (state == InGameFlowState.FlyBullet)
+        {
+            mainPlayer.isPlayerControl = false;
+        }
         yield break;
     }
 
@@ -62,33 +185,328 @@ public class InGameManager : MonoBehaviour
     /// </summary>
     public void ReachedBullet(int addScore, GameObject bulletObject, int goldScore = 0)
     {
-        // game flow: issue 5
+        gameFlowState = InGameFlowState.ReachedBullet;
+        GamePlayMode mode = GameManager.Instance.gamePlayMode;
+        if (addScore > 0 || goldScore > 0)
+        {
+            if (addScore > 0)
+            {
+                stageController.currentScore += addScore;
+                SoundManager.Instance.PlaySFX(addScore < 10 ? "voice_" + addScore : "voice_high_" + Mathf.Min(addScore - 10, 5));
+            }
+            // The bonus layer of the board hit tells gold from cash.
+            if (goldScore > 0 && bulletObject.GetComponent<BulletController>().beforeHitObject.layer == LayerMask.NameToLayer("BonusCash"))
+                bonusCash += goldScore;
+            else
+                bonusGold += goldScore;
+
+            mainPlayer.ComboCalc();
+            if (mode == GamePlayMode.Single_Stage && addScore > 0)
+                stageInfoTopInfoContainer.AddScore(addScore);
+            else if (mode == GamePlayMode.Single_Mode)
+                singleModeTopInfoContainer.AddScore(stageController.currentScore);
+            else if (mode == GamePlayMode.Single_Mini)
+                singleModeTopInfoContainer.AddScore(bonusGold);
+        }
+        else
+        {
+            mainPlayer.EndCombo();
+            SoundManager.Instance.PlaySFX("voice_missshot");
+        }
+        StartCoroutine(NextShot());
+    }
+
+    /// <summary>
+    /// After the bullet camera has shown the hit: the end, or the player's next shot with the
+    /// items' effects over and a used-up special bullet replaced.
+    /// </summary>
+    IEnumerator NextShot()
+    {
+        yield return new WaitForSeconds(1.8f);
+        if (IsGameEnd())
+        {
+            StartCoroutine(EndGame());
+            yield break;
+        }
+
+        mainPlayer.SetWaitPosition();
+        if (stageController.CheckNextTarget())
+        {
+            StartCoroutine(stageController.GoNextTarget());
+        }
+        if (isUseNoWindItem)
+        {
+            isUseNoWindItem = false;
+            windVector = stageWindVector;
+            RefreshWind();
+        }
+        if (isUseZoomItem)
+        {
+            isUseZoomItem = false;
+            mainPlayer.equipGunController.ChangeScope(Common.mainUserInfo.currentScopeIndex);
+        }
+        if (isChangeDefaltBullet)
+        {
+            isChangeDefaltBullet = false;
+            mainPlayer.equipGunController.ChangeBullet(Common.mainUserInfo.currentBulletIndex);
+            ShowNotice("UI_DefaultBulletEquipped");
+        }
+        tutorial_1_EquipRifle_Desc.SetActive(IsTutorial());
+        exitButton.SetActive(!NetworkManager.Instance.isConnected && !MultiAIManager.Instance.isMultiAIStart);
+        gameFlowState = InGameFlowState.Wait;
+        mainPlayer.isPlayerControl = true;
+    }
+
+    /// <summary>
+    /// A stage ends by its controller's rule; the time race and the mini game when the time or
+    /// the bullets run out.
+    /// </summary>
+    bool IsGameEnd()
+    {
+        if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage)
+            return stageController.CheckEndGame(stageController.isTimeOut);
+
+        if (stageController.isTimeOut || mainPlayer.equipGunController.remainBulletCount <= 0)
+        {
+            stageController.stageEndState = StageEndState.Success;
+            return true;
+        }
+        return false;
+    }
+
+    IEnumerator EndGame()
+    {
+        gameFlowState = InGameFlowState.End;
+        mainPlayer.isPlayerControl = false;
+        stageController.isRemainTimeStop = true;
+        stageController.AllStopMoveTarget(true);
+        mainPlayer.SetWaitPosition();
+        hudGroup.SetActive(false);
+        finishEffect.SetActive(true);
+
+        // The finish banner plays for a second; its end shows the result.
+        yield return new WaitForSeconds(1f);
+        OnForceEndProcess();
+    }
+
+    /// <summary>
+    /// Ends the finish banner (also from its animation event) and shows the result.
+    /// </summary>
+    public void OnForceEndProcess()
+    {
+        if (gameFlowState != InGameFlowState.End || resultPopup.activeSelf)
+            return;
+
+        finishEffect.SetActive(false);
+        ShowResult();
+    }
+
+    /// <summary>
+    /// A stage pays its medal's gold, and its exp when it was not cleared before, keeps the best
+    /// medal and opens the next stage; the time race keeps its best score; the mini game pays the
+    /// bonus it hit. The player is saved, and a level-up offers what it unlocked.
+    /// </summary>
+    void ShowResult()
+    {
+        UserInfo user = Common.mainUserInfo;
+        StageData stageData = Common.nowStageData;
+        int score = stageController.currentScore;
+        int gold = bonusGold;
+        int exp = 0;
+        int level = user.level;
+        Transform result = resultPopup.transform;
+        result.Find("MedalSprite").gameObject.SetActive(false);
+        result.Find("BestScoreLabel").gameObject.SetActive(false);
+
+        if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Stage && stageController.stageEndState == StageEndState.Success)
+        {
+            int index = stageData.index;
+            MedalType medal = GetMedal(stageData, score);
+            gold = medal == MedalType.GoldMedal ? stageData.rewardGold2 : medal == MedalType.SilverMedal ? stageData.rewardGold1 : stageData.rewardGold0;
+            if (user.currentStageIndex <= index)
+                exp = stageData.rewardExp;
+            if (user.currentMedalTypes[index] == MedalType.Size || user.currentMedalTypes[index] < medal)
+                user.currentMedalTypes[index] = medal;
+            if (user.currentStageIndex == index)
+                user.currentStageIndex = index + 1;
+
+            result.Find("MedalSprite").GetComponent<UISprite>().spriteName = medal.ToString();
+            result.Find("MedalSprite").gameObject.SetActive(true);
+        }
+        else if (GameManager.Instance.gamePlayMode == GamePlayMode.Single_Mode)
+        {
+            int index = Common.singleModeData.index;
+            user.singleModeBestScore[index] = Mathf.Max(user.singleModeBestScore[index], score);
+            result.Find("BestScoreLabel").GetComponent<UILabel>().text = user.singleModeBestScore[index].ToString("#,0");
+            result.Find("BestScoreLabel").gameObject.SetActive(true);
+        }
+
+        user.gold = user.gold + gold;
+        user.cash = user.cash + bonusCash;
+        AddExp(user, exp);
+        user.SaveData();
+
+        result.Find("StateSprite").GetComponent<UISprite>().spriteName = stageController.stageEndState.ToString();
+        result.Find("ScoreLabel").GetComponent<UILabel>().text = score.ToString("#,0");
+        result.Find("GoldLabel").GetComponent<UILabel>().text = gold.ToString("+#,0");
+        result.Find("ExpLabel").GetComponent<UILabel>().text = exp.ToString("+#,0");
+        resultPopup.SetActive(true);
+
+        if (user.level > level && !MoveOpenMenuManager.Instance.CheckOpenMenu() && MoveOpenMenuManager.Instance.CheckOpenItem())
+        {
+            PopupDialogController.Create(StringDatabase.GetString("UI_ItemOpenTitle"), StringDatabase.GetString("UI_ItemOpenDesc"), PopupType.MB_OKCancle, MoveOpenMenuManager.Instance.gameObject, "OnMoveItemOpenMenu", "");
+        }
+    }
+
+    /// <summary>
+    /// Bronze from score0, silver from score1, gold from score2; MedalType.Size below score0.
+    /// </summary>
+    public static MedalType GetMedal(StageData stageData, int score)
+    {
+        if (score >= stageData.score2)
+            return MedalType.GoldMedal;
+        if (score >= stageData.score1)
+            return MedalType.SilverMedal;
+        if (score >= stageData.score0)
+            return MedalType.BronzeMedal;
+        return MedalType.Size;
+    }
+
+    /// <summary>
+    /// Adds exp and raises the level while the total reaches the next level's exp (LevelData).
+    /// </summary>
+    public static void AddExp(UserInfo user, int exp)
+    {
+        user.expValue = user.expValue + exp;
+        GameDataBase data = GameDataBase.GetInstance();
+        while (!data.IsMaxLevel(user.level) && user.expValue >= data.levelDatase[user.level + 1].exp)
+        {
+            user.level = user.level + 1;
+        }
     }
 
     public void RefrashComboCount(int comboCount, bool flag)
     {
-        // game flow: issue 5
+        comboLabel.text = string.Format(StringDatabase.GetString("UI_Combo"), comboCount);
+        comboLabel.gameObject.SetActive(comboCount > 1);
+        UIHelper.ResetForwardTweener(comboLabel.gameObject);
     }
 
     public void DisComboCount()
     {
-        // game flow: issue 5
+        comboLabel.gameObject.SetActive(false);
     }
 
     public void RefreshBulletRemainCount()
     {
+        string remain = mainPlayer.equipGunController.remainBulletCount.ToString();
+        magzineInfoUI.transform.Find("nowBullet").GetComponent<UILabel>().text = remain;
+        stageInfoTopInfoContainer.remainBulletLabel.text = remain;
+        singleModeTopInfoContainer.remainBulletLabel.text = remain;
         bulletRemainCountGroup.gameObject.SetActive(true);
-        // game flow: issue 5
     }
 
+    /// <summary>
+    /// Warns when the rifle cannot take another shot's wear: it wants a repair in the shop.
+    /// </summary>
     public void CheckWeaponRepairAlert()
     {
-        // game flow: issue 5
+        RifleData rifle = Common.mainUserInfo.GetEquipRifleData();
+        if (rifle.useDurability > 0 && Common.mainUserInfo.riffleDurability[Common.mainUserInfo.currentRiffleIndex] < rifle.useDurability)
+        {
+            ShowNotice("UI_RifleRepairAlert");
+        }
     }
 
-    public void OnForceEndProcess()
+    void ShowNotice(string key)
     {
-        // game flow: issue 5
+        noticeLabel.text = StringDatabase.GetString(key);
+        noticeLabel.gameObject.SetActive(true);
+    }
+
+    void RefreshWind()
+    {
+        string power = windVector.magnitude.ToString("0.0", CultureInfo.InvariantCulture);
+        windLabel.text = windVector.x < 0f ? "< " + power : windVector.x > 0f ? power + " >" : power;
+    }
+
+    void RefreshItemCount()
+    {
+        zoomUseItemButton.transform.Find("CountLabel").GetComponent<UILabel>().text = Common.mainUserInfo.zoomItemCount.ToString();
+        disableWindUseItemButton.transform.Find("CountLabel").GetComponent<UILabel>().text = Common.mainUserInfo.noWindItemCount.ToString();
+    }
+
+    /// <summary>
+    /// The zoom item halves the sight's field of view for the next shot.
+    /// </summary>
+    public void OnUseZoomItem()
+    {
+        if (isUseZoomItem || Common.mainUserInfo.zoomItemCount <= 0)
+            return;
+
+        Common.mainUserInfo.zoomItemCount--;
+        Common.mainUserInfo.SaveData();
+        isUseZoomItem = true;
+        mainPlayer.equipGunController.sightCamera.fieldOfView *= 0.5f;
+        RefreshItemCount();
+    }
+
+    /// <summary>
+    /// The no-wind item calms the wind for the next shot.
+    /// </summary>
+    public void OnUseNoWindItem()
+    {
+        if (isUseNoWindItem || Common.mainUserInfo.noWindItemCount <= 0)
+            return;
+
+        Common.mainUserInfo.noWindItemCount--;
+        Common.mainUserInfo.SaveData();
+        isUseNoWindItem = true;
+        windVector = Vector3.zero;
+        RefreshWind();
+        RefreshItemCount();
+    }
+
+    /// <summary>
+    /// Takes up the next owned rifle.
+    /// </summary>
+    public void OnChangeWeapon()
+    {
+        UserInfo user = Common.mainUserInfo;
+        int count = GameDataBase.GetInstance().rifleDatase.Count;
+        for (int i = 1; i < count; i++)
+        {
+            int index = (user.currentRiffleIndex + i) % count;
+            if (user.riffleDurability[index] > -1)
+            {
+                mainPlayer.equipGunController.ChangeRifle(index);
+                user.SaveData();
+                SendChangeWeapon();
+                CheckWeaponRepairAlert();
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Pauses the stage and asks whether to leave it; leaving pays nothing.
+    /// </summary>
+    public void OnClickExit()
+    {
+        PauseGame(true);
+        PopupDialogController.Create(StringDatabase.GetString("UI_DialogTitleMessage"), StringDatabase.GetString("UI_InGameExitDesc"), PopupType.MB_OKCancle, gameObject, "OnResultConfirm", "OnCancelExit");
+    }
+
+    public void OnCancelExit()
+    {
+        PauseGame(false);
+    }
+
+    void PauseGame(bool isPause)
+    {
+        stageController.isRemainTimeStop = isPause;
+        stageController.AllStopMoveTarget(isPause);
+        mainPlayer.isPlayerControl = !isPause;
     }
 
     /// <summary>

@@ -10,5 +10,8 @@ public static class Views
         Host.AddScene("0_Intro", IntroScene.Build);
         Host.AddScene("1_Lobby", LobbyScene.Build);
         LobbyPrefabs.Register();
+        MapScenes.Register();
+        StagePrefabs.Register();
+        ItemPrefabs.Register();
     }
 }

@@ -1,0 +1,137 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The stage prefabs data.json names (Prefabs/StageLevelData): a stage controller with its target
+/// boards, ring colliders named by their points and a backstop far behind, so that a miss ends.
+/// The player stands at the origin facing +z, a target's centre on that line.
+/// </summary>
+public static class StagePrefabs
+{
+    const string RandomTargetPath = ResourcePath.TargetPrefabsPath + "/RandomTarget";
+    static readonly string[] points = { "10", "9", "8", "7", "6", "5", "4", "3", "2", "1" };
+    static readonly string[] coins = { "50", "30", "10" };
+
+    public static void Register()
+    {
+        Host.AddPrefab(RandomTargetPath, () =>
+        {
+            TargetBoardContatiner target = Container(null, "RandomTarget", Vector3.zero);
+            target.damagedDestroyTime = 0.5f;
+            Board<HumanTargetBoard>(target.transform, Vector3.zero, points, 0.2f, 0.1f);
+            return target.gameObject;
+        });
+        Add("Stage_Point_0", t =>
+        {
+            Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 12f), false);
+            Ui.Node(t, "TutorialPointSphere", false).transform.localPosition = new Vector3(0f, 0f, 11.9f);
+        });
+        Add("Stage_Point_1", t => Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 15f), true));
+        Add("Stage_HP_0", t => Fixed<TargetHPInTimeStageController>(t, new Vector3(0f, 0f, 16f), false));
+        Add("Stage_Rush_0", t => RandomSpawn(t, 3));
+        for (int i = 0; i < 3; i++)
+        {
+            float dist = 14f + 5f * i;
+            Add("Stage_TimeRace_" + i + "_0", t => RandomSpawn(t, 4));
+            Add("Stage_TimeRace_" + i + "_1", t =>
+            {
+                StageControllerBase stage = t.gameObject.AddComponent<TargetPointInTimeStageController>();
+                stage.stageTarget_Group = new TargetBoardBase[3];
+                for (int n = 0; n < 3; n++)
+                {
+                    stage.stageTarget_Group[n] = Moving(t, "Target_" + n, new Vector3(3f - 3f * n, 1f - n, dist + 2f * n), 0.15f, 1f + n).GetComponentInChildren<TargetBoardBase>();
+                }
+            });
+        }
+        Add("Stage_MiniGame_0", t =>
+        {
+            StageControllerBase stage = t.gameObject.AddComponent<TargetHPInTimeStageController>();
+            stage.isRandomStage = true;
+            stage.randomMaxCount = 2;
+            stage.randomFixTargetResources = new GameObject[4];
+            for (int n = 0; n < 4; n++)
+            {
+                TargetBoardContatiner coin = Container(t, "CoinTarget_" + n, new Vector3(-3f + 2f * n, 0f, 14f + n));
+                coin.gameObject.AddComponent<Animator>();
+                coin.aliveDelayTimeForRandomStage = 2f;
+                Board<HumanTargetBoard>(coin.transform, Vector3.zero, coins, 0.2f, 0.2f, LayerMask.NameToLayer("BonusGold"));
+                stage.randomFixTargetResources[n] = coin.gameObject;
+            }
+        });
+    }
+
+    static void Add(string name, Action<Transform> build)
+    {
+        Host.AddPrefab(ResourcePath.StageLevelDataPath + "/" + name, () =>
+        {
+            GameObject go = new GameObject(name);
+            build(go.transform);
+            BoxCollider backstop = Ui.Add<BoxCollider>(go.transform, "Backstop");
+            backstop.transform.localPosition = new Vector3(0f, 0f, 60f);
+            backstop.size = new Vector3(200f, 200f, 1f);
+            return go;
+        });
+    }
+
+    // One board in the player's line; moving ones go left and right on an iTween path.
+    static void Fixed<T>(Transform t, Vector3 position, bool moving) where T : StageControllerBase
+    {
+        T stage = t.gameObject.AddComponent<T>();
+        TargetBoardContatiner target = moving ? Moving(t, "Target", position, 0.25f, 0.5f) : Container(t, "Target", position);
+        if (!moving)
+        {
+            Board<HumanPaperTargetBoard>(target.transform, Vector3.zero, points, 0.25f, 0.15f).startPosition = position;
+        }
+        stage.stageTarget_Group = new TargetBoardBase[] { target.GetComponentInChildren<TargetBoardBase>() };
+    }
+
+    // Boards appear at random within the stage's distances (the manager sets them from the data).
+    static void RandomSpawn(Transform t, int maxCount)
+    {
+        StageControllerBase stage = t.gameObject.AddComponent<TargetPointInTimeStageController>();
+        stage.isRandomStage = true;
+        stage.randomMaxCount = maxCount;
+        stage.randomWidth = 4f;
+        stage.randomFixTargetResources = new GameObject[0];
+        stage.randomTargetResource = Resources.Load<GameObject>(RandomTargetPath);
+    }
+
+    static TargetBoardContatiner Moving(Transform t, string name, Vector3 position, float ten, float speed)
+    {
+        TargetBoardContatiner target = Container(t, name, Vector3.zero);
+        target.pathContainer = Ui.Node(target.transform, "Path");
+        Ui.Node(target.pathContainer.transform, "P0").transform.localPosition = position + Vector3.left * 1.5f;
+        Ui.Node(target.pathContainer.transform, "P1").transform.localPosition = position + Vector3.right * 1.5f;
+        target.objectPivot = Board<HumanTargetBoard>(target.transform, position, points, ten, 0.12f).gameObject;
+        target.moveSpeed = speed;
+        target.easeType = iTween.EaseType.linear;
+        target.loopType = iTween.LoopType.pingPong;
+        return target;
+    }
+
+    static TargetBoardContatiner Container(Transform parent, string name, Vector3 position)
+    {
+        TargetBoardContatiner target = Ui.Add<TargetBoardContatiner>(parent, name);
+        target.transform.localPosition = position;
+        return target;
+    }
+
+    // Square rings, the innermost first: each is a thin box a little in front of the next bigger
+    // one, so the ray meets the innermost ring that holds the point.
+    static T Board<T>(Transform parent, Vector3 position, string[] names, float inner, float step, int layer = 0) where T : TargetBoardBase
+    {
+        GameObject go = Ui.Node(parent, "Board");
+        go.transform.localPosition = position;
+        go.AddComponent<Animator>();
+        for (int i = 0; i < names.Length; i++)
+        {
+            BoxCollider ring = Ui.Add<BoxCollider>(go.transform, names[i]);
+            float size = 2f * (inner + step * i);
+            ring.size = new Vector3(size, size, 0.001f);
+            ring.transform.localPosition = new Vector3(0f, 0f, -0.002f * (names.Length - i));
+            ring.tag = "ScoreHitPoint";
+            ring.gameObject.layer = layer;
+        }
+        return go.AddComponent<T>();
+    }
+}
