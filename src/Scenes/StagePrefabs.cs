@@ -23,11 +23,11 @@ public static class StagePrefabs
         });
         Add("Stage_Point_0", t =>
         {
-            Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 12f), false);
+            Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 12f), 0.35f);
             Ui.Node(t, "TutorialPointSphere", false).transform.localPosition = new Vector3(0f, 0f, 11.9f);
         });
-        Add("Stage_Point_1", t => Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 15f), true));
-        Add("Stage_HP_0", t => Fixed<TargetHPInTimeStageController>(t, new Vector3(0f, 0f, 16f), false));
+        Add("Stage_Point_1", t => Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 15f), 0f));
+        Add("Stage_HP_0", t => Fixed<TargetHPInTimeStageController>(t, new Vector3(0f, 0f, 16f), 0.2f));
         Add("Stage_Rush_0", t => RandomSpawn(t, 3));
         for (int i = 0; i < 3; i++)
         {
@@ -51,7 +51,7 @@ public static class StagePrefabs
             stage.randomFixTargetResources = new GameObject[4];
             for (int n = 0; n < 4; n++)
             {
-                TargetBoardContatiner coin = Container(t, "CoinTarget_" + n, new Vector3(-3f + 2f * n, 0f, 14f + n));
+                TargetBoardContatiner coin = Container(t, "CoinTarget_" + n, new Vector3(-1.5f + 1.5f * n, 0f, 14f + n));
                 coin.gameObject.AddComponent<Animator>();
                 coin.aliveDelayTimeForRandomStage = 2f;
                 Board<HumanTargetBoard>(coin.transform, Vector3.zero, coins, 0.2f, 0.2f, LayerMask.NameToLayer("BonusGold"));
@@ -73,14 +73,16 @@ public static class StagePrefabs
         });
     }
 
-    // One board in the player's line; moving ones go left and right on an iTween path.
-    static void Fixed<T>(Transform t, Vector3 position, bool moving) where T : StageControllerBase
+    // One board in the player's line, with a 10 ring of that half width; without one (0) it moves
+    // left and right on an iTween path. The first stage's 10 holds the aim after a shot's kick (the
+    // tutorial fires only on the 10).
+    static void Fixed<T>(Transform t, Vector3 position, float ten) where T : StageControllerBase
     {
         T stage = t.gameObject.AddComponent<T>();
-        TargetBoardContatiner target = moving ? Moving(t, "Target", position, 0.25f, 0.5f) : Container(t, "Target", position);
-        if (!moving)
+        TargetBoardContatiner target = ten == 0f ? Moving(t, "Target", position, 0.25f, 0.5f) : Container(t, "Target", position);
+        if (ten > 0f)
         {
-            Board<HumanPaperTargetBoard>(target.transform, Vector3.zero, points, 0.25f, 0.15f).startPosition = position;
+            Board<HumanPaperTargetBoard>(target.transform, Vector3.zero, points, ten, 0.15f).startPosition = position;
         }
         stage.stageTarget_Group = new TargetBoardBase[] { target.GetComponentInChildren<TargetBoardBase>() };
     }

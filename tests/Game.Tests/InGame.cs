@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// Plays in the map scene: a new player in the lobby or the map scene alone, the shots, and the
+// exceptions the game logged.
+static class InGame
+{
+    public static readonly List<string> errors = new List<string>();
+
+    static InGame()
+    {
+        Host.log += line =>
+        {
+            if (line.Contains("Exception"))
+                errors.Add(line);
+        };
+    }
+
+    public static InGameManager Manager { get { return Common.InGmaeManager; } }
+
+    public static void Lobby()
+    {
+        // The billing stand-in's static events still hold the last run's InAppManager, which
+        // would take this run's initialization again.
+        foreach (System.Reflection.FieldInfo field in typeof(EasyMobile.InAppPurchasing).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            if (typeof(System.Delegate).IsAssignableFrom(field.FieldType))
+                field.SetValue(null, null);
+        Play.NewPlayer();
+        errors.Clear();
+        Play.Load("0_Intro");
+        Host.Wait(10);
+    }
+
+    // A new player (past the tutorial unless stageIndex is 0) in the map scene with that stage.
+    public static InGameManager Map(StageData stage, GamePlayMode mode, int stageIndex = 1)
+    {
+        Play.NewPlayer();
+        errors.Clear();
+        GameDataBase.GetInstance().LoadData();
+        Common.mainUserInfo = new UserInfo();
+        Common.mainUserInfo.currentStageIndex = stageIndex;
+        MoveOpenMenuManager.Instance.Initialize();
+        return Replay(stage, mode);
+    }
+
+    public static InGameManager Replay(StageData stage, GamePlayMode mode)
+    {
+        GameManager.Instance.gamePlayMode = mode;
+        Common.nowStageData = stage;
+        Play.Load("InDoorStadiumMap");
+        Host.Wait(2);
+        return Manager;
+    }
+
+    // Raises the rifle, turns it to the point when one is given, fires and returns the bullet.
+    public static BulletController Shoot(Vector3? at = null, float wait = 4f)
+    {
+        Host.MouseDown(640, 200);
+        Host.Wait(2.5f);
+        if (at != null)
+        {
+            PlayerManager player = Manager.mainPlayer;
+            player.transform.rotation = player.playerControlRotateValue = Quaternion.LookRotation(at.Value - player.transform.position);
+        }
+        Host.MouseUp(640, 200);
+        Host.Wait(0.1f);
+        BulletController bullet = Object.FindObjectOfType<BulletController>();
+        Host.Wait(wait);
+        return bullet;
+    }
+
+    // Ends the stage on the given score as with its last bullet.
+    public static void End(int score)
+    {
+        Manager.mainPlayer.equipGunController.remainBulletCount = 0;
+        Manager.ReachedBullet(score, null);
+        Host.Wait(3.5f);
+    }
+}
