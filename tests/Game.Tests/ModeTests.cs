@@ -76,10 +76,11 @@ public class ModeTests
         InGame.Shoot();
         Assert.Equal(4f, sight.fieldOfView);
 
-        user.riffleDurability[1] = 100;
+        user.riffleDurability[1] = 1;
         Play.Tap("ChangeWeaponButton");
         Assert.Equal(1, (int)user.currentRiffleIndex);
         Assert.Equal("Rifle_1(Clone)", manager.mainPlayer.equipGunController.gunResourceObject.name);
+        Assert.True(Play.Shows("label NoticeLabel: Your rifle is worn out"));
 
         user.bulletCount[1] = 1;
         user.currentBulletIndex = 1;
