@@ -426,7 +426,7 @@ public class InGameManager : MonoBehaviour
 
     void RefreshWind()
     {
-        string power = windVector.magnitude.ToString("0.0", CultureInfo.InvariantCulture);
+        string power = windVector.magnitude.ToString("0.0#", CultureInfo.InvariantCulture);
         windLabel.text = windVector.x < 0f ? "< " + power : windVector.x > 0f ? power + " >" : power;
     }
 
