@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The equipment and effect prefabs the gun and the bullet load: rifles and arms with their Reload
-/// clip, scopes, bullets with their body and model, and the effects that clear themselves. No art.
+/// clip, scopes, bullets with their body and model, bullet holes, and the effects that clear
+/// themselves. No art.
 /// </summary>
 public static class ItemPrefabs
 {
@@ -22,6 +23,11 @@ public static class ItemPrefabs
             Add(ResourcePath.ScopePath + "/Scope_" + i, t => { });
             Add(ResourcePath.ArmPath + "/Arm_" + i, Reload);
             Add(ResourcePath.BulletPath + "/Bullet_" + i, Bullet);
+        }
+        // Bullet holes stay on the board they mark.
+        for (int i = 0; i < 5; i++)
+        {
+            Add(ResourcePath.BulletHolePath + "/default_bullethole_" + i, t => { });
         }
         Add(ResourcePath.EffectPrefabsPath + "/ReadyEffect", t => t.gameObject.AddComponent<AutoDestroyObject>().delayTime = 1f);
         Add(ResourcePath.EffectPrefabsPath + "/BulletHit_Brick", t => t.gameObject.AddComponent<AutoDestroyObject>().delayTime = 1f);
