@@ -12,5 +12,8 @@ public static class Views
         LobbyPrefabs.Register();
         EquipmentViews.Register();
         Host.AddScene("AdMobMediationTest", AdTestScene.Build);
+        MapScenes.Register();
+        StagePrefabs.Register();
+        ItemPrefabs.Register();
     }
 }
