@@ -196,7 +196,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
             NetworkManager.Instance.SetEventRecvFunction(PacketHeader.FirstStartCheckNo, OnRecvFirstStartCheckNO);
             NetworkManager.Instance.SetEventRecvFunction(PacketHeader.SendPlayerInfo, OnRecvPlayerInfo);
 
-            leaveRoomButton.SetActive(false);
+            leaveRoomButton.SetActive(true);
 
             if (null == NetworkManager.Instance.playerImage) {
                 player1_Icon.mainTexture =
