@@ -62,6 +62,9 @@ public static class Common
     // Seconds of a match turn: the 16 s scope time plus the raise and the flight.
     public const float multiMaxTime = 30f;
 
+    // Rounds of a match set: each player shoots this many times, turn about.
+    public const int multiSetTurnCount = 3;
+
     // Speed of the Reload clip before the rifle's bonus.
     public const float reloadDefaultSpeed = 1f;
 
@@ -77,8 +80,8 @@ public static class Common
     // wind of 1) moves a 1 s flight by about a quarter unit.
     public const float windPowerAdjustValue = 0.005f;
 
-    // Field of view of the sight camera with the basic scope (zoom 0): a scope's zoom (0..2 in the
-    // data, in tenths) narrows it by as many degrees, so the best scope halves the view.
+    // Field of view of the sight camera with the basic scope (zoom 0): a scope's zoom (0..3 in the
+    // data, in tenths) narrows it by as many degrees, so the best scope leaves a quarter of it.
     public const float defaultZoomValue = 4f;
 
     public static string PatchFileFullPathFromDisk

@@ -12,6 +12,10 @@ public class InGameManager : MonoBehaviour
     public InGameFlowState gameFlowState = InGameFlowState.Initilaize;
 
     public PlayerManager mainPlayer;
+    /// <summary>
+    /// The rival's rig in a match: the AI's, or player 2's in an offline battle.
+    /// </summary>
+    public PlayerManager rivalPlayer;
     public StageControllerBase stageController;
 
     /// <summary>
@@ -41,6 +45,8 @@ public class InGameManager : MonoBehaviour
 
     public StageInfoTopInfoContainer stageInfoTopInfoContainer;
     public SingleModeTopInfoContainer singleModeTopInfoContainer;
+    public MultiTurnBaseTopInfoContaier multiTurnBaseTopInfoContaier;
+    public MultiResultController multiResultController;
     public GameObject hudGroup;
     public UILabel windLabel;
     public UILabel remainTimeLabel;
@@ -83,11 +89,16 @@ public class InGameManager : MonoBehaviour
         mainPlayer.userInfo = Common.mainUserInfo;
         mainPlayer.Initilaize();
         mainPlayer.ResetPlayer(stageData.limitBullet);
+        rivalPlayer.gameObject.SetActive(IsMatch());
+        if (IsMatch())
+        {
+            rivalPlayer.userInfo = Common.rivalUserInfo;
+            rivalPlayer.Initilaize();
+            rivalPlayer.ResetPlayer(stageData.limitBullet);
+            Common.mainUserInfo.SetUserGold(-GameManager.Instance.multiStartNeedPrice, "MultiStart");
+        }
 
-        // The wind blows left or right with a power between the stage's limits.
-        float windPower = Random.Range((float)stageData.windMin, (float)stageData.windMax);
-        stageWindVector = windVector = new Vector3(Random.Range(0, 2) == 0 ? -windPower : windPower, 0f, 0f);
-        RefreshWind();
+        DrawWind();
         RefreshItemCount();
         InitializeTopInfo();
         remainTimeLabel.gameObject.SetActive(stageData.limitTime != 0);
@@ -97,8 +108,23 @@ public class InGameManager : MonoBehaviour
 
         gameFlowState = InGameFlowState.Start;
         StartCoroutine(stageController.LogicUpdate());
+        if (IsMatch())
+        {
+            StartCoroutine(StartMatch());
+            yield break;
+        }
         gameFlowState = InGameFlowState.Wait;
         mainPlayer.isPlayerControl = true;
+    }
+
+    /// <summary>
+    /// The wind blows left or right with a power between the stage's limits.
+    /// </summary>
+    void DrawWind()
+    {
+        float windPower = Random.Range((float)Common.nowStageData.windMin, (float)Common.nowStageData.windMax);
+        stageWindVector = windVector = new Vector3(Random.Range(0, 2) == 0 ? -windPower : windPower, 0f, 0f);
+        RefreshWind();
     }
 
     void InitializeTopInfo()
@@ -106,6 +132,11 @@ public class InGameManager : MonoBehaviour
         GamePlayMode mode = GameManager.Instance.gamePlayMode;
         stageInfoTopInfoContainer.gameObject.SetActive(mode == GamePlayMode.Single_Stage);
         singleModeTopInfoContainer.gameObject.SetActive(mode == GamePlayMode.Single_Mode || mode == GamePlayMode.Single_Mini);
+        multiTurnBaseTopInfoContaier.gameObject.SetActive(IsMatch());
+        if (IsMatch())
+        {
+            multiTurnBaseTopInfoContaier.Initialize();
+        }
         if (mode == GamePlayMode.Single_Stage)
         {
             stageInfoTopInfoContainer.Initialize(string.Format(StringDatabase.GetString("UI_StageMission"), (int)Common.nowStageData.score0), Common.nowStageData.limitBullet);
@@ -130,11 +161,12 @@ public class InGameManager : MonoBehaviour
 
     void Update()
     {
-        if (gameFlowState == InGameFlowState.Initilaize || gameFlowState == InGameFlowState.End)
+        if (gameFlowState == InGameFlowState.Initilaize || gameFlowState == InGameFlowState.End || gameFlowState == InGameFlowState.Network_End)
             return;
 
-        remainScopeTimeGameZoomUI.value = mainPlayer.remainZoomTime / mainPlayer.zoomTime;
-        if (mainPlayer.playerState == PlayerActionState.Wait)
+        PlayerManager player = CurrentPlayer();
+        remainScopeTimeGameZoomUI.value = player.remainZoomTime / player.zoomTime;
+        if (player.playerState == PlayerActionState.Wait)
         {
             remainScopeTimeGameZoomUI.gameObject.SetActive(false);
         }
@@ -176,6 +208,8 @@ public class InGameManager : MonoBehaviour
         if (state == InGameFlowState.FlyBullet)
         {
             mainPlayer.isPlayerControl = false;
+            rivalPlayer.isPlayerControl = false;
+            multiTurnBaseTopInfoContaier.PauseTimmer();
         }
         yield break;
     }
@@ -186,6 +220,11 @@ public class InGameManager : MonoBehaviour
     public void ReachedBullet(int addScore, GameObject bulletObject, int goldScore = 0)
     {
         gameFlowState = InGameFlowState.ReachedBullet;
+        if (IsMatch())
+        {
+            ReachedMatchBullet(addScore, bulletObject);
+            return;
+        }
         GamePlayMode mode = GameManager.Instance.gamePlayMode;
         if (addScore > 0 || goldScore > 0)
         {
@@ -223,6 +262,12 @@ public class InGameManager : MonoBehaviour
     IEnumerator NextShot()
     {
         yield return new WaitForSeconds(1.8f);
+        if (IsMatch())
+        {
+            CurrentPlayer().SetWaitPosition();
+            NextTurn();
+            yield break;
+        }
         if (IsGameEnd())
         {
             StartCoroutine(EndGame());
@@ -506,7 +551,7 @@ public class InGameManager : MonoBehaviour
     {
         stageController.isRemainTimeStop = isPause;
         stageController.AllStopMoveTarget(isPause);
-        mainPlayer.isPlayerControl = !isPause;
+        CurrentPlayer().isPlayerControl = !isPause;
     }
 
     /// <summary>
@@ -514,6 +559,12 @@ public class InGameManager : MonoBehaviour
     /// </summary>
     public void OnResultConfirm()
     {
+        if (IsMatch())
+        {
+            if (NetworkManager.Instance.isConnected)
+                NetworkManager.Instance.LeaveRoom();
+            NetworkManager.Instance.ResetBattleInfo();
+        }
         SceneManager.LoadScene("1_Lobby");
     }
 
@@ -553,5 +604,240 @@ public class InGameManager : MonoBehaviour
         packet.bulletIndex = Common.mainUserInfo.currentBulletIndex;
         packet.armIndex = Common.mainUserInfo.currentArmIndex;
         NetworkManager.Instance.SendPacket(packet);
+    }
+
+    bool IsMatch()
+    {
+        return GameManager.Instance.gamePlayMode >= GamePlayMode.Multi_1 && GameManager.Instance.gamePlayMode <= GamePlayMode.OfflineBattle;
+    }
+
+    /// <summary>
+    /// The player whose turn it is: in a match the rival on its turns, else the player.
+    /// </summary>
+    PlayerManager CurrentPlayer()
+    {
+        return IsMatch() && !NetworkManager.Instance.isMyTurn ? rivalPlayer : mainPlayer;
+    }
+
+    /// <summary>
+    /// Waits for the rival's scene (the AI and player 2 are there at once), then starts the first
+    /// turn.
+    /// </summary>
+    IEnumerator StartMatch()
+    {
+        gameFlowState = InGameFlowState.Network_Wait;
+        NetworkManager.Instance.SendLoadingCompelte();
+        while (!NetworkManager.Instance.isRivalLoadingComplete)
+        {
+            yield return null;
+        }
+
+        NetworkManager.Instance.isMatchStarted = true;
+        StartTurn();
+    }
+
+    /// <summary>
+    /// A turn: new wind, the set or the shoot-off shown, the timer from full (none offline), and
+    /// the view and the control to the player whose turn it is.
+    /// </summary>
+    void StartTurn()
+    {
+        NetworkManager network = NetworkManager.Instance;
+        gameFlowState = InGameFlowState.Network_TurnStart;
+        DrawWind();
+        multiTurnBaseTopInfoContaier.setLabel.text = multiTurnBaseTopInfoContaier.offlineBattleSetLabel.text = network.isDeathMatch ? StringDatabase.GetString("UI_ShootOff") : string.Format(StringDatabase.GetString("UI_MultiSet"), network.setTurn + 1);
+        multiTurnBaseTopInfoContaier.ResetTimmer(network.isMyTurn);
+        if (GameManager.Instance.gamePlayMode != GamePlayMode.OfflineBattle)
+        {
+            multiTurnBaseTopInfoContaier.StartTimmer();
+        }
+        exitButton.SetActive(!network.isConnected && !MultiAIManager.Instance.isMultiAIStart);
+        mainPlayer.playerCamera.enabled = network.isMyTurn;
+        rivalPlayer.playerCamera.enabled = !network.isMyTurn;
+
+        gameFlowState = InGameFlowState.Wait;
+        mainPlayer.isPlayerControl = network.isMyTurn;
+        rivalPlayer.isPlayerControl = !network.isMyTurn;
+    }
+
+    /// <summary>
+    /// The turn timer ran out: the turn passes without a shot (a miss in the shoot-off).
+    /// </summary>
+    public void OnTurnTimeOut()
+    {
+        if (gameFlowState != InGameFlowState.Wait)
+            return;
+
+        gameFlowState = InGameFlowState.Network_TurnTimeOut;
+        PlayerManager player = CurrentPlayer();
+        player.isPlayerControl = false;
+        player.SetWaitPosition();
+        RecordShot(-1, null);
+        NextTurn();
+    }
+
+    void ReachedMatchBullet(int addScore, GameObject bulletObject)
+    {
+        SoundManager.Instance.PlaySFX(addScore <= 0 ? "voice_missshot" : addScore < 10 ? "voice_" + addScore : "voice_high_" + Mathf.Min(addScore - 10, 5));
+        RecordShot(addScore, bulletObject == null ? null : bulletObject.GetComponent<BulletController>());
+        // The AI keeps pace with the player's last shot.
+        if (NetworkManager.Instance.isMyTurn)
+        {
+            MultiAIManager.Instance.mybeforScore = Mathf.Max(addScore, 0);
+        }
+        StartCoroutine(NextShot());
+    }
+
+    /// <summary>
+    /// Scores a shot (-1 a miss) to the player whose turn it is: its points to the set, or in the
+    /// shoot-off its distance from the 12-point centre.
+    /// </summary>
+    void RecordShot(int addScore, BulletController bullet)
+    {
+        NetworkManager network = NetworkManager.Instance;
+        bool isMine = network.isMyTurn;
+        int score = Mathf.Max(addScore, 0);
+        if (network.isDeathMatch)
+        {
+            Transform centre = stageController.transform.Find((isMine ? "NormalCircleTarget" : "NormalCircleTarget_Rival") + "/TargetCore/12");
+            float dist = addScore > 0 && bullet != null ? GetShootOffDistance(bullet.hittedPosition, centre.position) : float.MaxValue;
+            if (isMine)
+                network.mainPlayerDMDist = dist;
+            else
+                network.rivalPlayerDMDist = dist;
+            multiTurnBaseTopInfoContaier.SetShootOffValue(isMine, dist);
+        }
+        else if (isMine)
+        {
+            network.myScore += score;
+            multiTurnBaseTopInfoContaier.ResetScore(true, network.myScore);
+        }
+        else
+        {
+            network.rivalScore += score;
+            multiTurnBaseTopInfoContaier.ResetScore(false, network.rivalScore);
+        }
+    }
+
+    /// <summary>
+    /// The turn passes. After the set's rounds the set is decided and shown as trophies, then the
+    /// match; even sets go to the shoot-off, shot again while it is even.
+    /// </summary>
+    void NextTurn()
+    {
+        NetworkManager network = NetworkManager.Instance;
+        network.turnCount += 0.5f;
+        network.isMyTurn = !network.isMyTurn;
+        if (network.turnCount < (network.isDeathMatch ? 1 : Common.multiSetTurnCount))
+        {
+            StartTurn();
+            return;
+        }
+
+        network.turnCount = 0;
+        int winner;
+        if (network.isDeathMatch)
+        {
+            winner = GetShootOffWinner(network.mainPlayerDMDist, network.rivalPlayerDMDist);
+        }
+        else
+        {
+            int setWinner = GetSetWinner(network.myScore, network.rivalScore);
+            network.turnWinInfo[network.setTurn] = setWinner;
+            multiTurnBaseTopInfoContaier.playerInfos[0].SetWinTrophy(setWinner != 1);
+            multiTurnBaseTopInfoContaier.playerInfos[1].SetWinTrophy(setWinner != 0);
+            network.setTurn++;
+            network.ResetScore();
+            multiTurnBaseTopInfoContaier.ResetScore(true, 0);
+            multiTurnBaseTopInfoContaier.ResetScore(false, 0);
+            winner = GetMatchWinner(network.turnWinInfo);
+            network.isDeathMatch = winner == 2;
+        }
+
+        if (winner == 0 || winner == 1)
+        {
+            StartCoroutine(EndMatch(winner == 0));
+        }
+        else
+        {
+            StartTurn();
+        }
+    }
+
+    /// <summary>
+    /// The match is over: the winning player is paid the prize (nothing offline) and the result
+    /// plays; its close button leads back to the lobby.
+    /// </summary>
+    IEnumerator EndMatch(bool isMyWin)
+    {
+        gameFlowState = InGameFlowState.Network_End;
+        mainPlayer.isPlayerControl = false;
+        rivalPlayer.isPlayerControl = false;
+        multiTurnBaseTopInfoContaier.PauseTimmer();
+        NetworkManager.Instance.isMyWin = isMyWin;
+        if (isMyWin)
+        {
+            Common.mainUserInfo.SetUserGold(GameManager.Instance.multiWinPrice, "MultiWin");
+        }
+
+        hudGroup.SetActive(false);
+        multiTurnBaseTopInfoContaier.gameObject.SetActive(false);
+        multiResultController.gameObject.SetActive(true);
+        if (GameManager.Instance.gamePlayMode == GamePlayMode.OfflineBattle)
+            yield return StartCoroutine(multiResultController.ShowResultOfflineBattle(isMyWin, NetworkManager.Instance.turnWinInfo));
+        else
+            yield return StartCoroutine(multiResultController.ShowResult(isMyWin, NetworkManager.Instance.turnWinInfo));
+        multiResultController.CloseButton.SetActive(true);
+    }
+
+    /// <summary>
+    /// 0 when the player's set score is higher, 1 when the rival's, 2 for an even set (a trophy
+    /// each).
+    /// </summary>
+    public static int GetSetWinner(int myScore, int rivalScore)
+    {
+        return myScore > rivalScore ? 0 : myScore < rivalScore ? 1 : 2;
+    }
+
+    /// <summary>
+    /// From the sets so far (-1 not played): 0 or 1 once that player's sets won can no longer be
+    /// caught up, 2 when all are played and even (the shoot-off), else -1.
+    /// </summary>
+    public static int GetMatchWinner(int[] turnWinInfo)
+    {
+        int myWins = 0;
+        int rivalWins = 0;
+        int remainSets = 0;
+        foreach (int setWinner in turnWinInfo)
+        {
+            if (setWinner == 0)
+                myWins++;
+            else if (setWinner == 1)
+                rivalWins++;
+            else if (setWinner == -1)
+                remainSets++;
+        }
+
+        if (Mathf.Abs(myWins - rivalWins) > remainSets)
+            return myWins > rivalWins ? 0 : 1;
+        return remainSets == 0 ? 2 : -1;
+    }
+
+    /// <summary>
+    /// The shoot-off goes to the shot nearer the centre; -1 when both are as near (both missed).
+    /// </summary>
+    public static int GetShootOffWinner(float mainDist, float rivalDist)
+    {
+        return mainDist < rivalDist ? 0 : rivalDist < mainDist ? 1 : -1;
+    }
+
+    /// <summary>
+    /// A hit's distance in cm from the centre, across the target's face.
+    /// </summary>
+    public static float GetShootOffDistance(Vector3 hitPosition, Vector3 centre)
+    {
+        Vector3 offset = hitPosition - centre;
+        offset.z = 0f;
+        return offset.magnitude * 100f;
     }
 }

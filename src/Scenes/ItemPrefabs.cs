@@ -13,7 +13,7 @@ public static class ItemPrefabs
 
     public static void Register()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 5; i++)
         {
             Add(ResourcePath.RiflePath + "/Rifle_" + i, t =>
             {
@@ -21,8 +21,11 @@ public static class ItemPrefabs
                 Reload(t);
             });
             Add(ResourcePath.ScopePath + "/Scope_" + i, t => { });
-            Add(ResourcePath.ArmPath + "/Arm_" + i, Reload);
             Add(ResourcePath.BulletPath + "/Bullet_" + i, Bullet);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            Add(ResourcePath.ArmPath + "/Arm_" + i, Reload);
         }
         // Bullet holes stay on the board they mark.
         for (int i = 0; i < 5; i++)

@@ -3,8 +3,8 @@ using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// The map scenes the lobby loads for a stage or a match (InDoorStadiumMap, OutDoorStadiumMap,
-/// NightCityMap): the InGameManager with its HUD, top info and result, and the player rig. The
-/// stage itself comes from its prefab.
+/// NightCityMap): the InGameManager with its HUD, top info and result, the player rig and the
+/// rival's for a match. The stage itself comes from its prefab.
 /// </summary>
 public static class MapScenes
 {
@@ -19,10 +19,16 @@ public static class MapScenes
     static void Build()
     {
         InGameManager manager = Ui.Add<InGameManager>(null, "InGameManager");
-        manager.mainPlayer = Player();
+        FollowCamera bulletCamera = Ui.Add<FollowCamera>(null, "BulletFollowCamera", false);
+        bulletCamera.gameObject.AddComponent<Camera>();
+        bulletCamera.viewDist = new Vector3(0f, 0.2f, -1f);
+        manager.mainPlayer = Player("Player", Vector3.zero, bulletCamera);
+        // The rival stands before its own target, 6 to the right.
+        manager.rivalPlayer = Player("RivalPlayer", new Vector3(6f, 0f, 0f), bulletCamera);
         Transform root = Ui.Add<UIRoot>(null, "UI Root").transform;
         Hud(manager, root);
         TopInfo(manager, root);
+        MatchViews.Build(manager, root);
 
         manager.finishEffect = Ui.Sprite(root, "FinishEffect", false).gameObject;
         manager.resultPopup = Ui.Node(root, "ResultPopup", false);
@@ -37,12 +43,13 @@ public static class MapScenes
         manager.loadingTopPanel = Ui.Add<LoadingTopPanel>(root, "LoadingTopPanel", false).gameObject;
     }
 
-    // The player at the origin facing +z: its camera, the gun carried between the wait and equip
-    // poses, the muzzle on the aim line, and the bullet camera.
-    static PlayerManager Player()
+    // A player facing +z: its camera, the gun carried between the wait and equip poses, the muzzle
+    // on the aim line, and the bullet camera both players share.
+    static PlayerManager Player(string name, Vector3 position, FollowCamera bulletCamera)
     {
-        PlayerManager player = Ui.Add<PlayerManager>(null, "Player");
+        PlayerManager player = Ui.Add<PlayerManager>(null, name);
         Transform t = player.transform;
+        t.position = position;
         player.playerCamera = Ui.Add<Camera>(t, "PlayerCamera");
         player.playerCamera.gameObject.AddComponent<MotionBlur>();
         player.startPlayerCameraPosition = Pose(t, "StartCameraPosition", new Vector3(0f, 1f, -3f));
@@ -60,9 +67,7 @@ public static class MapScenes
         gun.armPoint = Pose(gun.transform, "ArmPoint", new Vector3(0f, -0.1f, -0.2f));
         player.equipGunController = gun;
 
-        player.bulletFollowCamera = Ui.Add<FollowCamera>(null, "BulletFollowCamera", false);
-        player.bulletFollowCamera.gameObject.AddComponent<Camera>();
-        player.bulletFollowCamera.viewDist = new Vector3(0f, 0.2f, -1f);
+        player.bulletFollowCamera = bulletCamera;
         return player;
     }
 

@@ -58,6 +58,41 @@ public static class StagePrefabs
                 stage.randomFixTargetResources[n] = coin.gameObject;
             }
         });
+        // The match stages: boards just behind the AI's aim depths (MultiAIManager: 14.99, 20.28,
+        // 29.99), the player's at x 0 and the rival's at x 6, as BulletController's forced path
+        // adds 6 on x.
+        float[] matchDists = { 15.03f, 20.32f, 30.03f };
+        for (int i = 0; i < 3; i++)
+        {
+            float dist = matchDists[i];
+            Add("Stage_Multi_" + (i + 1), t =>
+            {
+                StageControllerBase stage = t.gameObject.AddComponent<StageControllerBase>();
+                stage.stageTarget_Group = new TargetBoardBase[] { CircleTarget(t, "NormalCircleTarget", 0f, dist), CircleTarget(t, "NormalCircleTarget_Rival", 6f, dist) };
+            });
+        }
+    }
+
+    // A match target: rings of 3 cm and 4 cm steps round the AI's 10-point centre (1.425 high),
+    // the 12-point mark at its 12-point centre (2.4 high), and the TargetCore points the AI turns
+    // to, at its aim for 8, 9, 10 and 12.
+    static TargetBoardBase CircleTarget(Transform t, string name, float x, float dist)
+    {
+        Transform target = Ui.Node(t, name).transform;
+        target.localPosition = new Vector3(x, 0f, dist);
+        TargetBoardBase board = Board<HumanTargetBoard>(target, new Vector3(0f, 1.425f, 0f), points, 0.03f, 0.04f);
+        BoxCollider twelve = Ui.Add<BoxCollider>(board.transform, "12");
+        twelve.size = new Vector3(0.16f, 0.2f, 0.001f);
+        twelve.transform.localPosition = new Vector3(0f, 0.975f, -0.022f);
+        twelve.tag = "ScoreHitPoint";
+
+        Transform core = Ui.Node(target, "TargetCore").transform;
+        for (int step = 0; step < 3; step++)
+        {
+            Ui.Node(core, (10 - step).ToString()).transform.localPosition = new Vector3(0.03f * step, 1.425f + 0.05f * step, 0f);
+        }
+        Ui.Node(core, "12").transform.localPosition = new Vector3(0f, 2.4f, 0f);
+        return board;
     }
 
     static void Add(string name, Action<Transform> build)
