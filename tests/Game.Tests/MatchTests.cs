@@ -39,13 +39,26 @@ public class MatchTests
     [Fact]
     public void AMatchAgainstTheAIRivalInSetsAndAShootOffPaysTheWinner()
     {
-        MultiTab(1000);
+        // Mode 2 opens at level 3; mode 1 refuses the rich and needs its entry fee of 250.
+        MultiTab(0);
+        Play.Tap("1");
+        Assert.True(Play.Shows("label LimitedLabel: LV.3"));
+        Play.Tap("0");
+        Host.Wait(4);
+        Assert.True(Play.Shows("label ContextLabel: You need 250 gold to enter. Buy gold?"));
+        Play.Tap("CancelButton");
+        Common.mainUserInfo.gold = 20000;
+        Play.Tap("0");
+        Assert.True(Play.Shows("label ContextLabel: Players with 20,000 gold or more cannot enter this match."));
+        Play.Tap("ConfirmButton");
+        Assert.False(Play.Shows("ContextLabel") || Play.Shows("LeaveRoomButton"));
+
+        Common.mainUserInfo.gold = 1000;
         // A fixed draw, in which the AI does not match all three 10s of set 2.
         Random.InitState(1);
         Play.Tap("0");
-        Host.Wait(4);
         Assert.True(Play.Shows("button LeaveRoomButton"));
-        Host.Wait(20);
+        Host.Wait(22);
         Assert.Equal(750, (int)Common.mainUserInfo.gold);
         string rival = "label NameLabel: " + Net.rivalPlayerID + "\ntexture IconTexture\nsprite FlagSprite: " + CountryCodeDatabase.GetNationalFlagName(Net.rivalCountryCode);
         Assert.True(Play.Shows(rival), rival);
@@ -55,6 +68,7 @@ public class MatchTests
         Shoot("8");
         Assert.True(Play.Shows("label ScoreLabel: 8\n"));
         RivalTurn();
+        Assert.Equal(8, Net.rivalScore);
         Assert.True(Play.Shows("label ScoreLabel: 8\nsprite TurnBG: turn"));
         Host.Wait(29f);
         Assert.True(Play.Shows("label TimmerLabel: 1"));
@@ -95,5 +109,102 @@ public class MatchTests
         Assert.True(Play.Shows("label GoldLabel: 1,200"));
         Assert.True(Play.Shows("button OfflineBattleButton"));
         Assert.Empty(InGame.errors);
+    }
+
+    [Fact]
+    public void AnOfflineBattleTakesTurnsOnOneScreenAndNamesTheWinnerWithoutGold()
+    {
+        MultiTab(300);
+        Play.Tap("OfflineBattleButton");
+        Host.Wait(4);
+        Assert.True(Play.Shows("label NameLabel: PLAYER1\ntexture IconTexture\nlabel ScoreLabel: 0\nsprite TurnBG: turn"));
+        Assert.True(Play.Shows("label NameLabel: PLAYER2\ntexture IconTexture\nlabel ScoreLabel: 0\nlabel OfflineBattleSetLabel: SET 1"));
+        Assert.False(Play.Shows("TimmerLabel"));
+
+        // Player 1's 10s against player 2's 8s: two sets to none.
+        for (int i = 0; i < 6; i++)
+        {
+            Assert.True(Net.isMyTurn);
+            Shoot("10");
+            Assert.False(Net.isMyTurn);
+            Shoot("8");
+        }
+        Host.Wait(3);
+        Assert.True(Play.Shows("label P1NameLabel: PLAYER1\ntexture P1Icon\nsprite P1WinnerEffect: winner\nsprite P1Trophy_0: trophy\nsprite P1Trophy_1: trophy\nlabel P2NameLabel: PLAYER2\ntexture P2Icon\nsprite WinConfetti: confetti\nbutton CloseButton"));
+        Assert.False(Play.Shows("PrizeLabel"));
+        Play.Tap("CloseButton");
+        Host.Wait(2);
+        Assert.True(Play.Shows("label GoldLabel: 300"));
+        Assert.Empty(InGame.errors);
+    }
+
+    [Fact]
+    public void TheLeaveButtonAndTheBackKeyLeaveTheWaitRoom()
+    {
+        MultiTab(1000);
+        Play.Tap("0");
+        Host.Wait(4);
+        Play.Tap("LeaveRoomButton");
+        Left();
+        Play.Tap("0");
+        Host.Wait(1);
+        Host.Key(KeyCode.Escape);
+        Assert.False(Play.Shows("ContextLabel"));
+        Left();
+        Assert.Empty(InGame.errors);
+    }
+
+    // The wait room is closed and no rival takes over after the AI's wait.
+    static void Left()
+    {
+        Assert.False(Play.Shows("LeaveRoomButton"));
+        Host.Wait(16);
+        Assert.False(MultiAIManager.Instance.isMultiAIStart);
+        Assert.True(InGame.Manager == null);
+        Assert.True(Play.Shows("button OfflineBattleButton"));
+    }
+
+    [Fact]
+    public void SetMatchAndShootOffWinners()
+    {
+        Assert.Equal(0, InGameManager.GetSetWinner(24, 16));
+        Assert.Equal(1, InGameManager.GetSetWinner(16, 24));
+        Assert.Equal(2, InGameManager.GetSetWinner(24, 24));
+
+        // Sets: 0 the player's, 1 the rival's, 2 even, -1 not played.
+        Assert.Equal(-1, InGameManager.GetMatchWinner(new[] { 1, -1, -1 }));
+        Assert.Equal(1, InGameManager.GetMatchWinner(new[] { 1, 1, -1 }));
+        Assert.Equal(-1, InGameManager.GetMatchWinner(new[] { 0, 2, -1 }));
+        Assert.Equal(0, InGameManager.GetMatchWinner(new[] { 0, 2, 2 }));
+        Assert.Equal(1, InGameManager.GetMatchWinner(new[] { 1, 0, 1 }));
+        Assert.Equal(2, InGameManager.GetMatchWinner(new[] { 0, 1, 2 }));
+        Assert.Equal(2, InGameManager.GetMatchWinner(new[] { 2, 2, 2 }));
+
+        Assert.Equal(0, InGameManager.GetShootOffWinner(0.5f, 3f));
+        Assert.Equal(1, InGameManager.GetShootOffWinner(float.MaxValue, 3f));
+        Assert.Equal(-1, InGameManager.GetShootOffWinner(float.MaxValue, float.MaxValue));
+        Assert.Equal(5f, InGameManager.GetShootOffDistance(new Vector3(6.03f, 2.44f, 14.99f), new Vector3(6f, 2.4f, 15.03f)), 3);
+    }
+
+    [Fact]
+    public void EntryFeeAndPrizeByModeAndGlove()
+    {
+        Play.NewPlayer();
+        GameDataBase.GetInstance().LoadData();
+        Common.mainUserInfo = new UserInfo();
+        // Per mode: half the prize less the glove's lose bonus; the prize less its rental fee plus
+        // the glove's win bonus. Glove 0 has no bonus, glove 2 20% and 10%.
+        int[][] fees = { new[] { 250, 1000, 4000, 15000, 50000 }, null, new[] { 200, 800, 3200, 12000, 40000 } };
+        int[][] prizes = { new[] { 450, 1800, 6800, 25500, 80000 }, null, new[] { 500, 2000, 7600, 28500, 90000 } };
+        foreach (int arm in new[] { 0, 2 })
+        {
+            Common.mainUserInfo.currentArmIndex = arm;
+            for (int mode = 0; mode < 5; mode++)
+            {
+                Assert.Equal(fees[arm][mode], GameManager.Instance.GetMultiPlayBettingPrice(mode));
+                GameManager.Instance.MultiWinPrice(mode);
+                Assert.Equal(prizes[arm][mode], GameManager.Instance.multiWinPrice);
+            }
+        }
     }
 }
