@@ -96,6 +96,7 @@ public class InGameManager : MonoBehaviour
             rivalPlayer.Initilaize();
             rivalPlayer.ResetPlayer(stageData.limitBullet);
             Common.mainUserInfo.SetUserGold(-GameManager.Instance.multiStartNeedPrice, "MultiStart");
+            exitButton.SetActive(!NetworkManager.Instance.isConnected && !MultiAIManager.Instance.isMultiAIStart);
         }
 
         DrawWind();
