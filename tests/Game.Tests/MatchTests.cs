@@ -194,16 +194,17 @@ public class MatchTests
         Common.mainUserInfo = new UserInfo();
         // Per mode: half the prize less the glove's lose bonus; the prize less its rental fee plus
         // the glove's win bonus. Glove 0 has no bonus, glove 2 20% and 10%.
-        int[][] fees = { new[] { 250, 1000, 4000, 15000, 50000 }, null, new[] { 200, 800, 3200, 12000, 40000 } };
-        int[][] prizes = { new[] { 450, 1800, 6800, 25500, 80000 }, null, new[] { 500, 2000, 7600, 28500, 90000 } };
-        foreach (int arm in new[] { 0, 2 })
+        int[] gloves = { 0, 2 };
+        int[][] fees = { new[] { 250, 1000, 4000, 15000, 50000 }, new[] { 200, 800, 3200, 12000, 40000 } };
+        int[][] prizes = { new[] { 450, 1800, 6800, 25500, 80000 }, new[] { 500, 2000, 7600, 28500, 90000 } };
+        for (int glove = 0; glove < 2; glove++)
         {
-            Common.mainUserInfo.currentArmIndex = arm;
+            Common.mainUserInfo.currentArmIndex = gloves[glove];
             for (int mode = 0; mode < 5; mode++)
             {
-                Assert.Equal(fees[arm][mode], GameManager.Instance.GetMultiPlayBettingPrice(mode));
+                Assert.Equal(fees[glove][mode], GameManager.Instance.GetMultiPlayBettingPrice(mode));
                 GameManager.Instance.MultiWinPrice(mode);
-                Assert.Equal(prizes[arm][mode], GameManager.Instance.multiWinPrice);
+                Assert.Equal(prizes[glove][mode], GameManager.Instance.multiWinPrice);
             }
         }
     }
