@@ -1,6 +1,5 @@
 // Stand-in for Unity's built-in components and assets: camera, renderer, material, textures, colliders, physics ray casts, animation (Unity engine, not rebuilt).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,66 +11,25 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors;
-        readonly Dictionary<string, Texture> textures;
-
         public int renderQueue = -1;
 
-        public Material()
-        {
-            colors = new Dictionary<string, Color>();
-            textures = new Dictionary<string, Texture>();
-        }
-
-        public Material(Material source)
-        {
-            objName = source.objName;
-            renderQueue = source.renderQueue;
-            colors = new Dictionary<string, Color>(source.colors);
-            textures = new Dictionary<string, Texture>(source.textures);
-        }
-
-        internal override Object CloneAsset() { return new Material(this); }
-
-        public void SetColor(string name, Color value) { colors[name] = value; }
-        public void SetTexture(string name, Texture value) { textures[name] = value; }
+        public void SetColor(string name, Color value) { }
+        public void SetTexture(string name, Texture value) { }
     }
 
-    // As in Unity, reading material(s) gives this renderer its own copies of the shared materials.
+    // The views give no renderer materials; reading material makes one.
     public class Renderer : Component
     {
-        Material[] mats = new Material[0];
-        bool own;
-
-        public bool enabled = true;
-
-        public Material[] materials
-        {
-            get
-            {
-                if (!own)
-                {
-                    mats = Array.ConvertAll(mats, m => m is null ? null : new Material(m) { name = m.name + " (Instance)" });
-                    own = true;
-                }
-                return mats;
-            }
-            set
-            {
-                mats = value;
-                own = false;
-            }
-        }
+        public Material[] materials { get; private set; } = new Material[0];
 
         public Material material
         {
             get
             {
-                if (mats.Length == 0)
-                    materials = new[] { new Material { name = go.name } };
+                if (materials.Length == 0)
+                    materials = new[] { new Material() };
                 return materials[0];
             }
-            set { materials = new[] { value }; }
         }
     }
 
@@ -81,34 +39,18 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public sealed class Texture2D : Texture
     {
-        internal byte[] data;
+        public Texture2D(int width, int height) { }
 
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        // Takes PNG or JPEG data; the size is read from a PNG header.
+        // Takes PNG or JPEG data.
         public bool LoadImage(byte[] data)
         {
             bool png = data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G';
             bool jpg = data != null && data.Length >= 3 && data[0] == 0xFF && data[1] == 0xD8 && data[2] == 0xFF;
-            if (!png && !jpg)
-                return false;
-            this.data = data;
-            if (png)
-            {
-                width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
-                height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-            }
-            return true;
+            return png || jpg;
         }
     }
 
@@ -129,26 +71,19 @@ namespace UnityEngine
         public Vector3 velocity;
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
-        public bool enabled = true;
-
-        internal virtual bool Cast(Vector3 origin, Vector3 dir, out float distance)
-        {
-            distance = 0f;
-            return false;
-        }
+        internal abstract bool Cast(Vector3 origin, Vector3 dir, out float distance);
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         // Slab test in the collider's local space; the ray parameter stays the world distance.
         internal override bool Cast(Vector3 origin, Vector3 dir, out float distance)
         {
-            Vector3 o = transform.InverseTransformPoint(origin) - center, d = transform.InverseTransformVector(dir);
+            Vector3 o = transform.InverseTransformPoint(origin), d = transform.InverseTransformVector(dir);
             float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z }, hh = { size.x / 2f, size.y / 2f, size.z / 2f };
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             distance = 0f;
@@ -172,23 +107,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        internal override bool Cast(Vector3 origin, Vector3 dir, out float distance)
-        {
-            Vector3 s = transform.lossyScale;
-            float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-            Vector3 m = origin - transform.TransformPoint(center);
-            float b = Vector3.Dot(m, dir), c = m.sqrMagnitude - r * r;
-            float disc = b * b - c;
-            distance = -b - (float)Math.Sqrt(Math.Max(disc, 0f));
-            return c > 0f && disc >= 0f && distance >= 0f;
-        }
-    }
-
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
@@ -199,7 +117,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // Nearest hit among the enabled colliders of active objects (the Ignore Raycast layer is skipped).
+        // Nearest hit among the colliders of active objects (the Ignore Raycast layer is skipped).
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
@@ -213,7 +131,7 @@ namespace UnityEngine
                     continue;
                 foreach (Component c in go.components)
                 {
-                    if (c is Collider col && col.enabled && col.Cast(origin, dir, out float d) && d <= maxDistance && (!found || d < hitInfo.distance))
+                    if (c is Collider col && col.Cast(origin, dir, out float d) && d <= maxDistance && (!found || d < hitInfo.distance))
                     {
                         found = true;
                         hitInfo = new RaycastHit { point = origin + dir * d, distance = d, collider = col };
@@ -249,7 +167,7 @@ namespace UnityEngine
     }
 
     // Legacy animation: clips with their length, and the state the scripts set (no pose is computed).
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         internal List<AnimationState> states = new List<AnimationState>();
 
@@ -290,8 +208,6 @@ namespace UnityEngine
         public void Sample()
         {
         }
-
-        public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
     }
 
     public struct AnimatorStateInfo
@@ -303,16 +219,15 @@ namespace UnityEngine
         public bool IsName(string name) { return state == name; }
     }
 
-    // Records the state played and the triggers set; no controller graph is run.
+    // Records the state played; no controller graph is run.
     public class Animator : Behaviour
     {
         internal string state = "";
-        internal List<string> triggers = new List<string>();
 
         public float speed = 1f;
 
         public void Play(string stateName) { state = stateName; }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
     }
 }

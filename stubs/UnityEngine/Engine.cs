@@ -9,37 +9,22 @@ namespace UnityEngine
 {
     internal static class Engine
     {
-        internal class Pending
-        {
-            internal MonoBehaviour target;
-            internal string method;
-            internal double at;
-
-            internal Pending(MonoBehaviour target, string method, double at)
-            {
-                this.target = target;
-                this.method = method;
-                this.at = at;
-            }
-        }
-
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Pending> invokes = new List<Pending>();
+        internal static readonly List<(MonoBehaviour target, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int building;
         internal static int prefabDepth;
-        internal static bool inFrame;
         internal static bool inFixed;
         static string pendingScene;
 
-        // Stand-ins that keep state for the whole process clear it here: a new run starts afresh.
+        // Stand-ins with process-wide state clear it here.
         internal static event Action resetting;
 
         internal static void Reset()
@@ -59,7 +44,7 @@ namespace UnityEngine
             destroys.Clear();
             assets.Clear();
             building = prefabDepth = 0;
-            inFrame = inFixed = false;
+            inFixed = false;
             pendingScene = null;
             Time.Reset();
             Input.Reset();
@@ -72,11 +57,8 @@ namespace UnityEngine
 
         static MethodInfo Method(Type type, string name)
         {
-            if (methods.TryGetValue((type, name), out MethodInfo m))
-                return m;
-            for (Type t = type; m == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                m = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            methods[(type, name)] = m;
+            if (!methods.TryGetValue((type, name), out MethodInfo m))
+                methods[(type, name)] = m = MessageMethod(type, name, null, false, out bool unused);
             return m;
         }
 
@@ -122,11 +104,16 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake");
             }
-            if (!Object.Dead(mb) && mb.enabled && !mb.onEnabled && mb.go.activeInHierarchy)
-            {
-                mb.onEnabled = true;
-                Call(mb, "OnEnable");
-            }
+            if (!Object.Dead(mb) && mb.enabled && mb.go.activeInHierarchy)
+                SetOnEnabled(mb, true);
+        }
+
+        static void SetOnEnabled(MonoBehaviour mb, bool on)
+        {
+            if (mb.onEnabled == on)
+                return;
+            mb.onEnabled = on;
+            Call(mb, on ? "OnEnable" : "OnDisable");
         }
 
         internal static void Activate(GameObject go)
@@ -144,13 +131,10 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                if (!(c is MonoBehaviour mb))
-                    continue;
-                StopCoroutines(mb);
-                if (mb.onEnabled)
+                if (c is MonoBehaviour mb)
                 {
-                    mb.onEnabled = false;
-                    Call(mb, "OnDisable");
+                    StopCoroutines(mb);
+                    SetOnEnabled(mb, false);
                 }
             }
             foreach (Transform child in go.tr.children.ToArray())
@@ -167,18 +151,8 @@ namespace UnityEngine
 
         internal static void EnabledChanged(MonoBehaviour mb)
         {
-            if (!mb.awoken || !mb.go.activeInHierarchy)
-                return;
-            if (mb.enabled && !mb.onEnabled)
-            {
-                mb.onEnabled = true;
-                Call(mb, "OnEnable");
-            }
-            else if (!mb.enabled && mb.onEnabled)
-            {
-                mb.onEnabled = false;
-                Call(mb, "OnDisable");
-            }
+            if (mb.awoken && mb.go.activeInHierarchy)
+                SetOnEnabled(mb, mb.enabled);
         }
 
         static void Each(string name)
@@ -255,8 +229,6 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
-            if (routine is null)
-                throw new NullReferenceException("routine is null");
             if (Object.Dead(mb) || !mb.go.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (mb is null ? "" : mb.go.name) + "' is inactive!");
@@ -301,7 +273,7 @@ namespace UnityEngine
                 co.resumeAt = Time.t + w.seconds;
             if (cur is WaitForEndOfFrame)
                 co.endOfFrame = true;
-            else if (cur is IEnumerator e && !(cur is CustomYieldInstruction))
+            else if (cur is IEnumerator e)
                 co.wait = StartCoroutine(co.owner, e);
             else
                 co.wait = cur;
@@ -326,9 +298,6 @@ namespace UnityEngine
         // A click from the host is handled like NGUI's UICamera does: in the frame, before Update.
         internal static void Frame(Action click = null)
         {
-            if (inFrame)
-                throw new InvalidOperationException("Host.Frame called during a frame");
-            inFrame = true;
             try
             {
                 Time.Advance(FrameTime);
@@ -347,14 +316,14 @@ namespace UnityEngine
                 foreach (Coroutine co in coroutines.ToArray())
                     if (!co.done && !co.endOfFrame && Ready(co))
                         Step(co);
-                foreach (Pending p in invokes.ToArray())
+                foreach (var p in invokes.ToArray())
                 {
                     if (p.at > Time.t + 1e-6)
                         continue;
                     invokes.Remove(p);
                     if (Object.Dead(p.target))
                         continue;
-                    MethodInfo m = MessageMethod(p.target.GetType(), p.method, null, false, out bool unused);
+                    MethodInfo m = Method(p.target.GetType(), p.method);
                     if (m == null)
                         Debug.LogError("Trying to Invoke method: " + p.target.GetType().Name + "." + p.method + " couldn't be called.");
                     else
@@ -377,19 +346,18 @@ namespace UnityEngine
                     if (!co.done && co.endOfFrame)
                         Step(co);
                 coroutines.RemoveAll(c => c.done);
-                foreach (KeyValuePair<Object, double> d in destroys.ToArray())
+                foreach (var d in destroys.ToArray())
                 {
-                    if (d.Value > Time.t + 1e-6)
+                    if (d.at > Time.t + 1e-6)
                         continue;
                     destroys.Remove(d);
-                    DestroyNow(d.Key);
+                    DestroyNow(d.obj);
                 }
                 SwitchPending();
             }
             finally
             {
                 inFixed = false;
-                inFrame = false;
                 Input.EndFrame();
             }
         }
@@ -399,7 +367,7 @@ namespace UnityEngine
         internal static void QueueDestroy(Object obj, float delay)
         {
             if (!Object.Dead(obj))
-                destroys.Add(new KeyValuePair<Object, double>(obj, Time.t + delay));
+                destroys.Add((obj, Time.t + delay));
         }
 
         static void DestroyNow(Object o)
@@ -420,17 +388,7 @@ namespace UnityEngine
             else if (o is Component c)
             {
                 if (c is MonoBehaviour mb)
-                {
-                    StopCoroutines(mb);
-                    if (mb.onEnabled)
-                    {
-                        mb.onEnabled = false;
-                        Call(mb, "OnDisable");
-                    }
-                    if (mb.awoken)
-                        Call(mb, "OnDestroy");
-                    behaviours.Remove(mb);
-                }
+                    DestroyBehaviour(mb);
                 c.go.components.Remove(c);
                 c.destroyed = true;
             }
@@ -441,15 +399,8 @@ namespace UnityEngine
         static void Kill(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
-            {
                 if (c is MonoBehaviour mb)
-                {
-                    StopCoroutines(mb);
-                    if (mb.awoken)
-                        Call(mb, "OnDestroy");
-                    behaviours.Remove(mb);
-                }
-            }
+                    DestroyBehaviour(mb);
             foreach (Transform child in go.tr.children.ToArray())
                 Kill(child.go);
             foreach (Component c in go.components)
@@ -459,10 +410,18 @@ namespace UnityEngine
             invokes.RemoveAll(p => p.target.destroyed);
         }
 
+        static void DestroyBehaviour(MonoBehaviour mb)
+        {
+            StopCoroutines(mb);
+            SetOnEnabled(mb, false);
+            if (mb.awoken)
+                Call(mb, "OnDestroy");
+            behaviours.Remove(mb);
+        }
+
         // ---- scenes ----
 
-        // As in Unity, LoadScene switches at the end of the frame (or at the start of the next
-        // one when called between frames).
+        // The switch comes at the frame's end (at the next frame's start when called between frames).
         internal static bool LoadScene(string name, bool async)
         {
             if (!scenes.ContainsKey(name))
@@ -509,13 +468,17 @@ namespace UnityEngine
                 return done;
             if (!prefabs.TryGetValue(path, out Func<GameObject> build))
                 return null;
+            return assets[path] = BuildAsset(build);
+        }
+
+        // A prefab asset: its objects are in no scene and wake no script.
+        internal static GameObject BuildAsset(Func<GameObject> build)
+        {
             prefabDepth++;
             building++;
             try
             {
-                GameObject go = build();
-                assets[path] = go;
-                return go;
+                return build();
             }
             finally
             {
@@ -560,15 +523,7 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original, Transform parent, bool hasPose, Vector3 position, Quaternion rotation)
         {
-            if (Object.Dead(original))
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.go;
-            if (source is null)
-            {
-                Object copy = original.CloneAsset();
-                copy.objName = original.objName + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).go;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(source, map);
             foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
@@ -635,9 +590,8 @@ namespace UnityEngine
 
         static readonly object Fresh = new object();
 
-        // References into the copied tree point at the copy; arrays, lists and the game's
-        // [Serializable] classes are copied as Unity's serializer does; other collections (not
-        // serialized by Unity) stay as the copy's constructor made them; anything else is shared.
+        // References into the copied tree point at the copy; arrays, lists and the game's [Serializable]
+        // classes are copied; other collections stay as the constructor made them; the rest is shared.
         static object Remap(object v, Dictionary<object, object> map)
         {
             if (v is null || v is string || v is Delegate)
@@ -692,12 +646,9 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 
     public sealed class WaitForSeconds : YieldInstruction

@@ -29,8 +29,8 @@ namespace UnityEngine
                 Engine.Frame();
         }
 
-        // Clicks the active object with that name or path: of several, the last one that takes a
-        // click (or the nth from 1 in hierarchy order, for the items of a list).
+        // Clicks the active object with that name or path: of several, the last that takes a click,
+        // or the nth (from 1, in hierarchy order).
         public static bool Tap(string nameOrPath, int nth = 0)
         {
             List<GameObject> found = new List<GameObject>();
@@ -49,10 +49,8 @@ namespace UnityEngine
 
         public static void Key(KeyCode key)
         {
-            Input.keys.Add(key);
             Input.keysDown.Add(key);
             Engine.Frame();
-            Input.keys.Remove(key);
             Input.keysUp.Add(key);
             Engine.Frame();
         }
@@ -130,7 +128,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32
     }
@@ -139,7 +136,6 @@ namespace UnityEngine
     {
         internal static Vector3 mouse;
         internal static bool held, down, up;
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
@@ -148,7 +144,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
@@ -163,7 +158,6 @@ namespace UnityEngine
         {
             EndFrame();
             held = false;
-            keys.Clear();
             mouse = Vector3.zero;
         }
     }
@@ -200,16 +194,14 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        // The languages the game has text in.
+        Chinese, English, French, German, Indonesian, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Thai,
+        Turkish, Vietnamese, ChineseSimplified, ChineseTraditional
     }
 
     public static class Application

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         internal static bool Dead(Object o) { return o is null || o.destroyed; }
 
-        internal virtual Object CloneAsset() { return (Object)MemberwiseClone(); }
-
         public static implicit operator bool(Object o) { return !Dead(o); }
 
         public static bool operator ==(Object a, Object b)
@@ -33,7 +31,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other is Object o && this == o); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }
@@ -64,7 +61,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, null, true, position, rotation); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Instantiate(original, parent, true, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
@@ -77,7 +73,6 @@ namespace UnityEngine
         internal bool selfActive = true;
         internal bool isAsset;
         internal bool keep;
-        string tagName = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -95,12 +90,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return tr; } }
         public int layer { get; set; }
-
-        public string tag
-        {
-            get { return tagName; }
-            set { tagName = value; }
-        }
+        public string tag { get; set; } = "Untagged";
 
         public bool activeSelf { get { return selfActive; } }
 
@@ -121,8 +111,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (destroyed)
-                throw new InvalidOperationException("AddComponent on a destroyed GameObject " + objName);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.go = this;
             components.Add(c);
@@ -267,16 +255,6 @@ namespace UnityEngine
                 routine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines)
-                if (c.owner == this && c.routine == routine)
-                    c.done = true;
-        }
-
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-        public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time)); }
-
+        public void Invoke(string methodName, float time) { Engine.invokes.Add((this, methodName, Time.time + time)); }
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
@@ -95,17 +94,7 @@ namespace UnityEngine
             if (t == null || t == typeof(Object))
                 t = path.StartsWith("Prefabs/") ? typeof(GameObject) : path.StartsWith("Sound") ? typeof(AudioClip) : typeof(Texture2D);
             if (t == typeof(GameObject))
-            {
-                Engine.prefabDepth++;
-                try
-                {
-                    return Keep(path, new GameObject(Path.GetFileName(path)));
-                }
-                finally
-                {
-                    Engine.prefabDepth--;
-                }
-            }
+                return Keep(path, Engine.BuildAsset(() => new GameObject(Path.GetFileName(path))));
             if (t == typeof(Texture) || t == typeof(Texture2D))
                 return Keep(path, new Texture2D(0, 0));
             if (t == typeof(AudioClip))
@@ -163,14 +152,7 @@ namespace UnityEngine
             }
         }
 
-        byte[] Result
-        {
-            get
-            {
-                task.Wait();
-                return task.Result;
-            }
-        }
+        byte[] Result { get { return task.Result; } }
 
         public bool isDone { get { return Result != null; } }
         public override bool keepWaiting { get { return !isDone; } }
@@ -268,8 +250,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager

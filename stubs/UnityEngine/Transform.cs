@@ -42,12 +42,6 @@ namespace UnityEngine
             set { lr = Quaternion.Normalize(par is null ? value : Quaternion.Inverse(par.rotation) * value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale { get { return par is null ? ls : Vector3.Scale(par.lossyScale, ls); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -64,15 +58,10 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, par))
                 return;
-            for (Transform t = p; !(t is null); t = t.par)
-                if (ReferenceEquals(t, this))
-                    return;
             Vector3 wp = position, ws = lossyScale;
             Quaternion wr = rotation;
             bool was = go.activeInHierarchy;
@@ -130,7 +119,6 @@ namespace UnityEngine
 
         // Rotation about an axis in local space (Space.Self, Unity's default).
         public void Rotate(Vector3 axis, float angle) { localRotation = lr * Quaternion.AngleAxis(angle, axis); }
-        public void Rotate(Vector3 eulers) { localRotation = lr * Quaternion.Euler(eulers); }
 
         public Transform Find(string n)
         {
