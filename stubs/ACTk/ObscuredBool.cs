@@ -4,38 +4,18 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredBool : IEquatable<ObscuredBool>
+    public struct ObscuredBool
     {
         private bool value;
 
-        private ObscuredBool(bool value)
-        {
-            this.value = value;
-        }
-
         public static implicit operator ObscuredBool(bool value)
         {
-            return new ObscuredBool(value);
+            return new ObscuredBool { value = value };
         }
 
         public static implicit operator bool(ObscuredBool value)
         {
             return value.value;
-        }
-
-        public bool Equals(ObscuredBool other)
-        {
-            return value == other.value;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredBool && Equals((ObscuredBool)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()

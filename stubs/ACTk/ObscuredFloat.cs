@@ -4,18 +4,13 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>, IFormattable
+    public struct ObscuredFloat
     {
         private float value;
 
-        private ObscuredFloat(float value)
-        {
-            this.value = value;
-        }
-
         public static implicit operator ObscuredFloat(float value)
         {
-            return new ObscuredFloat(value);
+            return new ObscuredFloat { value = value };
         }
 
         public static implicit operator float(ObscuredFloat value)
@@ -23,34 +18,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.value;
         }
 
-        public bool Equals(ObscuredFloat other)
-        {
-            return value.Equals(other.value);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredFloat && Equals((ObscuredFloat)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
-        }
-
         public override string ToString()
         {
             return value.ToString();
-        }
-
-        public string ToString(string format)
-        {
-            return value.ToString(format);
-        }
-
-        public string ToString(string format, IFormatProvider provider)
-        {
-            return value.ToString(format, provider);
         }
     }
 }

@@ -4,48 +4,18 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>, IFormattable
+    public struct ObscuredInt
     {
         private int value;
 
-        private ObscuredInt(int value)
-        {
-            this.value = value;
-        }
-
         public static implicit operator ObscuredInt(int value)
         {
-            return new ObscuredInt(value);
+            return new ObscuredInt { value = value };
         }
 
         public static implicit operator int(ObscuredInt value)
         {
             return value.value;
-        }
-
-        public static ObscuredInt operator ++(ObscuredInt input)
-        {
-            return new ObscuredInt(input.value + 1);
-        }
-
-        public static ObscuredInt operator --(ObscuredInt input)
-        {
-            return new ObscuredInt(input.value - 1);
-        }
-
-        public bool Equals(ObscuredInt other)
-        {
-            return value == other.value;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt && Equals((ObscuredInt)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()
@@ -56,11 +26,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public string ToString(string format)
         {
             return value.ToString(format);
-        }
-
-        public string ToString(string format, IFormatProvider provider)
-        {
-            return value.ToString(format, provider);
         }
     }
 }

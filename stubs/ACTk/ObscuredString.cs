@@ -4,18 +4,13 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public sealed class ObscuredString : IEquatable<ObscuredString>
+    public sealed class ObscuredString
     {
         private string value;
 
-        private ObscuredString(string value)
-        {
-            this.value = value;
-        }
-
         public static implicit operator ObscuredString(string value)
         {
-            return value == null ? null : new ObscuredString(value);
+            return value == null ? null : new ObscuredString { value = value };
         }
 
         public static implicit operator string(ObscuredString value)
@@ -25,31 +20,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static bool operator ==(ObscuredString a, ObscuredString b)
         {
-            if (ReferenceEquals(a, b))
-                return true;
-            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
-                return false;
-            return a.value == b.value;
+            return (string)a == (string)b;
         }
 
         public static bool operator !=(ObscuredString a, ObscuredString b)
         {
             return !(a == b);
-        }
-
-        public bool Equals(ObscuredString other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return Equals(obj as ObscuredString);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()

@@ -3,17 +3,15 @@ using UnityEngine;
 
 public static class EncryptedPlayerPrefs
 {
-    /// <summary>
-    /// The keys the original encrypts with; kept as given, nothing is encrypted.
-    /// </summary>
+    // The keys the original encrypts with; nothing is encrypted.
     public static string[] keys;
 
-    public static int GetInt(string key, int defaultValue = 0)
+    public static int GetInt(string key, int defaultValue)
     {
         return PlayerPrefs.GetInt(key, defaultValue);
     }
 
-    public static float GetFloat(string key, float defaultValue = 0)
+    public static float GetFloat(string key, float defaultValue)
     {
         return PlayerPrefs.GetFloat(key, defaultValue);
     }

@@ -8,17 +8,16 @@ namespace EasyMobile
     public static class GameServices
     {
         static LocalPlayer localUser;
-        static readonly SavedGameClient savedGames = new SavedGameClient();
-        static readonly RealTimeClient realTime = new RealTimeClient();
 
-        /// <summary>
-        /// Signs in the player of this machine, named by the system account.
-        /// </summary>
+        public static readonly ISavedGameClient SavedGames = new SavedGameClient();
+        public static readonly IRealTimeMultiplayerClient RealTime = new RealTimeClient();
+
+        // Signs in the player of this machine, named by the system account.
         public static void Init()
         {
             if (localUser != null)
                 return;
-            localUser = new LocalPlayer(Environment.UserName);
+            localUser = new LocalPlayer { userName = Environment.UserName };
             Debug.Log("GameServices: signed in as " + localUser.userName);
         }
 
@@ -34,47 +33,26 @@ namespace EasyMobile
             localUser = null;
         }
 
-        /// <summary>
-        /// Null while nobody is signed in.
-        /// </summary>
         public static ILocalUser LocalUser
         {
             get { return localUser; }
         }
 
-        public static ISavedGameClient SavedGames
-        {
-            get { return savedGames; }
-        }
-
-        public static IRealTimeMultiplayerClient RealTime
-        {
-            get { return realTime; }
-        }
-
-        /// <summary>
-        /// The game reports no score and unlocks no achievement, so the screens list nothing.
-        /// </summary>
+        // The game reports no score and unlocks no achievement.
         public static void ShowLeaderboardUI()
         {
-            Debug.Log(IsInitialized() ? "Leaderboards: no score reported" : "Leaderboards: not signed in");
+            Debug.Log("Leaderboards: no score reported");
         }
 
         public static void ShowAchievementsUI()
         {
-            Debug.Log(IsInitialized() ? "Achievements: none unlocked" : "Achievements: not signed in");
+            Debug.Log("Achievements: none unlocked");
         }
 
         class LocalPlayer : ILocalUser
         {
-            public LocalPlayer(string name)
-            {
-                userName = name;
-                id = name;
-            }
-
-            public string userName { get; private set; }
-            public string id { get; private set; }
+            public string userName { get; set; }
+            public string id { get { return userName; } }
             public Texture2D image { get { return null; } }
         }
     }

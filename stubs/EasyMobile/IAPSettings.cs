@@ -3,15 +3,15 @@ using System.Collections.Generic;
 
 namespace EasyMobile
 {
+    // Named by its store id.
     public class IAPProduct
     {
-        public string Name { get; private set; }
-        public string Id { get; private set; }
-        public IAPProductType Type { get; private set; }
+        public string Id { get; }
+        public IAPProductType Type { get; }
+        public string Name { get { return Id; } }
 
-        public IAPProduct(string name, string id, IAPProductType type)
+        public IAPProduct(string id, IAPProductType type)
         {
-            Name = name;
             Id = id;
             Type = type;
         }
@@ -21,27 +21,24 @@ namespace EasyMobile
     {
         IAPProduct[] products;
 
-        /// <summary>
-        /// The game's in-app items as its data lists them, named by their store id: the cash
-        /// charges (ShopData of type _Dia) are consumable, the packages non-consumable. Built once
-        /// the data is loaded.
-        /// </summary>
+        // The game's in-app items as its data lists them: the cash charges (ShopData of type _Dia)
+        // are consumable, the packages non-consumable.
         public IAPProduct[] Products
         {
             get
             {
-                if (products == null || products.Length == 0)
+                if (products == null)
                 {
                     List<IAPProduct> list = new List<IAPProduct>();
                     foreach (ShopData shopData in GameDataBase.GetInstance().shopDatase.Values)
                     {
                         if (shopData.type == ShopData.ChargeType._Dia && !string.IsNullOrEmpty(shopData.itemId))
-                            list.Add(new IAPProduct(shopData.itemId, shopData.itemId, IAPProductType.Consumable));
+                            list.Add(new IAPProduct(shopData.itemId, IAPProductType.Consumable));
                     }
                     foreach (PackageData packageData in GameDataBase.GetInstance().packageDatase.Values)
                     {
                         if (!string.IsNullOrEmpty(packageData.itemId))
-                            list.Add(new IAPProduct(packageData.itemId, packageData.itemId, IAPProductType.NonConsumable));
+                            list.Add(new IAPProduct(packageData.itemId, IAPProductType.NonConsumable));
                     }
                     products = list.ToArray();
                 }
@@ -52,11 +49,6 @@ namespace EasyMobile
 
     public static class EM_Settings
     {
-        static readonly IAPSettings inAppPurchasing = new IAPSettings();
-
-        public static IAPSettings InAppPurchasing
-        {
-            get { return inAppPurchasing; }
-        }
+        public static readonly IAPSettings InAppPurchasing = new IAPSettings();
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for EasyMobile's InAppPurchasing (customised events; a store that answers unpaid).
 using System;
-using System.Collections.Generic;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -8,10 +8,8 @@ namespace EasyMobile
 {
     public static class InAppPurchasing
     {
-        /// <summary>
-        /// Only a test's own call sets this: while true a purchase completes (with a receipt the
-        /// verifier still has to accept) instead of being declined.
-        /// </summary>
+        // Only a test's own call sets this: while true a purchase completes (with a receipt the
+        // verifier still has to accept) instead of being declined.
         public static bool testPurchaseSucceeds;
 
         public static event Action InitializeSucceeded;
@@ -24,7 +22,6 @@ namespace EasyMobile
         public static event Action<IAPProduct> PromotionalPurchaseIntercepted;
 
         static bool initialized;
-        static readonly HashSet<string> owned = new HashSet<string>();
 
         // A new run of the game (Host.Reset) has no listeners and is not initialised yet.
         static InAppPurchasing()
@@ -42,8 +39,7 @@ namespace EasyMobile
         public static void InitializePurchasing()
         {
             initialized = true;
-            if (InitializeSucceeded != null)
-                InitializeSucceeded();
+            InitializeSucceeded?.Invoke();
         }
 
         public static bool IsInitialized()
@@ -56,55 +52,31 @@ namespace EasyMobile
             return Array.Find(EM_Settings.InAppPurchasing.Products, p => p.Id == productId);
         }
 
-        static IAPProduct GetIAPProductByName(string productName)
-        {
-            return Array.Find(EM_Settings.InAppPurchasing.Products, p => p.Name == productName);
-        }
-
-        /// <summary>
-        /// The store knows the product but gives no texts for it on this machine: the strings are
-        /// empty, and the game shows its own local price. Null for an unknown product.
-        /// </summary>
+        // The store gives no texts on this machine; the game shows its own local price.
         public static ProductMetadata GetProductLocalizedData(string productName)
         {
-            if (!initialized || GetIAPProductByName(productName) == null)
-                return null;
-            return new ProductMetadata("", "", "");
+            return new ProductMetadata();
         }
 
+        // Nothing is owned: no purchase is kept.
         public static bool IsProductOwned(string productName)
         {
-            return initialized && owned.Contains(productName);
+            return false;
         }
 
         public static void Purchase(string productName)
         {
-            IAPProduct product = GetIAPProductByName(productName);
-            if (product == null)
-            {
-                Debug.Log("InAppPurchasing: no product named " + productName);
-                return;
-            }
-            if (!initialized || !testPurchaseSucceeds)
+            IAPProduct product = GetIAPProductById(productName);
+            if (!testPurchaseSucceeds)
             {
                 Debug.Log("InAppPurchasing: purchase of " + productName + " not paid");
-                if (PurchaseFailed != null)
-                    PurchaseFailed(product, initialized ? PurchaseFailureReason.PaymentDeclined : PurchaseFailureReason.PurchasingUnavailable);
+                PurchaseFailed?.Invoke(product, PurchaseFailureReason.PaymentDeclined);
                 return;
             }
-            if (product.Type == IAPProductType.NonConsumable)
-                owned.Add(productName);
             // Unity IAP's receipt layout; the Google Play payload carries no signature here.
-            string payload = "{\"json\":" + Quote("{\"productId\":" + Quote(product.Id) + "}") + ",\"signature\":\"\"}";
-            string receipt = "{\"Store\":\"fake\",\"TransactionID\":" + Quote(Guid.NewGuid().ToString()) + ",\"Payload\":" + Quote(payload) + "}";
+            string payload = JsonSerializer.Serialize(new { json = JsonSerializer.Serialize(new { productId = product.Id }), signature = "" });
             Debug.Log("InAppPurchasing: purchase of " + productName + " completed");
-            if (PurchaseCompleted != null)
-                PurchaseCompleted(product, receipt);
-        }
-
-        static string Quote(string text)
-        {
-            return System.Text.Json.JsonSerializer.Serialize(text);
+            PurchaseCompleted?.Invoke(product, JsonSerializer.Serialize(new { Store = "fake", Payload = payload }));
         }
     }
 }

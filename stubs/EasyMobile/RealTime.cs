@@ -17,18 +17,12 @@ namespace EasyMobile
         internal PlayGamesUserProfile mPlayGamesUserProfile;
     }
 
+    // No participant is made on this machine.
     public class Participant
     {
-        public string ParticipantId { get; private set; }
-        public string DisplayName { get; private set; }
-        public Player Player { get; private set; }
-
-        internal Participant(string participantId, string displayName, Player player)
-        {
-            ParticipantId = participantId;
-            DisplayName = displayName;
-            Player = player;
-        }
+        public string ParticipantId { get; }
+        public string DisplayName { get; }
+        public Player Player { get; }
     }
 
     public interface IRealTimeMultiplayerListener
@@ -63,21 +57,13 @@ namespace EasyMobile
         void SendMessageToAll(bool reliable, byte[] data);
     }
 
-    /// <summary>
-    /// A quick match waits for an opponent that never comes: the room never connects, so there is
-    /// no participant, not even the player's own, and nothing is sent.
-    /// </summary>
+    // A quick match waits for an opponent that never comes: the room never connects and nothing is sent.
     internal class RealTimeClient : IRealTimeMultiplayerClient
     {
         IRealTimeMultiplayerListener listener;
 
         public void CreateQuickMatch(MatchRequest request, IRealTimeMultiplayerListener listener)
         {
-            if (!GameServices.IsInitialized())
-            {
-                Debug.Log("RealTime: quick match refused, not signed in");
-                return;
-            }
             this.listener = listener;
             Debug.Log("RealTime: quick match (variant " + request.Variant + ") waiting, no opponent on this machine");
         }

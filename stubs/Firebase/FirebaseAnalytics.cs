@@ -1,6 +1,5 @@
 // Stand-in for Firebase Analytics: prints each event.
 using System;
-using System.Linq;
 using UnityEngine;
 
 namespace Firebase.Analytics
@@ -10,13 +9,7 @@ namespace Firebase.Analytics
         readonly string name;
         readonly object value;
 
-        public Parameter(string parameterName, string parameterValue)
-        {
-            name = parameterName;
-            value = parameterValue;
-        }
-
-        public Parameter(string parameterName, double parameterValue)
+        public Parameter(string parameterName, object parameterValue)
         {
             name = parameterName;
             value = parameterValue;
@@ -30,16 +23,13 @@ namespace Firebase.Analytics
 
     public static class FirebaseAnalytics
     {
-        public static readonly string EventSpendVirtualCurrency = "spend_virtual_currency";
-        public static readonly string ParameterItemName = "item_name";
-        public static readonly string ParameterValue = "value";
-        public static readonly string ParameterVirtualCurrencyName = "virtual_currency_name";
-
-        static bool enabled = true;
+        public const string EventSpendVirtualCurrency = "spend_virtual_currency";
+        public const string ParameterItemName = "item_name";
+        public const string ParameterValue = "value";
+        public const string ParameterVirtualCurrencyName = "virtual_currency_name";
 
         public static void SetAnalyticsCollectionEnabled(bool enabled)
         {
-            FirebaseAnalytics.enabled = enabled;
         }
 
         public static void SetMinimumSessionDuration(TimeSpan timeSpan)
@@ -57,8 +47,7 @@ namespace Firebase.Analytics
 
         public static void LogEvent(string name, params Parameter[] parameters)
         {
-            if (enabled)
-                Debug.Log("Analytics event " + name + ": " + string.Join(", ", parameters.Select(p => p.ToString())));
+            Debug.Log("Analytics event " + name + ": " + string.Join<Parameter>(", ", parameters));
         }
     }
 }

@@ -26,16 +26,13 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
+        public string Message { get; }
     }
 
-    /// <summary>
-    /// The ad unit's reward setting lives in the AdMob console and is not known here, so the
-    /// stand-in's reward has no type and amount 0.
-    /// </summary>
+    // The ad unit's reward is set in the AdMob console, not known here: no type, amount 0.
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
+        public string Type { get; } = "";
+        public double Amount { get; }
     }
 }

@@ -13,19 +13,16 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         readonly string adUnitId;
-        readonly AdPosition position;
         bool shown;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
             this.adUnitId = adUnitId;
-            this.position = position;
         }
 
         public void LoadAd(AdRequest request)
         {
-            if (OnAdLoaded != null)
-                OnAdLoaded(this, EventArgs.Empty);
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public void Show()
@@ -48,7 +45,7 @@ namespace GoogleMobileAds.Api
             if (shown == value)
                 return;
             shown = value;
-            Debug.Log("Banner ad " + adUnitId + " (" + position + ") " + (shown ? "shown" : "hidden"));
+            Debug.Log("Banner ad " + adUnitId + " " + (shown ? "shown" : "hidden"));
         }
     }
 }

@@ -21,8 +21,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             loaded = true;
-            if (OnAdLoaded != null)
-                OnAdLoaded(this, EventArgs.Empty);
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
@@ -32,12 +31,9 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!loaded)
-                return;
             loaded = false;
             Debug.Log("Interstitial ad " + adUnitId + " shown");
-            if (OnAdClosed != null)
-                OnAdClosed(this, EventArgs.Empty);
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
         public void Destroy()

@@ -6,17 +6,12 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        static RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
 
         // A new run of the game (Host.Reset) has its own rewarded video, without the old run's listeners.
         static RewardBasedVideoAd()
         {
-            Engine.resetting += () => instance = new RewardBasedVideoAd();
-        }
-
-        public static RewardBasedVideoAd Instance
-        {
-            get { return instance; }
+            Engine.resetting += () => Instance = new RewardBasedVideoAd();
         }
 
         public event EventHandler<EventArgs> OnAdLoaded;
@@ -34,8 +29,7 @@ namespace GoogleMobileAds.Api
         {
             this.adUnitId = adUnitId;
             loaded = true;
-            if (OnAdLoaded != null)
-                OnAdLoaded(this, EventArgs.Empty);
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
@@ -45,18 +39,12 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!loaded)
-                return;
             loaded = false;
             Debug.Log("Reward video ad " + adUnitId + " shown");
-            if (OnAdOpening != null)
-                OnAdOpening(this, EventArgs.Empty);
-            if (OnAdStarted != null)
-                OnAdStarted(this, EventArgs.Empty);
-            if (OnAdRewarded != null)
-                OnAdRewarded(this, new Reward { Type = "" });
-            if (OnAdClosed != null)
-                OnAdClosed(this, EventArgs.Empty);
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward());
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -3,11 +3,6 @@ namespace GooglePlayGames
 {
     public class PlayGamesUserProfile
     {
-        public string AvatarURL { get; private set; }
-
-        internal PlayGamesUserProfile(string avatarURL)
-        {
-            AvatarURL = avatarURL;
-        }
+        public string AvatarURL { get; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate (NGUI, not rebuilt): a target's method by name, or a callback, with its parameters.
+// Stand-in for NGUI's EventDelegate (NGUI, not rebuilt): a target's method by name, with its parameters.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,44 +9,21 @@ using UnityEngine;
 [Serializable]
 public class EventDelegate
 {
-    public delegate void Callback();
-
     [Serializable]
     public class Parameter
     {
         public UnityEngine.Object obj;
-        public string field;
-        [SerializeField] object mValue;
-
-        public Parameter() { }
-        public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-        public Parameter(object val) { mValue = val; }
-
-        // The set value, else the named field or property of obj, else obj itself.
-        public object value
-        {
-            get
-            {
-                if (mValue != null) return mValue;
-                if (obj == null || string.IsNullOrEmpty(this.field)) return obj;
-                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-                FieldInfo fi = obj.GetType().GetField(this.field, flags);
-                if (fi != null) return fi.GetValue(obj);
-                PropertyInfo pi = obj.GetType().GetProperty(this.field, flags);
-                return pi != null ? pi.GetValue(obj) : null;
-            }
-            set { mValue = value; }
-        }
     }
 
     public MonoBehaviour target;
     public string methodName;
     [SerializeField] Parameter[] mParameters;
-    Callback mCallback;
 
-    public EventDelegate() { }
-    public EventDelegate(Callback call) { mCallback = call; }
-    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
+    }
 
     // One slot per parameter of the target method.
     public Parameter[] parameters
@@ -55,51 +32,42 @@ public class EventDelegate
         {
             if (mParameters == null)
             {
-                MethodInfo method = FindMethod();
-                int count = method != null ? method.GetParameters().Length : 0;
-                mParameters = new Parameter[count];
-                for (int i = 0; i < count; i++) mParameters[i] = new Parameter();
+                mParameters = new Parameter[FindMethod().GetParameters().Length];
+                for (int i = 0; i < mParameters.Length; i++) mParameters[i] = new Parameter();
             }
             return mParameters;
         }
     }
 
+    // The method of that name, private or inherited; with parameters set, the overload taking as many.
     MethodInfo FindMethod()
     {
-        if (target == null || string.IsNullOrEmpty(methodName)) return null;
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        int wanted = mParameters != null ? mParameters.Length : -1;
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         MethodInfo found = null;
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
-            foreach (MethodInfo m in t.GetMethods(flags | BindingFlags.DeclaredOnly))
+            foreach (MethodInfo m in t.GetMethods(flags))
             {
                 if (m.Name != methodName) continue;
-                if (wanted < 0 || m.GetParameters().Length == wanted) return m;
+                if (mParameters == null || m.GetParameters().Length == mParameters.Length) return m;
                 if (found == null) found = m;
             }
         }
         return found;
     }
 
-    public bool Execute()
+    public void Execute()
     {
-        if (mCallback != null)
-        {
-            mCallback();
-            return true;
-        }
         MethodInfo method = FindMethod();
         if (method == null)
         {
-            Debug.LogError("EventDelegate: no method " + methodName + " on " + (target != null ? target.name : "null"));
-            return false;
+            Debug.LogError("EventDelegate: no method " + methodName + " on " + target.name);
+            return;
         }
-        ParameterInfo[] infos = method.GetParameters();
-        object[] args = new object[infos.Length];
-        for (int i = 0; i < args.Length; i++)
+        object[] args = new object[method.GetParameters().Length];
+        for (int i = 0; i < args.Length && mParameters != null && i < mParameters.Length; i++)
         {
-            args[i] = mParameters != null && i < mParameters.Length && mParameters[i] != null ? mParameters[i].value : null;
+            args[i] = mParameters[i].obj;
         }
         object result;
         try
@@ -115,39 +83,18 @@ public class EventDelegate
         {
             target.StartCoroutine(routine);
         }
-        return true;
     }
 
     public static void Execute(List<EventDelegate> list)
     {
-        if (list == null) return;
         for (int i = 0; i < list.Count; i++)
         {
-            if (list[i] != null) list[i].Execute();
+            list[i].Execute();
         }
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-    {
-        EventDelegate del = new EventDelegate(callback);
-        list.Add(del);
-        return del;
     }
 
     public static void Add(List<EventDelegate> list, EventDelegate ev)
     {
         list.Add(ev);
-    }
-
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        return Add(list, callback);
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        list.Clear();
-        list.Add(del);
     }
 }

@@ -8,34 +8,17 @@ public class UIButton : MonoBehaviour
     public string hoverSprite;
     public string pressedSprite;
     public string disabledSprite;
-    [SerializeField] string mNormalSprite;
-    [SerializeField] bool mIsEnabled = true;
-
-    public bool isEnabled
-    {
-        get { return enabled && mIsEnabled; }
-        set { mIsEnabled = value; }
-    }
 
     // The button's own sprite shows the normal sprite.
     public string normalSprite
     {
-        get { return mNormalSprite; }
-        set
-        {
-            mNormalSprite = value;
-            UISprite sprite = GetComponent<UISprite>();
-            if (sprite != null)
-            {
-                sprite.spriteName = value;
-            }
-        }
+        set { GetComponent<UISprite>().spriteName = value; }
     }
 
     // A click reaches the object as SendMessage("OnClick"), as from NGUI's UICamera.
     void OnClick()
     {
-        if (isEnabled)
+        if (enabled)
         {
             EventDelegate.Execute(onClick);
         }
@@ -43,6 +26,6 @@ public class UIButton : MonoBehaviour
 
     internal override string Describe()
     {
-        return isEnabled ? "button " + name : null;
+        return enabled ? "button " + name : null;
     }
 }

@@ -1,12 +1,9 @@
-// Stand-in for NGUI's UICenterOnChild (NGUI, not rebuilt): which child the scroll view is centered on.
+// Stand-in for NGUI's UICenterOnChild (NGUI, not rebuilt): nothing reads where the scroll view is centered.
 using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour
 {
-    public GameObject centeredObject { get; private set; }
-
     public void CenterOn(Transform target)
     {
-        centeredObject = target != null ? target.gameObject : null;
     }
 }

@@ -1,12 +1,10 @@
-// Stand-in for NGUI's UIGrid (NGUI, not rebuilt): lays out its active children in cells, maxPerLine to a row.
+// Stand-in for NGUI's UIGrid (NGUI, not rebuilt): lays out its active children in a row of cells.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine = 0;
     public bool repositionNow = false;
 
     void Start()
@@ -38,23 +36,18 @@ public class UIGrid : MonoBehaviour
 
     public Transform GetChild(int index)
     {
-        List<Transform> list = GetChildList();
-        return index < list.Count ? list[index] : null;
+        return GetChildList()[index];
     }
 
     // As in NGUI the child stays in the hierarchy; the others are laid out without it.
-    public bool RemoveChild(Transform t)
+    public void RemoveChild(Transform t)
     {
         List<Transform> list = GetChildList();
-        if (!list.Remove(t))
-        {
-            return false;
-        }
+        list.Remove(t);
         Layout(list);
-        return true;
     }
 
-    public virtual void Reposition()
+    public void Reposition()
     {
         Layout(GetChildList());
     }
@@ -63,9 +56,7 @@ public class UIGrid : MonoBehaviour
     {
         for (int i = 0; i < list.Count; i++)
         {
-            int x = maxPerLine > 0 ? i % maxPerLine : i;
-            int y = maxPerLine > 0 ? i / maxPerLine : 0;
-            list[i].localPosition = new Vector3(cellWidth * x, -cellHeight * y, list[i].localPosition.z);
+            list[i].localPosition = new Vector3(cellWidth * i, 0f, list[i].localPosition.z);
         }
     }
 }

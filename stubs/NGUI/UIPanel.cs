@@ -1,13 +1,7 @@
-// Stand-in for NGUI's UIPanel (NGUI, not rebuilt): the panel alpha the scripts and tweens set.
+// Stand-in for NGUI's UIPanel (NGUI, not rebuilt): the panel alpha the scripts set.
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    [SerializeField] float mAlpha = 1f;
-
-    public float alpha
-    {
-        get { return mAlpha; }
-        set { mAlpha = Mathf.Clamp(value, 0f, 1f); }
-    }
+    public float alpha = 1f;
 }

@@ -1,9 +1,10 @@
-// Stand-in for NGUI's UISprite (NGUI, not rebuilt): the atlas sprite name the scripts set.
+// Stand-in for NGUI's UISprite (NGUI, not rebuilt): the atlas sprite name and fill amount the scripts set.
 using UnityEngine;
 
-public class UISprite : UIBasicSprite
+public class UISprite : UIWidget
 {
     public string spriteName;
+    public float fillAmount = 1f;
 
     internal override string Describe()
     {

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UITexture (NGUI, not rebuilt): the texture the scripts set.
 using UnityEngine;
 
-public class UITexture : UIBasicSprite
+public class UITexture : UIWidget
 {
     public Texture mainTexture;
 

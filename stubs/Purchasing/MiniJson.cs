@@ -6,23 +6,11 @@ namespace UnityEngine.Purchasing
 {
     public static class MiniJson
     {
-        /// <summary>
-        /// Objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, integers long, other
-        /// numbers double. Null or malformed text gives null.
-        /// </summary>
+        // Objects become Dictionary<string, object>, arrays List<object>, integers long, other numbers double.
         public static object JsonDecode(string json)
         {
-            if (json == null)
-                return null;
-            try
-            {
-                using (JsonDocument document = JsonDocument.Parse(json))
-                    return Convert(document.RootElement);
-            }
-            catch (JsonException)
-            {
-                return null;
-            }
+            using (JsonDocument document = JsonDocument.Parse(json))
+                return Convert(document.RootElement);
         }
 
         static object Convert(JsonElement element)
@@ -42,11 +30,7 @@ namespace UnityEngine.Purchasing
                 case JsonValueKind.String:
                     return element.GetString();
                 case JsonValueKind.Number:
-                    string raw = element.GetRawText();
-                    long integer;
-                    if (raw.IndexOfAny(new char[] { '.', 'e', 'E' }) < 0 && long.TryParse(raw, out integer))
-                        return integer;
-                    return element.GetDouble();
+                    return element.TryGetInt64(out long integer) ? (object)integer : element.GetDouble();
                 case JsonValueKind.True:
                     return true;
                 case JsonValueKind.False:

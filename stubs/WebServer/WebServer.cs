@@ -1,7 +1,5 @@
 // Replacement for the maker's web services that the game calls: the more-games list and its images
-// (init.moreGameURL) and the support reward (init.velrovoGameID_URL). A small HTTP server on
-// 127.0.0.1:18080 serving moregame.json, a blank PNG for every image, and the rewards of
-// supportreward.json; the start and the tests start it.
+// (init.moreGameURL) and the support reward (init.velrovoGameID_URL), served on 127.0.0.1:18080.
 using System;
 using System.Collections.Generic;
 using System.IO;

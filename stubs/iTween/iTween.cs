@@ -1,4 +1,4 @@
-// Stand-in for iTween (Pixelplacement's tween library, not rebuilt): MoveTo a position or along a path on game time, Pause / Resume, oncomplete.
+// Stand-in for iTween (Pixelplacement's tween library, not rebuilt): MoveTo along a path at a speed on game time, Pause / Resume, oncomplete.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,26 +6,15 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
+    // The ease and loop types the views use.
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc,
-        linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic,
-        punch,
+        linear,
     }
 
     public enum LoopType
     {
         none,
-        loop,
         pingPong,
     }
 
@@ -33,9 +22,8 @@ public class iTween : MonoBehaviour
     Vector3[] points;
     bool isLocal;
     bool orientToPath;
-    EaseType easeType = EaseType.easeOutExpo;
-    LoopType loopType = LoopType.none;
-    float time = 1f;
+    bool pingPong;
+    float time;
     float delay = 0f;
     float elapsed = 0f;
     bool reverse = false;
@@ -52,8 +40,7 @@ public class iTween : MonoBehaviour
 
     public static void MoveTo(GameObject target, Hashtable args)
     {
-        iTween tween = target.AddComponent<iTween>();
-        tween.Init(new Hashtable(args, StringComparer.OrdinalIgnoreCase));
+        target.AddComponent<iTween>().Init(args);
     }
 
     public static void Pause(GameObject target)
@@ -72,7 +59,7 @@ public class iTween : MonoBehaviour
         }
     }
 
-    // iTween draws the path as an editor gizmo; a player has no gizmos to draw.
+    // An editor gizmo in iTween; a player draws none.
     public static void DrawPath(Transform[] path)
     {
     }
@@ -80,34 +67,17 @@ public class iTween : MonoBehaviour
     void Init(Hashtable table)
     {
         args = table;
-        isLocal = args["islocal"] is bool local && local;
-        orientToPath = args["orienttopath"] is bool orient && orient;
-        if (args["easetype"] != null) easeType = args["easetype"] is EaseType e ? e : (EaseType)Enum.Parse(typeof(EaseType), args["easetype"].ToString(), true);
-        if (args["looptype"] != null) loopType = args["looptype"] is LoopType l ? l : (LoopType)Enum.Parse(typeof(LoopType), args["looptype"].ToString(), true);
-        if (args["delay"] != null) delay = Convert.ToSingle(args["delay"]);
-        if (args["time"] != null) time = Convert.ToSingle(args["time"]);
-
-        Vector3 start = isLocal ? transform.localPosition : transform.position;
-        Vector3[] path;
-        if (args["path"] is Transform[] pathTransforms)
-        {
-            path = new Vector3[pathTransforms.Length];
-            for (int i = 0; i < path.Length; i++) path[i] = pathTransforms[i].position;
-        }
-        else if (args["path"] is Vector3[] pathPoints)
-        {
-            path = pathPoints;
-        }
-        else
-        {
-            path = new Vector3[] { args["position"] is Transform t ? t.position : (Vector3)args["position"] };
-        }
+        isLocal = (bool)args["islocal"];
+        orientToPath = (bool)args["orienttopath"];
+        pingPong = (LoopType)args["looptype"] == LoopType.pingPong;
+        delay = Convert.ToSingle(args["delay"]);
 
         // The move starts where the object stands; the path is padded with one control point at each end.
+        Vector3 start = isLocal ? transform.localPosition : transform.position;
         List<Vector3> list = new List<Vector3> { start };
-        foreach (Vector3 point in path)
+        foreach (Transform point in (Transform[])args["path"])
         {
-            if (list.Count > 1 || point != start) list.Add(point);
+            if (list.Count > 1 || point.position != start) list.Add(point.position);
         }
         if (list.Count == 1) list.Add(start);
         points = new Vector3[list.Count + 2];
@@ -116,10 +86,7 @@ public class iTween : MonoBehaviour
         points[0] = points[1] + (points[1] - points[2]);
         points[last] = points[last - 1] + (points[last - 1] - points[last - 2]);
 
-        if (args["speed"] != null)
-        {
-            time = PathLength() / Convert.ToSingle(args["speed"]);
-        }
+        time = PathLength() / Convert.ToSingle(args["speed"]);
     }
 
     void Update()
@@ -131,24 +98,21 @@ public class iTween : MonoBehaviour
         }
         elapsed += Time.deltaTime;
         float t = time > 0f ? Mathf.Clamp(elapsed / time, 0f, 1f) : 1f;
-        Apply(Ease(easeType, reverse ? 1f - t : t));
+        Apply(reverse ? 1f - t : t);
         if (t < 1f) return;
 
-        if (loopType == LoopType.none)
+        if (pingPong)
+        {
+            elapsed = 0f;
+            reverse = !reverse;
+        }
+        else
         {
             Destroy(this);
             enabled = false;
         }
-        else
-        {
-            elapsed = 0f;
-            reverse = loopType == LoopType.pingPong ? !reverse : false;
-        }
         GameObject receiver = args["oncompletetarget"] as GameObject ?? gameObject;
-        if (args["oncomplete"] is string method)
-        {
-            receiver.SendMessage(method, args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
-        }
+        receiver.SendMessage((string)args["oncomplete"], null, SendMessageOptions.DontRequireReceiver);
     }
 
     void Apply(float t)
@@ -187,46 +151,5 @@ public class iTween : MonoBehaviour
             previous = next;
         }
         return length;
-    }
-
-    // Each curve family is given by its ease-in; ease-out and ease-in-out are mirrored from it.
-    static float Ease(EaseType type, float t)
-    {
-        if (type == EaseType.linear || type == EaseType.punch) return t;
-        if (type == EaseType.spring)
-        {
-            return (float)(Math.Sin(t * Math.PI * (0.2 + 2.5 * t * t * t)) * Math.Pow(1 - t, 2.2) + t) * (1f + 1.2f * (1f - t));
-        }
-        int index = type > EaseType.spring ? (int)type - 2 : (int)type;
-        int family = index / 3;
-        switch (index % 3)
-        {
-            case 0: return EaseIn(family, t);
-            case 1: return 1f - EaseIn(family, 1f - t);
-            default: return t < 0.5f ? EaseIn(family, 2f * t) * 0.5f : 1f - EaseIn(family, 2f - 2f * t) * 0.5f;
-        }
-    }
-
-    static float EaseIn(int family, float t)
-    {
-        switch (family)
-        {
-            case 4: return (float)(1 - Math.Cos(t * Math.PI / 2));
-            case 5: return t <= 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1));
-            case 6: return (float)(1 - Math.Sqrt(Math.Max(0, 1 - t * t)));
-            case 7: return 1f - BounceOut(1f - t);
-            case 8: return t * t * (2.70158f * t - 1.70158f);
-            case 9: return t <= 0f || t >= 1f ? t : (float)(-Math.Pow(2, 10 * (t - 1)) * Math.Sin((t - 1.075) * 2 * Math.PI / 0.3));
-            default: return (float)Math.Pow(t, family + 2);
-        }
-    }
-
-    static float BounceOut(float t)
-    {
-        if (t < 1f / 2.75f) return 7.5625f * t * t;
-        if (t < 2f / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-        if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-        t -= 2.625f / 2.75f;
-        return 7.5625f * t * t + 0.984375f;
     }
 }
