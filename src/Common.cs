@@ -7,14 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class Common
 {
-    /// <summary>
-    /// File kinds of the other version's asset-bundle loader (ObjectPoolManager).
-    /// </summary>
-    public enum FileType
-    {
-        prefab
-    }
-
     public static UserInfo mainUserInfo;
     public static UserInfo rivalUserInfo;
 
@@ -39,49 +31,44 @@ public static class Common
 
     public static bool isRandomShowedMainMenu = false;
 
-    // Lobby menus that may open by themselves once a session, with cumulative chances in percent
-    // (ascending, compared with a draw of 1..99): about 10% each, else none.
+    // Lobby menus that may open by themselves once a session; cumulative chances in percent.
     public static readonly MainLobbyMenu[] randomShowMainMenu = { MainLobbyMenu.TimeRace, MainLobbyMenu.Multi, MainLobbyMenu.ItemShop };
     public static readonly int[] randomShowMainMenuProbability = { 10, 20, 30 };
 
     // Chance in percent that the package shop opens at lobby start.
     public const int randomShowPackageProbability = 30;
 
-    // Slots of the player's rifle, scope, bullet and arm arrays: more than any item table holds.
+    // Slots of the player's rifle, scope, bullet and arm arrays.
     public const int maxItemCount = 20;
 
-    // Match prize per mode Multi_1..Multi_5; the entry fee is half the prize and the rental fee a
-    // share of it.
+    // Match prize and rental fee share per mode Multi_1..Multi_5.
     public static readonly int[] multiPrize = { 500, 2000, 8000, 30000, 100000 };
     public static readonly float[] multiPrizeRentalFee = { 0.1f, 0.1f, 0.15f, 0.15f, 0.2f };
 
-    // Gold from which Multi_1 (easy) and Multi_2 (normal) are refused, so a rich player plays for more.
+    // Gold from which Multi_1 (easy) and Multi_2 (normal) are refused.
     public const int multiEasyLimitCoin = 20000;
     public const int multiNomalLimitCoin = 100000;
 
-    // Seconds of a match turn: the 16 s scope time plus the raise and the flight.
+    // Seconds of a match turn.
     public const float multiMaxTime = 30f;
 
-    // Rounds of a match set: each player shoots this many times, turn about.
+    // Shots per player in a match set.
     public const int multiSetTurnCount = 3;
 
     // Speed of the Reload clip before the rifle's bonus.
     public const float reloadDefaultSpeed = 1f;
 
-    // Seconds between two hits that still continue a combo (a shot cycle takes several seconds).
+    // Seconds between two hits that still continue a combo.
     public const float contiComboLimitTime = 10f;
 
-    // Bullet speed in units per second (times flyAdjustValue), the same 20 as the forced flight in
-    // BulletController, so a target 20 units away is reached in 1 s.
+    // Bullet speed in units per second.
     public const float defaultFlyBulletSpeed = 20f;
     public const float flyAdjustValue = 1f;
 
-    // Scales the wind that piles up on the bullet each physics step: a shot's wind of 2 (a stage
-    // wind of 1) moves a 1 s flight by about a quarter unit.
+    // Scales the wind that piles up on the bullet each step.
     public const float windPowerAdjustValue = 0.005f;
 
-    // Field of view of the sight camera with the basic scope (zoom 0): a scope's zoom (0..3 in the
-    // data, in tenths) narrows it by as many degrees, so the best scope leaves a quarter of it.
+    // Field of view of the sight camera before the scope's zoom is taken off.
     public const float defaultZoomValue = 4f;
 
     public static string PatchFileFullPathFromDisk
@@ -95,7 +82,7 @@ public static class Common
     /// Resources.Load(path); with isCache the asset is kept until ResourceUnload(path). fileType
     /// is only a hint.
     /// </summary>
-    public static Object ResourceLoad(string path, global::FileType fileType, bool isCache = false)
+    public static Object ResourceLoad(string path, FileType fileType, bool isCache = false)
     {
         Object resource;
         if (cachedResources.TryGetValue(path, out resource) && resource != null)

@@ -1,6 +1,5 @@
 /// <summary>
-/// Cross-promotion banner games, in the order of GameDataBase's banner keys: the banner draws 0..2,
-/// so the first three must be registered there (TowerDefense is not).
+/// Cross-promotion banner games; the banner draws one of the first three, which GameDataBase holds.
 /// </summary>
 public enum CrossMainBannerType
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Kind of damage a hit area deals (TargetPointValue.damageType); no kind is told apart yet.
+/// Kind of damage a hit area deals (TargetPointValue.damageType); nothing reads it.
 /// </summary>
 public enum DamageType
 {

@@ -159,10 +159,6 @@ public class EquipmentViewContainer : MonoBehaviour
     public void OnEquipItem()
     {
         int index = GetSelectedData().index;
-        if (!IsOwned(selectedMainTab, index))
-        {
-            return;
-        }
         switch (selectedMainTab)
         {
             case MainMenuTab.Rifle:
@@ -187,11 +183,7 @@ public class EquipmentViewContainer : MonoBehaviour
     /// </summary>
     public void OnRepairRifle()
     {
-        RifleData data = GetSelectedData() as RifleData;
-        if (data == null || !IsWorn(data.index))
-        {
-            return;
-        }
+        RifleData data = (RifleData)GetSelectedData();
         int durability = Common.mainUserInfo.riffleDurability[data.index];
         if (!Pay(data.GetRepairPriceGold(durability), data.GetRepairPriceDia(durability), "RepairRifle"))
         {

@@ -96,7 +96,7 @@ public class InGameManager : MonoBehaviour
             rivalPlayer.Initilaize();
             rivalPlayer.ResetPlayer(stageData.limitBullet);
             Common.mainUserInfo.SetUserGold(-GameManager.Instance.multiStartNeedPrice, "MultiStart");
-            exitButton.SetActive(!NetworkManager.Instance.isConnected && !MultiAIManager.Instance.isMultiAIStart);
+            ShowExitButton();
         }
 
         DrawWind();
@@ -138,7 +138,7 @@ public class InGameManager : MonoBehaviour
         {
             multiTurnBaseTopInfoContaier.Initialize();
         }
-        if (mode == GamePlayMode.Single_Stage)
+        else if (mode == GamePlayMode.Single_Stage)
         {
             stageInfoTopInfoContainer.Initialize(string.Format(StringDatabase.GetString("UI_StageMission"), (int)Common.nowStageData.score0), Common.nowStageData.limitBullet);
         }
@@ -232,7 +232,7 @@ public class InGameManager : MonoBehaviour
             if (addScore > 0)
             {
                 stageController.currentScore += addScore;
-                SoundManager.Instance.PlaySFX(addScore < 10 ? "voice_" + addScore : "voice_high_" + Mathf.Min(addScore - 10, 5));
+                PlayShotVoice(addScore);
             }
             // The bonus layer of the board hit tells gold from cash.
             if (goldScore > 0 && bulletObject.GetComponent<BulletController>().beforeHitObject.layer == LayerMask.NameToLayer("BonusCash"))
@@ -251,9 +251,14 @@ public class InGameManager : MonoBehaviour
         else
         {
             mainPlayer.EndCombo();
-            SoundManager.Instance.PlaySFX("voice_missshot");
+            PlayShotVoice(addScore);
         }
         StartCoroutine(NextShot());
+    }
+
+    void PlayShotVoice(int addScore)
+    {
+        SoundManager.Instance.PlaySFX(addScore <= 0 ? "voice_missshot" : addScore < 10 ? "voice_" + addScore : "voice_high_" + Mathf.Min(addScore - 10, 5));
     }
 
     /// <summary>
@@ -298,7 +303,7 @@ public class InGameManager : MonoBehaviour
             ShowNotice("UI_DefaultBulletEquipped");
         }
         tutorial_1_EquipRifle_Desc.SetActive(IsTutorial());
-        exitButton.SetActive(!NetworkManager.Instance.isConnected && !MultiAIManager.Instance.isMultiAIStart);
+        ShowExitButton();
         gameFlowState = InGameFlowState.Wait;
         mainPlayer.isPlayerControl = true;
     }
@@ -607,6 +612,11 @@ public class InGameManager : MonoBehaviour
         NetworkManager.Instance.SendPacket(packet);
     }
 
+    void ShowExitButton()
+    {
+        exitButton.SetActive(!NetworkManager.Instance.isConnected && !MultiAIManager.Instance.isMultiAIStart);
+    }
+
     bool IsMatch()
     {
         return GameManager.Instance.gamePlayMode >= GamePlayMode.Multi_1 && GameManager.Instance.gamePlayMode <= GamePlayMode.OfflineBattle;
@@ -652,7 +662,7 @@ public class InGameManager : MonoBehaviour
         {
             multiTurnBaseTopInfoContaier.StartTimmer();
         }
-        exitButton.SetActive(!network.isConnected && !MultiAIManager.Instance.isMultiAIStart);
+        ShowExitButton();
         mainPlayer.playerCamera.enabled = network.isMyTurn;
         rivalPlayer.playerCamera.enabled = !network.isMyTurn;
 
@@ -679,7 +689,7 @@ public class InGameManager : MonoBehaviour
 
     void ReachedMatchBullet(int addScore, GameObject bulletObject)
     {
-        SoundManager.Instance.PlaySFX(addScore <= 0 ? "voice_missshot" : addScore < 10 ? "voice_" + addScore : "voice_high_" + Mathf.Min(addScore - 10, 5));
+        PlayShotVoice(addScore);
         RecordShot(addScore, bulletObject == null ? null : bulletObject.GetComponent<BulletController>());
         // The AI keeps pace with the player's last shot.
         if (NetworkManager.Instance.isMyTurn)

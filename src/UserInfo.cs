@@ -67,19 +67,9 @@ public class UserInfo
         GameDataBase data = GameDataBase.GetInstance();
 
         level = 1;
-        expValue = 0;
-        gold = 0;
-        cash = 0;
-
-        currentStageIndex = 0;
         currentMedalTypes = new MedalType[data.stageDatase.Count];
         Array.Fill(currentMedalTypes, MedalType.Size);
         singleModeBestScore = new int[data.singleModeDatase.Count];
-
-        currentRiffleIndex = 0;
-        currentScopeIndex = 0;
-        currentBulletIndex = 0;
-        currentArmIndex = 0;
 
         riffleDurability = new int[Common.maxItemCount];
         Array.Fill(riffleDurability, -1);
