@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Scene AdMobMediationTest (the ad test screen): AdMobMediationTest with its status label, the
-/// loading panel and one button per handler.
+/// Scene AdMobMediationTest (the ad test screen): AdMobMediationTest with the loading panel and
+/// one button per handler.
 /// </summary>
 public static class AdTestScene
 {
@@ -10,12 +10,11 @@ public static class AdTestScene
     {
         Transform root = Ui.Add<UIRoot>(null, "UI Root").transform;
         AdMobMediationTest test = root.gameObject.AddComponent<AdMobMediationTest>();
-        test.m_Status = Ui.Label(root, "Status");
         foreach (string handler in new[] { "OnRequestSmallBanner", "OnRequestMiddleBanner", "OnHideBanner", "OnDestroyBanner",
             "OnRequestInterstitial", "OnShowInterstitial", "OnReqeustRewarded", "OnShowRewardBasedVideo", "FaceBook" })
         {
             Ui.Button(root, handler, test, handler);
         }
-        test.loadingTopPanel = Ui.Add<LoadingTopPanel>(root, "LoadingTopPanel", false).gameObject;
+        test.loadingTopPanel = Ui.Node(root, "LoadingTopPanel", false);
     }
 }

@@ -8,8 +8,8 @@ public static class EquipmentViews
 {
     public static void Register()
     {
-        Host.AddPrefab("Prefabs/UI/ItemIconContainer", ItemIcon);
-        Host.AddPrefab("Prefabs/UI/HelpItemContainer", HelpItem);
+        Ui.Prefab("Prefabs/UI/ItemIconContainer", ItemIcon);
+        Ui.Prefab("Prefabs/UI/HelpItemContainer", HelpItem);
     }
 
     public static EquipmentViewContainer Build(Transform parent)
@@ -60,12 +60,10 @@ public static class EquipmentViews
     }
 
     // The container adds the click (OnSelectedItem); SetItemIcon names the item by its index.
-    static GameObject ItemIcon()
+    static void ItemIcon(Transform t)
     {
-        GameObject go = new GameObject("ItemIconContainer");
-        Transform t = go.transform;
-        go.AddComponent<UIButton>();
-        ItemIconContainer icon = go.AddComponent<ItemIconContainer>();
+        t.gameObject.AddComponent<UIButton>();
+        ItemIconContainer icon = t.gameObject.AddComponent<ItemIconContainer>();
         icon.selectedLine = Ui.Sprite(t, "SelectedLine", false).gameObject;
         icon.equipmentBG = Ui.Sprite(t, "EquipmentBG", false).gameObject;
         icon.itemIconSprite = Ui.Sprite(t, "ItemIconSprite");
@@ -74,15 +72,12 @@ public static class EquipmentViews
         Ui.Sprite(icon.priceLabel.transform, "PriceIcon");
         icon.ownedLabel = Ui.Label(t, "OwnedLabel");
         icon.limitedLevelLabel = Ui.Label(t, "LimitedLevelLabel");
-        return go;
     }
 
-    static GameObject HelpItem()
+    static void HelpItem(Transform t)
     {
-        GameObject go = new GameObject("HelpItemContainer");
-        Transform t = go.transform;
-        go.AddComponent<UIButton>();
-        HelpItemContainer item = go.AddComponent<HelpItemContainer>();
+        t.gameObject.AddComponent<UIButton>();
+        HelpItemContainer item = t.gameObject.AddComponent<HelpItemContainer>();
         item.diableWindItem = Ui.Sprite(t, "DiableWindItem").gameObject;
         item.zoomItem = Ui.Sprite(t, "ZoomItem").gameObject;
         item.itemCountLabel = Ui.Label(t, "ItemCountLabel");
@@ -91,6 +86,5 @@ public static class EquipmentViews
         item.selectedLine = Ui.Sprite(t, "SelectedLine", false).gameObject;
         item.limitedBG = Ui.Sprite(t, "LimitedBG", false).gameObject;
         item.limitedLevelLabel = Ui.Label(item.limitedBG.transform, "LimitedLevelLabel");
-        return go;
     }
 }

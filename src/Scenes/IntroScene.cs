@@ -8,13 +8,12 @@ public static class IntroScene
 {
     public static void Build()
     {
-        GameObject mainCamera = Ui.Add<Camera>(null, "Main Camera").gameObject;
         UIRoot uiRoot = Ui.Add<UIRoot>(null, "UI Root");
         Transform root = uiRoot.transform;
         IntroLoading intro = root.gameObject.AddComponent<IntroLoading>();
         intro.uiRoot = uiRoot;
-        intro.camera = mainCamera;
-        intro.guiCamera = Ui.Add<Camera>(root, "Camera").gameObject;
+        intro.camera = Ui.Node(null, "Main Camera");
+        intro.guiCamera = Ui.Node(root, "Camera");
         intro.versionLabel = Ui.Label(root, "VersionLabel");
 
         intro.introUIGroup = Ui.Node(root, "IntroGroup");
@@ -29,8 +28,7 @@ public static class IntroScene
         Transform bottom = Ui.Button(intro.applyTextDialog.transform, "BottomToggle", intro, "OnApplyPrivateBottom").transform;
         intro.bottomSelected = Ui.Sprite(bottom, "Selected", false).gameObject;
 
-        GameObject loadingTopPanel = Ui.Add<LoadingTopPanel>(root, "LoadingTopPanel", false).gameObject;
-        intro.gdprController = Gdpr(root, loadingTopPanel);
+        intro.gdprController = Gdpr(root, Ui.Node(root, "LoadingTopPanel", false));
     }
 
     /// <summary>The GDPR consent: the intro and settings check panels and the quit notice.</summary>

@@ -1,55 +1,36 @@
-using System;
 using UnityEngine;
 
 /// <summary>
 /// The equipment and effect prefabs the gun and the bullet load: rifles and arms with their Reload
-/// clip, scopes, bullets with their body and model, bullet holes, and the effects that clear
-/// themselves. No art.
+/// clip, bullets with their body and model, and the effects that clear themselves. Scopes and
+/// bullet holes hold nothing the scripts use: the engine's blank prefab serves. No art.
 /// </summary>
 public static class ItemPrefabs
 {
-    // Seconds of the Reload clip: the raise lasts this long at speed 1.
-    const float reloadLength = 1f;
-
     public static void Register()
     {
         for (int i = 0; i < 5; i++)
         {
-            Add(ResourcePath.RiflePath + "/Rifle_" + i, t =>
+            Ui.Prefab(ResourcePath.RiflePath + "/Rifle_" + i, t =>
             {
                 t.gameObject.AddComponent<GunScript>();
                 Reload(t);
             });
-            Add(ResourcePath.ScopePath + "/Scope_" + i, t => { });
-            Add(ResourcePath.BulletPath + "/Bullet_" + i, Bullet);
+            Ui.Prefab(ResourcePath.BulletPath + "/Bullet_" + i, Bullet);
         }
         for (int i = 0; i < 3; i++)
         {
-            Add(ResourcePath.ArmPath + "/Arm_" + i, Reload);
+            Ui.Prefab(ResourcePath.ArmPath + "/Arm_" + i, Reload);
         }
-        // Bullet holes stay on the board they mark.
-        for (int i = 0; i < 5; i++)
-        {
-            Add(ResourcePath.BulletHolePath + "/default_bullethole_" + i, t => { });
-        }
-        Add(ResourcePath.EffectPrefabsPath + "/ReadyEffect", t => t.gameObject.AddComponent<AutoDestroyObject>().delayTime = 1f);
-        Add(ResourcePath.EffectPrefabsPath + "/BulletHit_Brick", t => t.gameObject.AddComponent<AutoDestroyObject>().delayTime = 1f);
+        Ui.Prefab(ResourcePath.EffectPrefabsPath + "/ReadyEffect", t => t.gameObject.AddComponent<AutoDestroyObject>().delayTime = 1f);
+        Ui.Prefab(ResourcePath.EffectPrefabsPath + "/BulletHit_Brick", t => t.gameObject.AddComponent<AutoDestroyObject>().delayTime = 1f);
     }
 
-    static void Add(string path, Action<Transform> build)
-    {
-        Host.AddPrefab(path, () =>
-        {
-            GameObject go = new GameObject(System.IO.Path.GetFileName(path));
-            build(go.transform);
-            return go;
-        });
-    }
-
+    // A 1 s Reload clip: the raise lasts this long at speed 1.
     static void Reload(Transform t)
     {
         Animation animation = t.gameObject.AddComponent<Animation>();
-        animation.clip = new AnimationClip { name = "Reload", length = reloadLength };
+        animation.clip = new AnimationClip { name = "Reload", length = 1f };
         animation.AddClip(animation.clip, "Reload");
     }
 

@@ -7,17 +7,12 @@ using UnityEngine;
 /// </summary>
 public static class LobbyPrefabs
 {
-    public const string LanguageButton = "Prefabs/UI/LanguageTypeSelectButton";
-    const string MoreGameItemPath = "Prefabs/UI/MoreGameItemContainer";
-
     public static void Register()
     {
         Add("PopupDialogController", PopupDialog);
         Add("StageViewBackground", t => t.gameObject.AddComponent<UITexture>());
         Add("StagePointContainer", StagePoint);
         Add("MapBGLine", t => t.gameObject.AddComponent<UISprite>());
-        Add("NowStageRay", t => { });
-        Add("StarBangEffect", t => { });
         Add("SingleModeButton", SingleModeButton);
         Add("ChargeItemContainer", ChargeItem);
         Add("PackageItemContainer", PackageItem);
@@ -28,12 +23,7 @@ public static class LobbyPrefabs
 
     static void Add(string name, Action<Transform> build)
     {
-        Host.AddPrefab("Prefabs/UI/" + name, () =>
-        {
-            GameObject go = new GameObject(name);
-            build(go.transform);
-            return go;
-        });
+        Ui.Prefab("Prefabs/UI/" + name, build);
     }
 
     static void PopupDialog(Transform t)
@@ -65,7 +55,7 @@ public static class LobbyPrefabs
     static void SingleModeButton(Transform t)
     {
         SingleModeButtonController button = t.gameObject.AddComponent<SingleModeButtonController>();
-        Ui.Wire(t.gameObject.AddComponent<UIButton>(), button, "OnTouchedButton");
+        Ui.Wire(t, button, "OnTouchedButton");
         button.bgTexture = Ui.Texture(t, "BGTexture");
         button.modeNameLabel = Ui.Label(t, "ModeNameLabel");
         button.bestScoreLabel = Ui.Label(t, "BestScoreLabel");
@@ -76,7 +66,7 @@ public static class LobbyPrefabs
     static void ChargeItem(Transform t)
     {
         ChargeItemContainer item = t.gameObject.AddComponent<ChargeItemContainer>();
-        Ui.Wire(t.gameObject.AddComponent<UIButton>(), item, "OnClickBuyItem");
+        Ui.Wire(t, item, "OnClickBuyItem");
         item.valueIcon = Ui.Sprite(t, "ValueIcon");
         item.valueLabel = Ui.Label(t, "ValueLabel");
         item.bonusValue = Ui.Node(t, "BonusValue");
@@ -89,7 +79,7 @@ public static class LobbyPrefabs
     static void PackageItem(Transform t)
     {
         PackageItemContainer item = t.gameObject.AddComponent<PackageItemContainer>();
-        Ui.Wire(t.gameObject.AddComponent<UIButton>(), item, "OnClickBuyItem");
+        Ui.Wire(t, item, "OnClickBuyItem");
         item.mainTexture = Ui.Texture(t, "MainTexture");
         item.packageTitleLabel = Ui.Label(t, "TitleLabel");
         item.packageDescLabel = Ui.Label(t, "DescLabel");
@@ -99,20 +89,20 @@ public static class LobbyPrefabs
     static void MoreGame(Transform t)
     {
         MoreGameContainer more = t.gameObject.AddComponent<MoreGameContainer>();
-        more.moreGameItemContainerPrefab = Resources.Load<GameObject>(MoreGameItemPath);
+        more.moreGameItemContainerPrefab = Resources.Load<GameObject>("Prefabs/UI/MoreGameItemContainer");
         more.mainBGTexture = Ui.Texture(t, "MainBGTexture");
         more.itemGrid = Ui.Add<UIGrid>(t, "Grid");
         more.startBGTexture = Ui.Texture(t, "StartBGTexture");
         more.moreBGTexture = Ui.Texture(t, "MoreButton");
-        Ui.Wire(more.moreBGTexture.gameObject.AddComponent<UIButton>(), more, "OnClickMore");
+        Ui.Wire(more.moreBGTexture, more, "OnClickMore");
         more.closeBGTexture = Ui.Texture(t, "CloseButton");
-        Ui.Wire(more.closeBGTexture.gameObject.AddComponent<UIButton>(), more, "OnClose");
+        Ui.Wire(more.closeBGTexture, more, "OnClose");
     }
 
     static void MoreGameItem(Transform t)
     {
         MoreGameItemContainer item = t.gameObject.AddComponent<MoreGameItemContainer>();
-        Ui.Wire(t.gameObject.AddComponent<UIButton>(), item, "OnClickItem");
+        Ui.Wire(t, item, "OnClickItem");
         item.backBGTexture = Ui.Texture(t, "BackBGTexture");
         item.ItemBGTexture = Ui.Texture(t, "ItemBGTexture");
         item.gotItButton = Ui.Node(t, "GotItButton");
@@ -122,7 +112,7 @@ public static class LobbyPrefabs
     static void LanguageTypeButton(Transform t)
     {
         LanguageTypeSelectButton button = t.gameObject.AddComponent<LanguageTypeSelectButton>();
-        Ui.Wire(t.gameObject.AddComponent<UIButton>(), button, "OnChangelanguage");
+        Ui.Wire(t, button, "OnChangelanguage");
         t.gameObject.AddComponent<UISprite>();
         button.language = Ui.Label(t, "Label");
     }

@@ -44,11 +44,10 @@ public static class LobbyScene
         lobby.crossPromotionBannerPanel = Ui.Add<UIPanel>(root, "CrossPromotionBanner");
         Transform banner = lobby.crossPromotionBannerPanel.transform;
         lobby.crossPromotionBannerTexture = Ui.Texture(banner, "BannerTexture");
-        Ui.Wire(lobby.crossPromotionBannerTexture.gameObject.AddComponent<UIButton>(), lobby, "OnClickCrossPromotionBanner");
+        Ui.Wire(lobby.crossPromotionBannerTexture, lobby, "OnClickCrossPromotionBanner");
         Ui.Button(banner, "CloseButton", lobby, "OnClickCrossPromotionBannerClose");
 
-        GameObject loadingTopPanel = Ui.Add<LoadingTopPanel>(root, "LoadingTopPanel", false).gameObject;
-        lobby.loadingTopPanel = loadingTopPanel;
+        GameObject loadingTopPanel = lobby.loadingTopPanel = Ui.Node(root, "LoadingTopPanel", false);
 
         // The more-games list is placed under CenterAnchor; the containers sit there too.
         Transform center = Ui.Node(root, "CenterAnchor").transform;
@@ -159,7 +158,7 @@ public static class LobbyScene
         shop.cashLabel = Ui.Label(main, "CashLabel");
         shop.itemGrid = Ui.List(main, "ScrollView", out shop.scrollView);
         Ui.Button(main, "CloseButton", shop, "OnClose");
-        shop.loadingTopPanel = Ui.Add<LoadingTopPanel>(shop.transform, "LoadingTopPanel", false).gameObject;
+        shop.loadingTopPanel = Ui.Node(shop.transform, "LoadingTopPanel", false);
         return shop;
     }
 
@@ -174,13 +173,12 @@ public static class LobbyScene
         {
             SettingOnOffButton onOff = Ui.Add<SettingOnOffButton>(t, key.ToString() + "Button");
             onOff.settingOnOffType = key;
-            Ui.Wire(onOff.gameObject.AddComponent<UIButton>(), onOff, "OnSettingOnOffButton");
+            Ui.Wire(onOff, onOff, "OnSettingOnOffButton");
             onOff.gameObject.AddComponent<UISprite>();
             Ui.Label(onOff.transform, "Label");
         }
 
-        s.languageTypeButton = Ui.Button(t, "LanguageButton", s, "OnLanguageTypeSelect");
-        s.languageTypeDescLabel = Ui.Label(s.languageTypeButton.transform, "LanguageTypeDescLabel");
+        s.languageTypeDescLabel = Ui.Label(Ui.Button(t, "LanguageButton", s, "OnLanguageTypeSelect").transform, "LanguageTypeDescLabel");
         s.googleLoginButton = Ui.Button(t, "GoogleLoginButton", s, "OnGoogleLoginOut");
         // Its sprite is on the button itself: it is recoloured while the button is hidden.
         s.googleLoginButton.gameObject.AddComponent<UISprite>();
@@ -202,7 +200,7 @@ public static class LobbyScene
         s.languageTypeSelect = Ui.Node(t, "LanguageTypeSelect", false);
         s.languageTypeGrid = Ui.List(s.languageTypeSelect.transform, "ScrollView", out s.languageTypeScrollView);
         Ui.Button(s.languageTypeSelect.transform, "CloseButton", s, "OnCloseLanguageTypeSelect");
-        s.languageTypeSelectButtonPrefab = Resources.Load<GameObject>(LobbyPrefabs.LanguageButton);
+        s.languageTypeSelectButtonPrefab = Resources.Load<GameObject>("Prefabs/UI/LanguageTypeSelectButton");
 
         s.gdprController = IntroScene.Gdpr(t, loadingTopPanel);
         return s;

@@ -20,7 +20,6 @@ public static class MapScenes
     {
         InGameManager manager = Ui.Add<InGameManager>(null, "InGameManager");
         FollowCamera bulletCamera = Ui.Add<FollowCamera>(null, "BulletFollowCamera", false);
-        bulletCamera.gameObject.AddComponent<Camera>();
         bulletCamera.viewDist = new Vector3(0f, 0.2f, -1f);
         manager.mainPlayer = Player("Player", Vector3.zero, bulletCamera);
         // The rival stands before its own target, 6 to the right.
@@ -40,7 +39,7 @@ public static class MapScenes
         }
         Ui.Sprite(result, "MedalSprite");
         Ui.Button(result, "ResultConfirmButton", manager, "OnResultConfirm");
-        manager.loadingTopPanel = Ui.Add<LoadingTopPanel>(root, "LoadingTopPanel", false).gameObject;
+        manager.loadingTopPanel = Ui.Node(root, "LoadingTopPanel", false);
     }
 
     // A player facing +z: its camera, the gun carried between the wait and equip poses, the muzzle
@@ -103,16 +102,9 @@ public static class MapScenes
         manager.noticeLabel.gameObject.AddComponent<AutoDeactive>().delayTime = 2f;
 
         // The hints are art: a sprite each.
-        manager.tutorial_1_EquipRifle_Desc = Hint(hud, "Tutorial_1_EquipRifle_Desc");
-        manager.tutorial_2_Aim_Desc = Hint(hud, "Tutorial_2_Aim_Desc");
-        manager.tutorial_3_Shot_Desc = Hint(hud, "Tutorial_3_Shot_Desc");
-    }
-
-    static GameObject Hint(Transform parent, string name)
-    {
-        UISprite hint = Ui.Sprite(parent, name, false);
-        hint.spriteName = name;
-        return hint.gameObject;
+        manager.tutorial_1_EquipRifle_Desc = Ui.Sprite(hud, "Tutorial_1_EquipRifle_Desc", false).gameObject;
+        manager.tutorial_2_Aim_Desc = Ui.Sprite(hud, "Tutorial_2_Aim_Desc", false).gameObject;
+        manager.tutorial_3_Shot_Desc = Ui.Sprite(hud, "Tutorial_3_Shot_Desc", false).gameObject;
     }
 
     static void TopInfo(InGameManager manager, Transform root)
@@ -146,7 +138,7 @@ public static class MapScenes
     static GameObject Star(Transform parent, string name)
     {
         GameObject star = Ui.Node(parent, name);
-        Ui.Sprite(star.transform, "Star").spriteName = "star";
+        Ui.Sprite(star.transform, "Star");
         return star;
     }
 }

@@ -14,7 +14,6 @@ public static class MatchViews
         top.playerInfos = new PlayerInfoContainer[] { PlayerInfo(t, "Player1Info"), PlayerInfo(t, "Player2Info") };
         top.timmer = Ui.Node(t, "Timmer");
         top.timmerSprite = Ui.Sprite(top.timmer.transform, "TimmerSprite");
-        top.timmerSprite.spriteName = "timer";
         top.timmerLabel = Ui.Label(top.timmer.transform, "TimmerLabel");
         top.setLabel = Ui.Label(top.timmer.transform, "SetLabel");
         top.offLineBattleTimmer = Ui.Node(t, "OfflineBattleTimmer");
@@ -31,16 +30,16 @@ public static class MatchViews
         result.p1_name = Ui.Label(r, "P1NameLabel");
         result.p1_icon = Ui.Texture(r, "P1Icon");
         result.p1_flag = Ui.Sprite(r, "P1Flag");
-        result.p1_winnerEffect = Mark(r, "P1WinnerEffect", "winner");
-        result.p1_coin = Mark(r, "P1Coin", "coin");
+        result.p1_winnerEffect = Mark(r, "P1WinnerEffect");
+        result.p1_coin = Mark(r, "P1Coin");
         result.p1_trophys = Trophies(r, "P1");
         result.p2_name = Ui.Label(r, "P2NameLabel");
         result.p2_icon = Ui.Texture(r, "P2Icon");
         result.p2_flag = Ui.Sprite(r, "P2Flag");
-        result.p2_winnerEffect = Mark(r, "P2WinnerEffect", "winner");
-        result.p2_coin = Mark(r, "P2Coin", "coin");
+        result.p2_winnerEffect = Mark(r, "P2WinnerEffect");
+        result.p2_coin = Mark(r, "P2Coin");
         result.p2_trophys = Trophies(r, "P2");
-        result.winConfetti = Mark(r, "WinConfetti", "confetti");
+        result.winConfetti = Mark(r, "WinConfetti");
         result.CloseButton = Ui.Button(r, "CloseButton", manager, "OnResultConfirm").gameObject;
     }
 
@@ -55,13 +54,15 @@ public static class MatchViews
         info.flagSprite = Ui.Sprite(t, "FlagSprite");
         info.scoreLabel = Ui.Label(t, "ScoreLabel");
         info.shootOffLabel = Ui.Label(t, "ShootOffLabel", false);
-        info.isTurnBG = Mark(t, "TurnBG", "turn");
+        info.isTurnBG = Mark(t, "TurnBG");
         info.emoticonSprite = Ui.Sprite(t, "EmoticonSprite");
         info.trophys = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            info.trophys[i] = Mark(t, "Trophy_" + i, "trophy");
-            Ui.Sprite(info.trophys[i].transform, "BG").spriteName = "trophy_bg";
+            // A won set's trophy; a lost set turns it to trophy_lose.
+            info.trophys[i] = Mark(t, "Trophy_" + i);
+            info.trophys[i].GetComponent<UISprite>().spriteName = "trophy";
+            Ui.Sprite(info.trophys[i].transform, "BG");
         }
         return info;
     }
@@ -72,16 +73,14 @@ public static class MatchViews
         GameObject[] trophys = new GameObject[4];
         for (int i = 0; i < 3; i++)
         {
-            trophys[i] = Mark(parent, side + "Trophy_" + i, "trophy");
+            trophys[i] = Mark(parent, side + "Trophy_" + i);
         }
         trophys[3] = Ui.Label(parent, side + "ShootOffLabel", false).gameObject;
         return trophys;
     }
 
-    static GameObject Mark(Transform parent, string name, string spriteName)
+    static GameObject Mark(Transform parent, string name)
     {
-        UISprite sprite = Ui.Sprite(parent, name, false);
-        sprite.spriteName = spriteName;
-        return sprite.gameObject;
+        return Ui.Sprite(parent, name, false).gameObject;
     }
 }

@@ -24,7 +24,7 @@ public static class StagePrefabs
         Add("Stage_Point_0", t =>
         {
             Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 12f), 0.35f);
-            Ui.Node(t, "TutorialPointSphere", false).transform.localPosition = new Vector3(0f, 0f, 11.9f);
+            Ui.Node(t, "TutorialPointSphere", false);
         });
         Add("Stage_Point_1", t => Fixed<TargetPointInTimeStageController>(t, new Vector3(0f, 0f, 15f), 0f));
         Add("Stage_HP_0", t => Fixed<TargetHPInTimeStageController>(t, new Vector3(0f, 0f, 16f), 0.2f));
@@ -97,14 +97,12 @@ public static class StagePrefabs
 
     static void Add(string name, Action<Transform> build)
     {
-        Host.AddPrefab(ResourcePath.StageLevelDataPath + "/" + name, () =>
+        Ui.Prefab(ResourcePath.StageLevelDataPath + "/" + name, t =>
         {
-            GameObject go = new GameObject(name);
-            build(go.transform);
-            BoxCollider backstop = Ui.Add<BoxCollider>(go.transform, "Backstop");
+            build(t);
+            BoxCollider backstop = Ui.Add<BoxCollider>(t, "Backstop");
             backstop.transform.localPosition = new Vector3(0f, 0f, 60f);
             backstop.size = new Vector3(200f, 200f, 1f);
-            return go;
         });
     }
 

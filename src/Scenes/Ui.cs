@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -6,13 +8,21 @@ using UnityEngine;
 /// </summary>
 public static class Ui
 {
+    /// <summary>A prefab at that path: an object named as its file, filled by build.</summary>
+    public static void Prefab(string path, Action<Transform> build)
+    {
+        Host.AddPrefab(path, () =>
+        {
+            GameObject go = new GameObject(Path.GetFileName(path));
+            build(go.transform);
+            return go;
+        });
+    }
+
     public static GameObject Node(Transform parent, string name, bool active = true)
     {
         GameObject go = new GameObject(name);
-        if (parent != null)
-        {
-            go.transform.SetParent(parent, false);
-        }
+        go.transform.SetParent(parent, false);
         go.SetActive(active);
         return go;
     }
@@ -32,21 +42,21 @@ public static class Ui
         return Add<UISprite>(parent, name, active);
     }
 
-    public static UITexture Texture(Transform parent, string name, bool active = true)
+    public static UITexture Texture(Transform parent, string name)
     {
-        return Add<UITexture>(parent, name, active);
+        return Add<UITexture>(parent, name);
     }
 
     /// <summary>A button calling target.method(); passSelf hands the button's object as the argument.</summary>
     public static UIButton Button(Transform parent, string name, MonoBehaviour target, string method, bool passSelf = false, bool active = true)
     {
-        UIButton button = Add<UIButton>(parent, name, active);
-        Wire(button, target, method, passSelf);
-        return button;
+        return Wire(Node(parent, name, active).transform, target, method, passSelf);
     }
 
-    public static UIButton Wire(UIButton button, MonoBehaviour target, string method, bool passSelf = false)
+    /// <summary>Makes that object a button calling target.method().</summary>
+    public static UIButton Wire(Component host, MonoBehaviour target, string method, bool passSelf = false)
     {
+        UIButton button = host.gameObject.AddComponent<UIButton>();
         EventDelegate del = new EventDelegate(target, method);
         if (passSelf)
         {

@@ -1,27 +1,13 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class AdTests : IDisposable
+public class AdTests : GameTest
 {
-    readonly List<string> lines = new List<string>();
-
-    public AdTests()
-    {
-        Host.log += lines.Add;
-    }
-
-    public void Dispose()
-    {
-        Host.log -= lines.Add;
-        Assert.DoesNotContain(lines, l => l.Contains("Exception") || l.StartsWith("Error"));
-    }
-
     [Fact]
     public void RewardVideoPaysGoldAndItsCooldownShowsTheMiniGameUntilTheFreeCoinIsBack()
     {
-        ShopTests.Lobby();
+        Play.Lobby();
         GameDataBase data = GameDataBase.GetInstance();
         Play.Tap("FreeCoinButton");
         Host.Wait(1);
@@ -41,23 +27,22 @@ public class AdTests : IDisposable
     [Fact]
     public void MoreGamesListsTheWebReplacementsGamesForTheCountryEachWithItsImageAndStoreAddress()
     {
-        Play.NewPlayer("English", "KR");
-        Play.Load("0_Intro");
+        Play.Launch("English", "KR");
         Host.Wait(10);
         Play.Tap("MoreGamesButton");
         Host.Wait(1);
-        Assert.EndsWith("hidden", lines.FindLast(l => l.StartsWith("Banner ad")));
+        Assert.EndsWith("hidden", Play.log.FindLast(l => l.StartsWith("Banner ad")));
         // The list's third game is denied in KR.
         MoreGameItemContainer[] items = UnityEngine.Object.FindObjectOfType<MoreGameContainer>().GetComponentsInChildren<MoreGameItemContainer>();
         Assert.Equal(2, items.Length);
         Assert.All(items, item => Assert.NotNull(item.ItemBGTexture.mainTexture));
         Play.Tap("MoreGameItemContainer", 1);
         Play.Tap("MoreGameItemContainer", 2);
-        Assert.Contains("OpenURL market://details?id=com.example.archery", lines);
-        Assert.Contains("OpenURL market://details?id=com.example.darts", lines);
+        Assert.Contains("OpenURL market://details?id=com.example.archery", Play.log);
+        Assert.Contains("OpenURL market://details?id=com.example.darts", Play.log);
         Play.Tap("CloseButton");
         Assert.False(Play.Shows("button MoreGameItemContainer"));
-        Assert.EndsWith("shown", lines.FindLast(l => l.StartsWith("Banner ad")));
+        Assert.EndsWith("shown", Play.log.FindLast(l => l.StartsWith("Banner ad")));
     }
 
     [Fact]
@@ -70,14 +55,14 @@ public class AdTests : IDisposable
         Play.Tap("OnRequestInterstitial");
         Play.Tap("OnShowInterstitial");
         Host.Wait(1);
-        Assert.Contains("Interstitial ad ca-app-pub-0000000000000000/0000000004 shown", lines);
+        Assert.Contains("Interstitial ad ca-app-pub-0000000000000000/0000000004 shown", Play.log);
         Assert.True(Play.Shows("label ContextLabel: Interstitial Close"));
         Play.Tap("ConfirmButton");
         Play.Tap("OnReqeustRewarded");
         Play.Tap("OnShowRewardBasedVideo");
         Host.Wait(1);
         Assert.True(Play.Shows("label ContextLabel: Vidio Reward : 2000"));
-        Assert.Equal(2, lines.FindAll(l => l == "Request Small Banner.").Count);
-        Assert.Contains("Hide Banner.", lines);
+        Assert.Equal(2, Play.log.FindAll(l => l == "Request Small Banner.").Count);
+        Assert.Contains("Hide Banner.", Play.log);
     }
 }

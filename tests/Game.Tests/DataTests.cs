@@ -2,7 +2,7 @@ using System.IO;
 using LitJson;
 using Xunit;
 
-public class DataTests
+public class DataTests : GameTest
 {
     static JsonData Raw()
     {

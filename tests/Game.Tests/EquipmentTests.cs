@@ -1,34 +1,12 @@
-using System;
 using UnityEngine;
 using Xunit;
 
-public class EquipmentTests : IDisposable
+public class EquipmentTests : GameTest
 {
-    string exceptions = "";
-
-    public EquipmentTests()
-    {
-        Host.log += Log;
-    }
-
-    void Log(string line)
-    {
-        if (line.Contains("Exception"))
-            exceptions += line + "\n";
-    }
-
-    public void Dispose()
-    {
-        Host.log -= Log;
-        Assert.True(exceptions == "", exceptions);
-    }
-
     // A new player in the lobby's Equipment tab, then given gold, diamonds and a level.
     static UserInfo Open(int gold, int cash, int level)
     {
-        Play.NewPlayer();
-        Play.Load("0_Intro");
-        Host.Wait(10);
+        Play.Lobby();
         UserInfo user = Common.mainUserInfo;
         user.gold = gold;
         user.cash = cash;

@@ -1,36 +1,14 @@
-using System.Collections.Generic;
 using UnityEngine;
 
-// Plays in the map scene: a new player in the lobby or the map scene alone, the shots, and the
-// exceptions the game logged.
+// Plays in the map scene: a new player in the map scene alone, and the shots.
 static class InGame
 {
-    public static readonly List<string> errors = new List<string>();
-
-    static InGame()
-    {
-        Host.log += line =>
-        {
-            if (line.Contains("Exception"))
-                errors.Add(line);
-        };
-    }
-
     public static InGameManager Manager { get { return Common.InGmaeManager; } }
-
-    public static void Lobby()
-    {
-        Play.NewPlayer();
-        errors.Clear();
-        Play.Load("0_Intro");
-        Host.Wait(10);
-    }
 
     // A new player (past the tutorial unless stageIndex is 0) in the map scene with that stage.
     public static InGameManager Map(StageData stage, GamePlayMode mode, int stageIndex = 1)
     {
         Play.NewPlayer();
-        errors.Clear();
         GameDataBase.GetInstance().LoadData();
         Common.mainUserInfo = new UserInfo();
         Common.mainUserInfo.currentStageIndex = stageIndex;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class InGameRuleTests
+public class InGameRuleTests : GameTest
 {
     static StageData Stage(int index)
     {
@@ -23,7 +23,6 @@ public class InGameRuleTests
         Assert.Equal(19, manager.stageController.currentScore);
         Assert.Equal(0, manager.mainPlayer.comboCount);
         Assert.Equal(2, manager.mainPlayer.equipGunController.remainBulletCount);
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
@@ -51,7 +50,6 @@ public class InGameRuleTests
         manager = InGame.Replay(new StageData { stagePrefName = "Stage_MiniGame_0", limitBullet = 10, limitTime = 30 }, GamePlayMode.Single_Mini);
         InGame.End(-1);
         Assert.True(manager.resultPopup.activeSelf);
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
@@ -86,7 +84,7 @@ public class InGameRuleTests
     [Fact]
     public void TimeRaceKeepsTheBestScore()
     {
-        InGame.Map(Stage(0), GamePlayMode.Single_Mode);
+        InGame.Map(Stage(0), GamePlayMode.Single_Stage);
         Common.singleModeData = GameDataBase.GetInstance().singleModeDatase[1];
         StageData race = new StageData { stagePrefName = "Stage_TimeRace_1_0", limitBullet = 30, limitTime = 60 };
         foreach (int score in new[] { 40, 25 })

@@ -7,27 +7,18 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 1-6: the launch to the lobby, the lobby's tabs, the stage map and the back key.
-public class LobbyTests
+public class LobbyTests : GameTest
 {
-    static readonly List<string> log = new List<string>();
-
-    static LobbyTests()
+    // The answer reaches the lobby; a new run of the same player goes straight there.
+    static void AnswerOnce(string button)
     {
-        Host.log += log.Add;
-    }
-
-    static string Launch(string language = "English", string country = "US")
-    {
-        log.Clear();
-        string dir = Play.NewPlayer(language, country);
+        Play.Tap(button);
+        Host.Wait(8f);
+        Assert.True(Play.Shows("UserLevelLabel: 1"));
+        Play.Restart();
         Play.Load("0_Intro");
-        return dir;
-    }
-
-    static void NoException()
-    {
-        string exception = log.Find(line => line.StartsWith("Exception"));
-        Assert.True(exception == null, exception);
+        Host.Wait(8f);
+        Assert.True(Play.Shows("UserLevelLabel: 1"));
     }
 
     // The built start as a child process fed the commands; it must end by itself (the game quits).
@@ -54,53 +45,36 @@ public class LobbyTests
     [Fact]
     public void LaunchShowsTheLoadingTextsThenTheLobbyWithThePlayer()
     {
-        string dir = Launch();
+        string dir = Play.Launch();
         Host.Wait(3.5f);
         Assert.True(Play.Shows("label LoadingDescLabel: Loading player data"));
         Assert.False(Play.Shows("button AgreeButton"));
         Host.Wait(5f);
         foreach (string line in new[] { "UserLevelLabel: 1", "UserExpLabel: 0/100", "GoldLabel: 0", "CashLabel: 0", "sound SoundManager: bgm_lobby" })
             Assert.True(Play.Shows(line), line);
-        Assert.Contains(log, line => line.StartsWith("Banner ad") && line.EndsWith("shown"));
+        Assert.Contains(Play.log, line => line.StartsWith("Banner ad") && line.EndsWith("shown"));
         Assert.True(File.Exists(Path.Combine(dir, "moregame_bg")) && File.Exists(Path.Combine(dir, "archery")));
-        NoException();
     }
 
     [Fact]
     public void KoreanTermsHoldTheLoadingUntilBothTogglesAreOn()
     {
-        Launch("Korean");
+        Play.Launch("Korean");
         Host.Wait(5f);
         Play.Tap("TopToggle");
         Host.Wait(5f);
         Assert.True(Play.Shows("button BottomToggle"));
         Assert.False(Play.Shows("UserLevelLabel"));
-        Play.Tap("BottomToggle");
-        Host.Wait(8f);
-        Assert.True(Play.Shows("UserLevelLabel: 1"));
-
-        Play.Restart();
-        Play.Load("0_Intro");
-        Host.Wait(8f);
-        Assert.True(Play.Shows("UserLevelLabel: 1"));
-        NoException();
+        AnswerOnce("BottomToggle");
     }
 
     [Fact]
     public void GdprConsentInTheEuAgreeGoesOnOnceDisagreeQuits()
     {
-        Launch("English", "DE");
+        Play.Launch("English", "DE");
         Host.Wait(5f);
         Assert.False(Play.Shows("LoadingDescLabel: Loading player data"));
-        Play.Tap("AgreeButton");
-        Host.Wait(8f);
-        Assert.True(Play.Shows("UserLevelLabel: 1"));
-
-        Play.Restart();
-        Play.Load("0_Intro");
-        Host.Wait(5f);
-        Assert.False(Play.Shows("button AgreeButton"));
-        NoException();
+        AnswerOnce("AgreeButton");
 
         string output = RunStart("DE", "wait 5\nshow\ntap DisagreeButton\nwait 1\n");
         Assert.Contains("button DisagreeButton", output);
@@ -109,7 +83,7 @@ public class LobbyTests
     [Fact]
     public void LobbyTabsShowTheirContainerAndHideTheLast()
     {
-        Launch();
+        Play.Launch();
         Host.Wait(8f);
         MainLobbyController lobby = MainLobbyController._instance;
         Dictionary<string, GameObject> views = new Dictionary<string, GameObject>
@@ -126,13 +100,12 @@ public class LobbyTests
             foreach (KeyValuePair<string, GameObject> view in views)
                 Assert.Equal(view.Key == tab, view.Value.activeSelf);
         }
-        NoException();
     }
 
     [Fact]
     public void StageMapOpensStageZeroAndItsPopupClosesByButtonOrBackKey()
     {
-        Launch();
+        Play.Launch();
         Host.Wait(8f);
         Assert.Equal(GameDataBase.GetInstance().stageDatase.Count - 1, Regex.Matches(Host.Show(), "sprite LockSprite").Count);
         Assert.True(Play.Shows("label StageIndexLabel: 1"));
@@ -149,13 +122,12 @@ public class LobbyTests
         Host.Key(KeyCode.Escape);
         Host.Wait(1f);
         Assert.False(Play.Shows("StageTitle"));
-        NoException();
     }
 
     [Fact]
     public void BackKeyClosesSettingsAndShopThenAsksToQuitAndConfirmEndsTheStart()
     {
-        Launch();
+        Play.Launch();
         Host.Wait(8f);
         MainLobbyController lobby = MainLobbyController._instance;
         Play.Tap("SettingButton");
@@ -171,7 +143,6 @@ public class LobbyTests
         Host.Wait(1f);
         Assert.False(lobby.chargeShopContainer.gameObject.activeSelf);
         Assert.False(Play.Shows("Quit the game?"));
-        NoException();
 
         string output = RunStart("US", "wait 8\nkey Escape\nshow\ntap ConfirmButton\nwait 1\n");
         Assert.Contains("label ContextLabel: Quit the game?", output);

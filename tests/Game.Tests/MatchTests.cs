@@ -1,14 +1,14 @@
 using UnityEngine;
 using Xunit;
 
-public class MatchTests
+public class MatchTests : GameTest
 {
     static NetworkManager Net { get { return NetworkManager.Instance; } }
 
     // A new player with gold on the lobby's Multi tab.
     static void MultiTab(int gold)
     {
-        InGame.Lobby();
+        Play.Lobby();
         Common.mainUserInfo.gold = gold;
         Play.Tap("Multi");
     }
@@ -69,7 +69,7 @@ public class MatchTests
         Assert.True(Play.Shows("label ScoreLabel: 8\n"));
         RivalTurn();
         Assert.Equal(8, Net.rivalScore);
-        Assert.True(Play.Shows("label ScoreLabel: 8\nsprite TurnBG: turn"));
+        Assert.True(Play.Shows("label ScoreLabel: 8\nsprite TurnBG: "));
         Host.Wait(29f);
         Assert.True(Play.Shows("label TimmerLabel: 1"));
         Host.Wait(1f);
@@ -98,8 +98,8 @@ public class MatchTests
         Host.Wait(1.5f);
         Assert.True(Play.Shows("label PrizeLabel: 500"));
         Host.Wait(7);
-        Assert.True(Play.Shows("sprite P1WinnerEffect: winner\nsprite P1Coin: coin\nsprite P1Trophy_1: trophy\nsprite P1Trophy_2: trophy\nlabel P1ShootOffLabel: 0."));
-        Assert.True(Play.Shows("sprite P2Flag: " + CountryCodeDatabase.GetNationalFlagName(Net.rivalCountryCode) + "\nsprite P2Trophy_0: trophy\nsprite P2Trophy_2: trophy\nlabel P2ShootOffLabel: "));
+        Assert.True(Play.Shows("sprite P1WinnerEffect: \nsprite P1Coin: \nsprite P1Trophy_1: \nsprite P1Trophy_2: \nlabel P1ShootOffLabel: 0."));
+        Assert.True(Play.Shows("sprite P2Flag: " + CountryCodeDatabase.GetNationalFlagName(Net.rivalCountryCode) + "\nsprite P2Trophy_0: \nsprite P2Trophy_2: \nlabel P2ShootOffLabel: "));
         Assert.False(Play.Shows("P2WinnerEffect"));
 
         // The fee of 250 was taken, the prize of 450 (500 less its 10% fee) paid.
@@ -108,7 +108,6 @@ public class MatchTests
         Assert.Null(InGame.Manager);
         Assert.True(Play.Shows("label GoldLabel: 1,200"));
         Assert.True(Play.Shows("button OfflineBattleButton"));
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
@@ -117,7 +116,7 @@ public class MatchTests
         MultiTab(300);
         Play.Tap("OfflineBattleButton");
         Host.Wait(4);
-        Assert.True(Play.Shows("label NameLabel: PLAYER1\ntexture IconTexture\nlabel ScoreLabel: 0\nsprite TurnBG: turn"));
+        Assert.True(Play.Shows("label NameLabel: PLAYER1\ntexture IconTexture\nlabel ScoreLabel: 0\nsprite TurnBG: "));
         Assert.True(Play.Shows("label NameLabel: PLAYER2\ntexture IconTexture\nlabel ScoreLabel: 0\nlabel OfflineBattleSetLabel: SET 1"));
         Assert.False(Play.Shows("TimmerLabel"));
 
@@ -130,12 +129,11 @@ public class MatchTests
             Shoot("8");
         }
         Host.Wait(3);
-        Assert.True(Play.Shows("label P1NameLabel: PLAYER1\ntexture P1Icon\nsprite P1WinnerEffect: winner\nsprite P1Trophy_0: trophy\nsprite P1Trophy_1: trophy\nlabel P2NameLabel: PLAYER2\ntexture P2Icon\nsprite WinConfetti: confetti\nbutton CloseButton"));
+        Assert.True(Play.Shows("label P1NameLabel: PLAYER1\ntexture P1Icon\nsprite P1WinnerEffect: \nsprite P1Trophy_0: \nsprite P1Trophy_1: \nlabel P2NameLabel: PLAYER2\ntexture P2Icon\nsprite WinConfetti: \nbutton CloseButton"));
         Assert.False(Play.Shows("PrizeLabel"));
         Play.Tap("CloseButton");
         Host.Wait(2);
         Assert.True(Play.Shows("label GoldLabel: 300"));
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
@@ -151,7 +149,6 @@ public class MatchTests
         Host.Key(KeyCode.Escape);
         Assert.False(Play.Shows("ContextLabel"));
         Left();
-        Assert.Empty(InGame.errors);
     }
 
     // The wait room is closed and no rival takes over after the AI's wait.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ModeTests
+public class ModeTests : GameTest
 {
     static void Confirm()
     {
@@ -12,7 +12,7 @@ public class ModeTests
     [Fact]
     public void TimeRaceKeepsItsBestScoreOnTheTab()
     {
-        InGame.Lobby();
+        Play.Lobby();
         Play.Tap("TimeRace");
         Host.Wait(1);
         Play.Tap("SingleModeButton(Clone)", 2);
@@ -26,13 +26,12 @@ public class ModeTests
         Confirm();
         Assert.Equal(score, Common.mainUserInfo.singleModeBestScore[0]);
         Assert.True(Play.Shows("label TotalBestScoreLabel: " + score));
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
     public void MiniGamePaysItsCoinsAndReturnsToTheTabItCameFrom()
     {
-        InGame.Lobby();
+        Play.Lobby();
         Play.Tap("TimeRace");
         Host.Wait(1);
         Play.Tap("SingleModeButton(Clone)", 1);
@@ -53,7 +52,6 @@ public class ModeTests
         Confirm();
         Assert.False(Play.Shows("label TotalBestScoreLabel"));
         Assert.True(Play.Shows("button 0"));
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
@@ -87,6 +85,5 @@ public class ModeTests
         InGame.Shoot(null, 3f);
         Assert.Equal(0, (int)user.currentBulletIndex);
         Assert.True(Play.Shows("label NoticeLabel: Special bullets used up"));
-        Assert.Empty(InGame.errors);
     }
 }

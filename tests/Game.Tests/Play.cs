@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using EasyMobile;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -10,10 +12,14 @@ using Xunit;
 // player loop and the player's input.
 static class Play
 {
+    // What the game printed since the test began.
+    public static readonly List<string> log = new List<string>();
+
     static Play()
     {
         WebServer.Start();
         Views.Register();
+        Host.log += log.Add;
     }
 
     public static string NewPlayer(string language = "English", string country = "US")
@@ -26,12 +32,30 @@ static class Play
         return dir;
     }
 
-    // A new run of the game on the same data folder.
+    // A new run of the game on the same data folder: signed out, the store unpaid.
     public static void Restart()
     {
         GameDataBase.GetInstance().Initialize();
         Common.mainUserInfo = null;
+        Common.isGDPRCountry = false;
+        GameServices.SignOut();
+        InAppPurchasing.testPurchaseSucceeds = false;
         Host.Reset();
+    }
+
+    // A new player launching the game.
+    public static string Launch(string language = "English", string country = "US")
+    {
+        string dir = NewPlayer(language, country);
+        Load("0_Intro");
+        return dir;
+    }
+
+    // A new player in the lobby.
+    public static void Lobby()
+    {
+        Launch();
+        Host.Wait(10);
     }
 
     public static void Load(string scene)
@@ -48,5 +72,20 @@ static class Play
     public static bool Shows(string line)
     {
         return Host.Show().Contains(line);
+    }
+}
+
+// A test fails when the game logged an exception or an error during it.
+public abstract class GameTest : IDisposable
+{
+    protected GameTest()
+    {
+        Play.log.Clear();
+    }
+
+    public void Dispose()
+    {
+        string error = Play.log.Find(line => line.Contains("Exception") || line.StartsWith("Error"));
+        Assert.True(error == null, error);
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using EasyMobile;
@@ -7,29 +6,14 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 22-30: settings, language, GDPR, sign-in, cloud save, leaderboards, support reward, pages.
-public class SettingTests : IDisposable
+public class SettingTests : GameTest
 {
-    readonly List<string> log = new List<string>();
     string dir;
 
-    public SettingTests()
-    {
-        Host.log += log.Add;
-    }
-
-    public void Dispose()
-    {
-        Host.log -= log.Add;
-        Common.isGDPRCountry = false;
-        Assert.Empty(log.FindAll(line => line.Contains("Exception")));
-    }
-
-    // A new signed-out player in the lobby.
+    // A new player in the lobby.
     void Lobby(string country = "US")
     {
-        GameServices.SignOut();
-        dir = Play.NewPlayer("English", country);
-        Play.Load("0_Intro");
+        dir = Play.Launch("English", country);
         Host.Wait(5);
         if (country != "US")
             Play.Tap("AgreeButton");
@@ -166,7 +150,7 @@ public class SettingTests : IDisposable
         Play.Tap("ConfirmButton");
         Play.Tap("AchievementButton");
         Assert.Equal(new[] { "GameServices: signed in as " + Environment.UserName, "Leaderboards: no score reported", "Achievements: none unlocked" },
-            log.FindAll(l => l.StartsWith("GameServices: signed") || l.StartsWith("Leaderboards") || l.StartsWith("Achievements")));
+            Play.log.FindAll(l => l.StartsWith("GameServices: signed") || l.StartsWith("Leaderboards") || l.StartsWith("Achievements")));
     }
 
     [Fact]
@@ -198,7 +182,7 @@ public class SettingTests : IDisposable
         Settings();
         Play.Tap("YoutubeButton");
         Assert.Equal(new[] { "OpenURL https://store.example/developer", "OpenURL https://social.example/fanpage", "OpenURL https://video.example/channel" },
-            log.FindAll(l => l.StartsWith("OpenURL")));
+            Play.log.FindAll(l => l.StartsWith("OpenURL")));
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StageTests
+public class StageTests : GameTest
 {
     static void StartStage(string point)
     {
@@ -23,7 +23,7 @@ public class StageTests
     [Fact]
     public void StageZeroPaysItsGoldMedalAndOpensStageOneWhereAWideShotScoresNothing()
     {
-        InGame.Lobby();
+        Play.Lobby();
         PlayStageZero();
         foreach (string line in new[] { "sprite StateSprite: Success", "label ScoreLabel: 30", "sprite MedalSprite: GoldMedal", "label GoldLabel: +450", "label ExpLabel: +20" })
             Assert.True(Play.Shows(line), line);
@@ -37,13 +37,12 @@ public class StageTests
         InGame.Shoot(new Vector3(5f, 0f, 12f), 6f);
         Assert.Equal(0, InGame.Manager.stageController.currentScore);
         Assert.True(Play.Shows("label nowBullet: 4"));
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
     public void ExitAsksThenReturnsToTheLobbyWithoutPay()
     {
-        InGame.Lobby();
+        Play.Lobby();
         StartStage("0");
         Play.Tap("ExitButton");
         Assert.True(Play.Shows("label ContextLabel: Leave the stage?"));
@@ -56,13 +55,12 @@ public class StageTests
         Assert.Null(InGame.Manager);
         Assert.True(Play.Shows("label GoldLabel: 0"));
         Assert.Equal(0, (int)Common.mainUserInfo.currentStageIndex);
-        Assert.Empty(InGame.errors);
     }
 
     [Fact]
     public void ALevelUpToAMatchLevelOffersTheMultiTab()
     {
-        InGame.Lobby();
+        Play.Lobby();
         Common.mainUserInfo.level = 2;
         Common.mainUserInfo.expValue = 290;
         PlayStageZero();
@@ -71,6 +69,5 @@ public class StageTests
         Play.Tap("ConfirmButton");
         Host.Wait(2);
         Assert.True(Play.Shows("label PrizeLabel: 500"));
-        Assert.Empty(InGame.errors);
     }
 }

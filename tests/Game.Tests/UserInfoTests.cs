@@ -1,6 +1,6 @@
 using Xunit;
 
-public class UserInfoTests
+public class UserInfoTests : GameTest
 {
     [Fact]
     public void NewPlayerStartsWithTheFreeKitAndSurvivesSaveAndLoad()
