@@ -15,7 +15,7 @@ class Program
         UnityEngine.SceneManagement.SceneManager.LoadScene(args.Length > 0 ? args[0] : "0_Intro");
         Host.Frame();
         string line;
-        while (!Host.quitRequested && (line = Console.ReadLine()) != null)
+        while ((line = Console.ReadLine()) != null)
         {
             string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0)

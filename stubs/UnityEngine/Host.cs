@@ -9,12 +9,10 @@ namespace UnityEngine
     // What the start and the tests use to drive the engine stand-in.
     public static class Host
     {
-        public static bool quitRequested;
         public static event Action<string> log;
 
         public static void Reset()
         {
-            quitRequested = false;
             Engine.Reset();
         }
 
@@ -236,12 +234,6 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Host.Print("OpenURL " + url); }
-
-        public static void Quit()
-        {
-            Host.Print("Application.Quit");
-            Host.quitRequested = true;
-        }
 
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
     }

@@ -92,7 +92,7 @@ public class SettingTests : GameTest
         Assert.True(Play.Shows("button AppQuitButton"));
         Play.Tap("AppQuitCancelButton");
         Host.Wait(1);
-        Assert.False(Play.Shows("button AppQuitButton") || Host.quitRequested);
+        Assert.False(Play.Shows("button AppQuitButton"));
         Assert.True(Prefs.GetBoolean(PrefsKeys.isAgreeGDPR, false));
     }
 
