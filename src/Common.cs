@@ -140,11 +140,13 @@ public static class Common
     }
 
     /// <summary>
-    /// The player's flag country from the device; "UN" when the device reports none.
+    /// The player's flag country from the device, kept in the save; "UN" when the device reports
+    /// none.
     /// </summary>
     public static void GetCountryCode()
     {
         string code = PlatformToolsManager.Instance.GetGDPRCoumtryCode();
         mainUserInfo.countryCode = string.IsNullOrEmpty(code) ? "UN" : code.ToUpper();
+        mainUserInfo.SaveData();
     }
 }

@@ -684,7 +684,8 @@ public class InGameManager : MonoBehaviour
         player.isPlayerControl = false;
         player.SetWaitPosition();
         RecordShot(-1, null);
-        NextTurn();
+        // After the timer's step, which stops the timer once it has sent this message.
+        Invoke("NextTurn", 0f);
     }
 
     void ReachedMatchBullet(int addScore, GameObject bulletObject)

@@ -43,6 +43,13 @@ public class AdTests : GameTest
         Play.Tap("CloseButton");
         Assert.False(Play.Shows("button MoreGameItemContainer"));
         Assert.EndsWith("shown", Play.log.FindLast(l => l.StartsWith("Banner ad")));
+
+        // On the next launch the list opens by itself at lobby start, for the same country.
+        Play.Restart();
+        Play.Load("0_Intro");
+        Host.Wait(10);
+        items = UnityEngine.Object.FindObjectOfType<MoreGameContainer>().GetComponentsInChildren<MoreGameItemContainer>();
+        Assert.Equal(2, items.Length);
     }
 
     [Fact]

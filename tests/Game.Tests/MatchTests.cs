@@ -74,6 +74,9 @@ public class MatchTests : GameTest
         Assert.True(Play.Shows("label TimmerLabel: 1"));
         Host.Wait(1f);
         Assert.False(Net.isMyTurn);
+        // The AI's turn after the timed-out one has its timer running.
+        Host.Wait(2f);
+        Assert.True(Play.Shows("label TimmerLabel: 28"), Host.Show());
         RivalTurn();
         Shoot("8");
         RivalTurn();
