@@ -136,6 +136,10 @@ public class AdMobMediationManager : MonoBehaviour
         {
             return;
         }
+        if (_SmallBannerView_Adx != null)
+        {
+            _SmallBannerView_Adx.Destroy();
+        }
         _SmallBannerView_Adx = new BannerView(_strAdSmallBannerUnitID_Adx, AdSize.Banner, AdPosition.Top);
         _SmallBannerView_Adx.OnAdLoaded += HandleAdLoadedAdx;
         _SmallBannerView_Adx.OnAdFailedToLoad += HandleAdFailedToLoadAdx;
@@ -157,6 +161,10 @@ public class AdMobMediationManager : MonoBehaviour
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             return;
+        }
+        if (_SmallBannerView != null)
+        {
+            _SmallBannerView.Destroy();
         }
         _SmallBannerView = new BannerView(_strAdSmallBannerUnitID, AdSize.Banner, AdPosition.Top);
         _SmallBannerView.OnAdLoaded += HandleAdLoaded;
@@ -242,6 +250,10 @@ public class AdMobMediationManager : MonoBehaviour
         isLoadedInterstitial = false;
         isInterstitialLoading = true;
 
+        if (_Interstitial_Adx != null)
+        {
+            _Interstitial_Adx.Destroy();
+        }
         _Interstitial_Adx = null;
 
         _Interstitial_Adx = new InterstitialAd(_strAdInterstitialUnitID_Adx);
@@ -285,7 +297,7 @@ public class AdMobMediationManager : MonoBehaviour
 
         if (isLoadedInterstitial == false ||
             Application.internetReachability == NetworkReachability.NotReachable ||
-            _Interstitial_Adx.IsLoaded() == false)
+            _Interstitial_Adx == null || _Interstitial_Adx.IsLoaded() == false)
         {
             // With no ad to show, the close path runs directly so the caller's flow still
             // continues and the sound comes back.
@@ -357,6 +369,10 @@ public class AdMobMediationManager : MonoBehaviour
         isLoadedInterstitial = false;
         isInterstitialLoading = true;
 
+        if (_Interstitial != null)
+        {
+            _Interstitial.Destroy();
+        }
         _Interstitial = null;
 
         _Interstitial = new InterstitialAd(_strAdInterstitialUnitID);
@@ -394,7 +410,7 @@ public class AdMobMediationManager : MonoBehaviour
 
         if (isLoadedInterstitial == false ||
             Application.internetReachability == NetworkReachability.NotReachable ||
-            _Interstitial.IsLoaded() == false)
+            _Interstitial == null || _Interstitial.IsLoaded() == false)
         {
             OnCloseInterstitial();
         }
@@ -487,8 +503,8 @@ public class AdMobMediationManager : MonoBehaviour
 
     /// <summary>
     /// This polls every frame until the video is loaded or the wait runs out. For example, at 60
-    /// fps the 5 s budget gives about 300 frames. The timer is reset only on timeout, so time
-    /// waited in an earlier successful call counts against the next one until Initialize resets it.
+    /// fps the 5 s budget gives about 300 frames. The timer is reset on timeout and on a show, so
+    /// each call gets the whole budget.
     /// </summary>
     public IEnumerator StartShowAd()
     {
@@ -498,8 +514,12 @@ public class AdMobMediationManager : MonoBehaviour
             if (timer > waitingTime)
             {
                 // LoadFail is reported here and resultCallback is cleared, so the null check below
-                // does not report it a second time. The else branch still starts a reload.
-                OnVideoAdFailedToLoad();
+                // does not report it a second time. The else branch still starts a reload. A show
+                // that waited beside another may find it already reported.
+                if (resultCallback != null)
+                {
+                    OnVideoAdFailedToLoad();
+                }
                 timer = 0;
                 break;
             }
@@ -508,6 +528,7 @@ public class AdMobMediationManager : MonoBehaviour
 
         if (_RewardBasedVideo.IsLoaded())
         {
+            timer = 0;
             _RewardBasedVideo.Show();
             Debug.Log("Reward based video ad is ready.");
         }
@@ -539,14 +560,13 @@ public class AdMobMediationManager : MonoBehaviour
         Debug.Log("HandleAdLoaded event received Adx : " + args.ToString());
     }
     /// <summary>
-    /// The Adx banner is torn down and the plain unit is requested as the fallback. DestroyBanner
-    /// also touches the plain banner and the plain interstitial.
+    /// Only the Adx banner is torn down, and the plain unit is requested as the fallback.
     /// </summary>
     public void HandleAdFailedToLoadAdx(object sender, AdFailedToLoadEventArgs args)
     {
         if (_SmallBannerView_Adx != null)
         {
-            DestroyBanner();
+            _SmallBannerView_Adx.Destroy();
         }
         isBannerLoaded_ADX = false;
         LoadBanner();
@@ -615,6 +635,7 @@ public class AdMobMediationManager : MonoBehaviour
         _Interstitial_Adx.OnAdFailedToLoad -= HandleInterstitialFailedToLoadAdx;
         if (_Interstitial_Adx != null)
         {
+            _Interstitial_Adx.Destroy();
             _Interstitial_Adx = null;
         }
         LoadInterstitial();

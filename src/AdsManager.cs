@@ -106,6 +106,10 @@ public class AdsManager : MonoBehaviour
 		if (setRewardEvent == false)
 		{
 			setRewardEvent = true;
+			RewardBasedVideoAd.Instance.OnAdLoaded += OnAdLoaded;
+			RewardBasedVideoAd.Instance.OnAdFailedToLoad += OnAdFailedToLoad;
+			RewardBasedVideoAd.Instance.OnAdRewarded += OnAdRewarded;
+			RewardBasedVideoAd.Instance.OnAdClosed += OnAdClosed;
 
 			AdLoad();
 		}
@@ -118,6 +122,7 @@ public class AdsManager : MonoBehaviour
 			adLoadState = AdLoadState.Loading;
 
 			request = new AdRequest.Builder().Build();
+			RewardBasedVideoAd.Instance.LoadAd(request, videoId);
 
 			GoogleMobileAd.Init();
 			
@@ -136,13 +141,14 @@ public class AdsManager : MonoBehaviour
 			return;
 		}
 
+        DestroyBanner();
         bannerView = new BannerView(bannerId, AdSize.Banner, AdPosition.Top);
         bannerView.LoadAd(request);
 	}
 
     public void ShowBanner()
     {
-        if (Application.internetReachability == NetworkReachability.NotReachable)
+        if (Application.internetReachability == NetworkReachability.NotReachable || bannerView == null)
         {
             return;
         }
@@ -152,7 +158,8 @@ public class AdsManager : MonoBehaviour
 
 	public void HideBanner()
 	{
-		bannerView.Hide();
+		if (bannerView != null)
+			bannerView.Hide();
 	}
 
     public void DestroyBanner()
@@ -182,6 +189,8 @@ public class AdsManager : MonoBehaviour
 		isLoadedInterstitial = false;
 		isInterstitialLoading = true;
 		
+		if (interstitial != null)
+			interstitial.Destroy();
 		interstitial = null;
 		interstitial = new InterstitialAd(interstitialId);
 

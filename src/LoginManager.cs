@@ -46,7 +46,12 @@ public class LoginManager : MonoBehaviour {
 
     void Start()
     {
-        
+        GameServices.UserLoginFailed += OnPlayerLoginFailed;
+    }
+
+    void OnDestroy()
+    {
+        GameServices.UserLoginFailed -= OnPlayerLoginFailed;
     }
 
     // Update is called once per frame
@@ -160,6 +165,18 @@ public class LoginManager : MonoBehaviour {
         CloudSaveManager.Instance.Initialize();
 
         EndLoginWork();
+    }
+
+    /// <summary>
+    /// 로그인 실패시 게임 처리 (취소 포함)
+    /// </summary>
+    void OnPlayerLoginFailed()
+    {
+        if (isGameServicesSignProceeding)
+        {
+            isGameServicesSignProceeding = false;
+            EndLoginWork();
+        }
     }
 
     /// <summary>

@@ -188,6 +188,7 @@ public class NetworkManager : MonoBehaviour, IRealTimeMultiplayerListener{
         WWW www = new WWW(imageURL);
         yield return www;
         rivalPlayerImage = www.texture;
+        www.Dispose();
         if (rivalPlayerImage == null) {
             Debug.Log("[NetworkManager] > not found rival image");
         }

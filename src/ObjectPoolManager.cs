@@ -23,7 +23,7 @@ public class ObjectPoolManager : MonoBehaviour
         if (null == o)
         {
             o = ResourceLoad(path + "/" + fileName, fileType);
-            resourcePoolDatabase.Add(fileName, o);
+            resourcePoolDatabase[fileName] = o;
         }
 
         return o;
@@ -103,7 +103,7 @@ public class ObjectPoolManager : MonoBehaviour
         BinaryReader br = new BinaryReader(fs);
         byte[] byData = br.ReadBytes((int)fs.Length);
 
-        FileStream fileStream = File.Open(cryptoFilePath, FileMode.OpenOrCreate, FileAccess.Write);
+        FileStream fileStream = File.Open(cryptoFilePath, FileMode.Create, FileAccess.Write);
         CryptoStream cs = new CryptoStream(fileStream, key.CreateEncryptor(), CryptoStreamMode.Write);
         BinaryWriter bw = new BinaryWriter(cs);
 

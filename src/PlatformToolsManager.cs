@@ -139,10 +139,8 @@ public class PlatformToolsManager : MonoBehaviour {
             using (AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity")) {
                 using (AndroidJavaObject PackageManager = currentActivity.Call<AndroidJavaObject>("getApplicationContext").Call<AndroidJavaObject>("getPackageManager")) {
 
-                    // The Play Store package is the argument, so this checks who installed the
-                    // store app itself; with no installer recorded, it falls back to the browser
-                    // URL.
-                    if (string.IsNullOrEmpty(PackageManager.Call<string>("getInstallerPackageName", "com.android.vending"))) {
+                    // Without the Play Store app, it falls back to the browser URL.
+                    if (!IsAppInstalled("com.android.vending")) {
                         Application.OpenURL("http://play.google.com/store/apps/dev?id=0000000000000000000");
                     } else {
                         using (AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri")) {
@@ -179,11 +177,16 @@ public class PlatformToolsManager : MonoBehaviour {
     /// 설치된 국가 확인
     /// </summary>
     public string GetGDPRCoumtryCode() {
-        AndroidJavaObject tm = new AndroidJavaObject("android.telephony.TelephonyManager");
-        // Returns the country of the current mobile network, which can be empty when there is no
-        // cellular network.
-        string region = tm.Call<string>("getNetworkCountryIso");
-        return region;
+        using (AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity")) {
+                using (AndroidJavaObject tm = currentActivity.Call<AndroidJavaObject>("getSystemService", "phone")) {
+                    // Returns the country of the current mobile network, which can be empty when
+                    // there is no cellular network.
+                    string region = tm.Call<string>("getNetworkCountryIso");
+                    return region;
+                }
+            }
+        }
     }
 
     //iPhone Detect Function for Anchor UI

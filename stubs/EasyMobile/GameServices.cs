@@ -12,6 +12,9 @@ namespace EasyMobile
         public static readonly ISavedGameClient SavedGames = new SavedGameClient();
         public static readonly IRealTimeMultiplayerClient RealTime = new RealTimeClient();
 
+        // The local player's sign-in does not fail here.
+        public static event Action UserLoginFailed;
+
         // Signs in the player of this machine, named by the system account.
         public static void Init()
         {

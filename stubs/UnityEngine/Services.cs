@@ -201,6 +201,7 @@ namespace UnityEngine
                 case "currentActivity": return new AndroidJavaObject("android.app.Activity");
                 case "getApplicationContext": return new AndroidJavaObject("android.content.Context");
                 case "getPackageManager": return new AndroidJavaObject("android.content.pm.PackageManager");
+                case "getSystemService": return new AndroidJavaObject("android.telephony.TelephonyManager");
                 case "getPackageInfo": return new AndroidJavaObject("android.content.pm.PackageInfo");
                 case "getPackageName": return Application.identifier;
                 case "getNetworkCountryIso": return (Environment.GetEnvironmentVariable("GAME_COUNTRY") ?? "US").ToLowerInvariant();

@@ -71,5 +71,16 @@ public class AdTests : GameTest
         Assert.True(Play.Shows("label ContextLabel: Vidio Reward : 2000"));
         Assert.Equal(2, Play.log.FindAll(l => l == "Request Small Banner.").Count);
         Assert.Contains("Hide Banner.", Play.log);
+
+        // Anew, with nothing to show: the close path runs and its reload readies the Adx unit
+        // alone, so the next show closes again.
+        Play.NewPlayer();
+        Play.Load("AdMobMediationTest");
+        Play.Tap("OnShowInterstitial");
+        Host.Wait(1);
+        Play.Tap("ConfirmButton");
+        Play.Tap("OnShowInterstitial");
+        Host.Wait(1);
+        Assert.True(Play.Shows("label ContextLabel: Interstitial Close"));
     }
 }
