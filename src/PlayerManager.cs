@@ -282,9 +282,11 @@ public class PlayerManager : MonoBehaviour
 
             fireAIwaitingTimer += Time.deltaTime;
             // When the wait runs out, a fire request is raised. touchStartPoz is cleared here so
-            // that AIPlay takes its release branch, not the aim branch.
+            // that AIPlay takes its release branch, not the aim branch. The aim is kept for the
+            // shot, as the next frame's new turn turns the rival back to a start facing first.
             if(fireAIwaitingTimer > fireAIwaitingTime && isAIReady)
             {
+                shootLastHitRotation = this.transform.rotation.eulerAngles;
                 isAIReady = false;
                 fireAIwaitingTimer = 0;
                 touchStartPoz = Vector2.zero;
@@ -1042,7 +1044,7 @@ public class PlayerManager : MonoBehaviour
                     if (playerState == PlayerActionState.FireReady)
                     {
                         Common.InGmaeManager.exitButton.SetActive(false);
-                        // The AI shot uses the last recorded rotation and the fetched target
+                        // The AI shot uses the aim kept at its fire request and the fetched target
                         // point. The state is then cleared so the next turn fetches a new target.
                         ForceShoot(shootLastHitRotation, new Vector3(aiTargetPosition.x, aiTargetPosition.y, aiTargetPosition.z));
                         aiTargetPosition = Vector3.zero;

@@ -67,6 +67,17 @@ public class MatchTests : GameTest
         // Set 1: 8, a turn left to run out, 8 against the AI's 8s (it keeps pace with the last shot).
         Shoot("8");
         Assert.True(Play.Shows("label ScoreLabel: 8\n"));
+        // The AI's shot leaves along the aim it has just taken.
+        Transform aim = InGame.Manager.rivalPlayer.transform;
+        Vector3 aimed = aim.forward;
+        BulletController bullet = null;
+        for (int i = 0; i < 1000 && bullet == null; i++)
+        {
+            aimed = aim.forward;
+            Host.Frame();
+            bullet = Object.FindObjectOfType<BulletController>();
+        }
+        Assert.True(Vector3.Dot(aimed, bullet.flyForwardDir.normalized) > 0.99999f);
         RivalTurn();
         Assert.Equal(8, Net.rivalScore);
         Assert.True(Play.Shows("label ScoreLabel: 8\nsprite TurnBG: "));
