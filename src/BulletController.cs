@@ -160,9 +160,9 @@ public class BulletController : MonoBehaviour
                     Common.InGmaeManager.mainPlayer.bulletFollowCamera.ShakeCamera(0.1f);
                     TargetBoardContatiner targetBoard = ClientUtil.FindParentsByType<TargetBoardContatiner>(hit.collider.gameObject.transform);
 
-                    // addScore starts at -1 so a miss reports -1; the first positive hit resets it
-                    // to 0 before the collider's numeric name is added.
-                    if (addScore == -1 && int.Parse(hit.collider.gameObject.name) > 0)
+                    // addScore starts at -1 so a miss reports -1; a hit, even of value zero, resets
+                    // it to 0 before the collider's numeric name is added.
+                    if (addScore == -1 && int.Parse(hit.collider.gameObject.name) >= 0)
                     {
                         addScore = 0;
                     }
@@ -345,8 +345,8 @@ public class BulletController : MonoBehaviour
                     beforeHitObject = hit.collider.gameObject;
                     isWeak = false;
 
-                    // While connected, the hit point replaces lastHitPosition, which from the next
-                    // step also sends the bullet down the forced path.
+                    // While connected, the hit point replaces lastHitPosition; a step that ends
+                    // past weak boards only puts the sentinel back, so the bullet flies on.
                     if (NetworkManager.Instance.isConnected)
                     {
                         lastHitPosition = hit.point;
@@ -379,8 +379,7 @@ public class BulletController : MonoBehaviour
                             isWeak = targetBoard.isWeakTarget;
                         }
 
-                        // Here a zero-value hit also resets addScore from -1, unlike the forced
-                        // path, which needs a value above zero.
+                        // A zero-value hit also resets addScore from -1, as on the forced path.
                         if (addScore == -1 && int.Parse(hit.collider.gameObject.name) >= 0)
                         {
                             addScore = 0;
@@ -474,6 +473,10 @@ public class BulletController : MonoBehaviour
 
             Destroy(gameObject, 1.8f);
             Common.InGmaeManager.ReachedBullet(addScore, gameObject, goldScore);
+        }
+        else
+        {
+            lastHitPosition = new Vector3(6f, 0f, 0f);
         }
 
         // Accumulated every step but not read anywhere in this class.
