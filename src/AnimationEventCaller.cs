@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class AnimationEventCaller : MonoBehaviour {
@@ -16,10 +17,10 @@ public class AnimationEventCaller : MonoBehaviour {
     {
         string[] paramss = param.Split(',');
 
-        // float.Parse uses the current culture, so a comma-decimal locale would misread these
-        // fields; fewer than seven fields throws.
-        Vector3 position = new Vector3(float.Parse(paramss[1]), float.Parse(paramss[2]), float.Parse(paramss[3]));
-        Quaternion rotation = Quaternion.Euler(float.Parse(paramss[4]), float.Parse(paramss[5]), float.Parse(paramss[6]));
+        // The fields are read with dot decimals whatever the device's locale; fewer than seven
+        // fields throws.
+        Vector3 position = new Vector3(float.Parse(paramss[1], CultureInfo.InvariantCulture), float.Parse(paramss[2], CultureInfo.InvariantCulture), float.Parse(paramss[3], CultureInfo.InvariantCulture));
+        Quaternion rotation = Quaternion.Euler(float.Parse(paramss[4], CultureInfo.InvariantCulture), float.Parse(paramss[5], CultureInfo.InvariantCulture), float.Parse(paramss[6], CultureInfo.InvariantCulture));
         // The effect is parented to this transform, so it follows the animated object.
         GameObject go = Instantiate(Common.ResourceLoad("Prefabs/Effect/" + paramss[0], FileType.prefab), transform) as GameObject;
         go.transform.localPosition = position;
