@@ -16,7 +16,8 @@ public class RenderFrontThanNGUI : MonoBehaviour {
 		Transform tr = transform;
 		for(int loop = 0; loop < tr.childCount; ++loop)
 		{
-			tr.GetChild(loop).gameObject.GetComponent<Renderer>().material.renderQueue = rQueue;
+			if(null != tr.GetChild(loop).gameObject.GetComponent<Renderer>())
+				tr.GetChild(loop).gameObject.GetComponent<Renderer>().material.renderQueue = rQueue;
 		}
 	}
 }
