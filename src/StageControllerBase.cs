@@ -184,11 +184,11 @@ public class StageControllerBase : MonoBehaviour {
 
 
 
-                // While the flow is outside Wait and Start, the spawn time is pushed forward each
-                // frame, holding spawning back.
+                // While the flow is outside Wait and Start, the spawn time is kept ahead of now and
+                // pushed forward each frame, holding spawning back, fixed targets too.
                 if (Common.InGmaeManager.gameFlowState != InGameFlowState.Wait && Common.InGmaeManager.gameFlowState != InGameFlowState.Start)
                 {
-                    lastApearTime += Time.deltaTime;
+                    lastApearTime = Mathf.Max(lastApearTime, Time.time) + Time.deltaTime;
                 }
                 else if (isRandomStage && randomFixTargetResources.Length == 0 && gameObject.GetComponentsInChildren<TargetBoardBase>().Length < randomMaxCount)
                 {
