@@ -114,7 +114,7 @@ public class ClientUtil : MonoBehaviour {
 	/// </summary>
 	/// <returns>The random key.</returns>
 	public static float GetRandomKey () {
-		float rand = UnityEngine.Random.Range(float.MinValue, float.MaxValue);	
+		float rand = UnityEngine.Random.Range(float.MinValue / 2, float.MaxValue / 2);	
 		return rand;
 	}
 	
