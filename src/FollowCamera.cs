@@ -18,6 +18,7 @@ public class FollowCamera : MonoBehaviour {
     private float currentZoomTime;
     private float currentStaticMoveTime;
     private float currentShakeTime = 0;
+    private Vector3 shakeOffset;
 
     public void ResetCamera()
     {
@@ -30,6 +31,10 @@ public class FollowCamera : MonoBehaviour {
         //ターゲットがいないバグへの対策
         if(null == target)
             return;
+
+        // The last step's jitter is taken off first, so a shake leaves no offset behind.
+        transform.localPosition -= shakeOffset;
+        shakeOffset = Vector3.zero;
 
         if (isStaticMove)
         {
@@ -82,6 +87,7 @@ public class FollowCamera : MonoBehaviour {
                                       Random.Range(-0.1f, 0.1f));
 
             transform.localPosition += pos;
+            shakeOffset = pos;
 
             transform.LookAt(target.transform.position + pos);
         }
