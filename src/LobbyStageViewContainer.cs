@@ -8,6 +8,7 @@ using UnityEngine;
 public class LobbyStageViewContainer : MonoBehaviour
 {
 	private List<GameObject>	backgrounds = new List<GameObject>();
+	private List<UISprite>		lines = new List<UISprite>();
 	public bool					isInitContainer;
 
 	private StagePointContainer[]	stagePoints;
@@ -22,8 +23,8 @@ public class LobbyStageViewContainer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// First call builds backgrounds, points and lines; later calls only refresh point state and
-	/// recenter, so stage data added after the first call is never laid out.
+	/// First call builds backgrounds, points and lines; later calls only refresh point and line state
+	/// and recenter, so stage data added after the first call is never laid out.
 	/// </summary>
 	public void ResetViewContainer()
 	{
@@ -37,13 +38,17 @@ public class LobbyStageViewContainer : MonoBehaviour
 				// A point is locked when its stage index is past the user's current stage index.
 				item.RefrashStagePoint(((int)item.stageData.index > (int)Common.mainUserInfo.currentStageIndex), Common.mainUserInfo.currentMedalTypes[(int)item.stageData.index]);
 			}
+			for (int i = 0; i < lines.Count; i++)
+			{
+				lines[i].color = ((i + 1) <= (int)(Common.mainUserInfo.currentStageIndex)) ? Color.white : Color.black;
+			}
 			// Backgrounds hold 20 stages each, e.g. current stage 45 gives background 2.
 			initBackgroundIndex = (int)Common.mainUserInfo.currentStageIndex / 20;
 			if ((int)Common.mainUserInfo.currentStageIndex >= GameDataBase.GetInstance().stageDatase.Count)
 			{
-				// When every stage is cleared the current index equals the stage count, which can
-				// land one past the last background; step back one.
-				initBackgroundIndex--;
+				// When every stage is cleared the current index equals the stage count, one past the
+				// last stage; center on the last stage's background.
+				initBackgroundIndex = (GameDataBase.GetInstance().stageDatase.Count - 1) / 20;
 			}
 
 			gameObject.GetComponent<UICenterOnChild>().CenterOn(backgrounds[initBackgroundIndex].gameObject.transform);
@@ -148,6 +153,7 @@ public class LobbyStageViewContainer : MonoBehaviour
 				break;
 			}
 			GameObject		currentLine = Instantiate(Common.ResourceLoad("Prefabs/UI/MapBGLine", FileType.prefab, true), item.gameObject.transform.parent) as GameObject;
+			lines.Add(currentLine.GetComponent<UISprite>());
 
 			// Every fourth line joins a row end to the row below or above, so it is rotated
 			// vertical and placed half a row (75) away.
@@ -211,12 +217,12 @@ public class LobbyStageViewContainer : MonoBehaviour
 		initBackgroundIndex = (int)Common.mainUserInfo.currentStageIndex / 20;
 		if ((int)Common.mainUserInfo.currentStageIndex >= GameDataBase.GetInstance().stageDatase.Count)
 		{
-			initBackgroundIndex--;
+			initBackgroundIndex = (GameDataBase.GetInstance().stageDatase.Count - 1) / 20;
 		}
 		gameObject.GetComponent<UIScrollView>().ResetPosition();
 		// Drag amount is a 0..1 fraction across backgrounds, e.g. background 2 of 6 gives 0.4;
-		// with a single background this divides by zero.
-		gameObject.GetComponent<UIScrollView>().SetDragAmount((float)initBackgroundIndex / ((float)(backgrounds.Count - 1)), 0.0f, false);
+		// a single background gives 0.
+		gameObject.GetComponent<UIScrollView>().SetDragAmount((float)initBackgroundIndex / ((float)Mathf.Max(1, backgrounds.Count - 1)), 0.0f, false);
 	}
 
 	/// <summary>
