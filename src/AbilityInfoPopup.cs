@@ -77,7 +77,7 @@ public class AbilityInfoPopup : MonoBehaviour
         else
         {
             power.SetActive(true);
-            power.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%");
+            power.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%;-#%");
         }
     }
     private void SetReloadSpeed(float value)
@@ -89,7 +89,7 @@ public class AbilityInfoPopup : MonoBehaviour
         else
         {
             reloadSpeed.SetActive(true);
-            reloadSpeed.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%");
+            reloadSpeed.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%;-#%");
         }
     }
     private void SetSubWind(float value)
@@ -101,7 +101,7 @@ public class AbilityInfoPopup : MonoBehaviour
         else
         {
             subWind.SetActive(true);
-            subWind.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%");
+            subWind.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%;-#%");
         }
     }
     private void SetZoomIn(float value)
@@ -113,7 +113,7 @@ public class AbilityInfoPopup : MonoBehaviour
         else
         {
             zoomIn.SetActive(true);
-            zoomIn.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%");
+            zoomIn.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%;-#%");
         }
     }
     private void SetWinBonus(float value)
@@ -125,7 +125,7 @@ public class AbilityInfoPopup : MonoBehaviour
         else
         {
             winBonus.SetActive(true);
-            winBonus.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%");
+            winBonus.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%;-#%");
         }
     }
     private void SetLoseBonus(float value)
@@ -137,7 +137,7 @@ public class AbilityInfoPopup : MonoBehaviour
         else
         {
             loseBonus.SetActive(true);
-            loseBonus.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%");
+            loseBonus.transform.Find("Value").GetComponent<UILabel>().text = value.ToString("+#%;-#%");
         }
     }
 }

@@ -40,7 +40,8 @@ public class HelpItemContainer : MonoBehaviour
 		int price = 0;
 		
 		// Gold takes priority when both prices are set. With neither price set the icon is hidden
-		// and the label reads 0, and this method never turns the icon back on.
+		// and the label reads 0.
+		priceIcon.gameObject.SetActive(true);
 		if(helpItemData.gold > 0)
 		{
 			price = helpItemData.gold;

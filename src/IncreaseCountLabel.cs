@@ -16,10 +16,9 @@ public class IncreaseCountLabel : MonoBehaviour
 		int tempValue = 0; //스트링 튜닝을 줄이기 위치 int값 처리
 		while (currnetTime < playTime)
 		{
-			// The value is truncated each frame. The "#,###" format shows an empty string for 0,
-			// so the first frame is blank.
+			// The value is truncated each frame; the first frame shows 0.
 			tempValue = (int)Mathf.Lerp(0f, (float)endValue, currnetTime / playTime);
-			countLabel.text = tempValue.ToString("#,###");
+			countLabel.text = tempValue.ToString("#,0");
 
 			currnetTime += Time.deltaTime;
 
@@ -27,7 +26,7 @@ public class IncreaseCountLabel : MonoBehaviour
 		}
 
 		// Sets the exact end value after the loop, because the last lerp step stops short of it.
-		countLabel.text = endValue.ToString("#,###");
+		countLabel.text = endValue.ToString("#,0");
 		
 		if (null != endEventListener)
 		{

@@ -245,10 +245,9 @@ public class MainLobbyController : MonoBehaviour
         // Remaining cooldown: last reward-video time plus timePerRewardVideo minutes, minus now,
         // all in UTC. E.g. watched at 10:00 with 30 minutes gives 10:30 - 10:20 = 10 minutes left.
         TimeSpan timeSpan = Common.mainUserInfo.GetShowRewardVideoTime().AddMinutes(GameDataBase.GetInstance().timePerRewardVideo) - DateTime.UtcNow;
-        // Minutes and Seconds are components, not totals: a span of 1h05m reads as 5 minutes, and
-        // any span with whole hours but zero minutes and seconds counts as expired. Both parts are
-        // negative once the cooldown has passed.
-        if (timeSpan.Minutes <= 0 && timeSpan.Seconds <= 0)
+        // Whole minutes in total and the seconds component; both are zero or negative once the
+        // cooldown has passed.
+        if ((int)timeSpan.TotalMinutes <= 0 && timeSpan.Seconds <= 0)
         {
             isPossibleShowRewardVideo = true;
             rewardVideoRemainTimeLabel.gameObject.SetActive(false);
@@ -258,9 +257,8 @@ public class MainLobbyController : MonoBehaviour
         else
         {
             isPossibleShowRewardVideo = false;
-            // Shows only the minute and second components, so cooldowns of an hour or more lose
-            // the hours in the label.
-            rewardVideoRemainTimeLabel.text = $"{timeSpan.Minutes:D2}:{timeSpan.Seconds:D2}";
+            // Minutes in total, so an hour or more reads e.g. 65:00.
+            rewardVideoRemainTimeLabel.text = $"{(int)timeSpan.TotalMinutes:D2}:{timeSpan.Seconds:D2}";
             rewardVideoRemainTimeLabel.gameObject.SetActive(true);
             miniGameButton.gameObject.SetActive(true);
             freeCoinButton.gameObject.SetActive(false);

@@ -69,7 +69,7 @@ public class SettingContainer : MonoBehaviour
 
         if(languageTypeSelect.activeInHierarchy)
         {
-            languageTypeSelect.SetActive(false);
+            OnCloseLanguageTypeSelect();
         }
 
         userUUID = (string)Common.mainUserInfo.userUUID;
@@ -234,7 +234,7 @@ public class SettingContainer : MonoBehaviour
         else
         {
             lastSaveTimeLabel.gameObject.SetActive(true);
-            lastSaveTimeLabel.text = string.Format(StringDatabase.GetString("UI_LastSaveDate"), (Common.mainUserInfo.GetSaveDateTime()).ToLocalTime().ToString("yyyy -MM-dd HH:mm:ss"));
+            lastSaveTimeLabel.text = string.Format(StringDatabase.GetString("UI_LastSaveDate"), (Common.mainUserInfo.GetSaveDateTime()).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss"));
         }
     }
 	
@@ -497,22 +497,22 @@ public class SettingContainer : MonoBehaviour
     {
         for (int i = 0; i < Common.maxItemCount; i++)
         {
-            if (GameDataBase.GetInstance().rifleDatase.Count >= i)
+            if (GameDataBase.GetInstance().rifleDatase.Count > i)
             {
                 Common.mainUserInfo.riffleDurability[i] = 100;
             }
 
-            if (GameDataBase.GetInstance().scopeDatase.Count >= i)
+            if (GameDataBase.GetInstance().scopeDatase.Count > i)
             {
                 Common.mainUserInfo.scope[i] = true;
             }
 
-            if (GameDataBase.GetInstance().bulletDatase.Count >= i)
+            if (GameDataBase.GetInstance().bulletDatase.Count > i)
             {
                 Common.mainUserInfo.bulletCount[i] = 100;
             }
 
-            if (GameDataBase.GetInstance().armDatase.Count >= i)
+            if (GameDataBase.GetInstance().armDatase.Count > i)
             {
                 Common.mainUserInfo.arm[i] = true;
             }

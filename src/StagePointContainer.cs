@@ -53,7 +53,7 @@ public class StagePointContainer : MonoBehaviour
         {
             // now stage ray effect
             nowStageRay = Instantiate(Common.ResourceLoad("Prefabs/UI/NowStageRay", FileType.prefab), this.transform.position, Quaternion.identity, this.transform.parent) as GameObject;
-            nowStageRay = Instantiate(Common.ResourceLoad("Prefabs/UI/StarBangEffect", FileType.prefab), this.transform.position, Quaternion.identity, this.transform) as GameObject;
+            Instantiate(Common.ResourceLoad("Prefabs/UI/StarBangEffect", FileType.prefab), this.transform.position, Quaternion.identity, this.transform);
         }
     }
 
