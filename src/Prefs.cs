@@ -83,10 +83,10 @@ public class Prefs
 		var SHIFT = 32;
 
 		int keyIndex = Mathf.FloorToInt(unitIndex / SHIFT);
-		int flag = Mathf.FloorToInt(unitIndex % SHIFT);
-		if (0 == flag)
+		int bit = Mathf.FloorToInt(unitIndex % SHIFT);
+		if (0 == bit)
 		{
-			flag = SHIFT;
+			bit = SHIFT;
 		}
 		
 		int target = 0;
@@ -100,7 +100,7 @@ public class Prefs
 			unitShowed.Add(keyIndex, target);
 		}
 
-		return 0 != (target & (1 << (flag-1)));
+		return 0 != (target & (1 << (bit-1)));
 	}
 
 	public static void SetShowedUnit(int unitIndex)
@@ -111,10 +111,10 @@ public class Prefs
 		var SHIFT = 32;
 		
 		int keyIndex = Mathf.FloorToInt(unitIndex / SHIFT);
-		int flag = Mathf.FloorToInt(unitIndex % SHIFT);
-		if (0 == flag)
+		int bit = Mathf.FloorToInt(unitIndex % SHIFT);
+		if (0 == bit)
 		{
-			flag = SHIFT;
+			bit = SHIFT;
 		}
 		
 		int target = 0;
@@ -128,7 +128,7 @@ public class Prefs
 			unitShowed.Add(keyIndex, target);
 		}
 
-		target ^= (1 << (flag-1));
+		target ^= (1 << (bit-1));
 		unitShowed[keyIndex] = target;
 		EncryptedPlayerPrefs.SetInt(string.Format("{0}{1}", PrefsKeys.NewUnit.ToString(), keyIndex), target);
 	}
@@ -138,10 +138,10 @@ public class Prefs
 		var SHIFT = 32;
 		
 		int keyIndex = Mathf.FloorToInt(skillIndex / SHIFT);
-		int flag = Mathf.FloorToInt(skillIndex % SHIFT);
-		if (0 == flag)
+		int bit = Mathf.FloorToInt(skillIndex % SHIFT);
+		if (0 == bit)
 		{
-			flag = SHIFT;
+			bit = SHIFT;
 		}
 		
 		int target = 0;
@@ -155,7 +155,7 @@ public class Prefs
 			skillShowed.Add(keyIndex, target);
 		}
 		
-		return 0 != (target & (1 << (flag-1)));
+		return 0 != (target & (1 << (bit-1)));
 	}
 
 	public static void SetShowedSkill(int skillIndex)
@@ -166,10 +166,10 @@ public class Prefs
 		var SHIFT = 32;
 		
 		int keyIndex = Mathf.FloorToInt(skillIndex / SHIFT);
-		int flag = Mathf.FloorToInt(skillIndex % SHIFT);
-		if (0 == flag)
+		int bit = Mathf.FloorToInt(skillIndex % SHIFT);
+		if (0 == bit)
 		{
-			flag = SHIFT;
+			bit = SHIFT;
 		}
 		
 		int target = 0;
@@ -183,7 +183,7 @@ public class Prefs
 			skillShowed.Add(keyIndex, target);
 		}
 		
-		target ^= (1 << (flag-1));
+		target ^= (1 << (bit-1));
 		skillShowed[keyIndex] = target;
 		EncryptedPlayerPrefs.SetInt(string.Format("{0}{1}", PrefsKeys.NewSkill.ToString(), keyIndex), target);
 	}
@@ -198,9 +198,7 @@ public class Prefs
 			// 첫번째 들어 갈 때
 			list = nowDate;
 		}
-        var temp = list;
-        
-        list = string.Format("{0},{1}", temp, noticeBannerId);
+        list = string.Format("{0},{1}", list, noticeBannerId);
         SetString(PrefsKeys.NoticeBannerStopShowToday, list);
 	}
 
