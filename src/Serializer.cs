@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 public class Serializer
@@ -34,22 +33,18 @@ public class Serializer
         }
     }
 
-    public static T Deserialize<T>(string xmlText)
+    public static T Deserialize<T>(string base64Text)
     {
-        if (xmlText == null || xmlText == string.Empty)
+        if (base64Text == null || base64Text == string.Empty)
             return default(T);
 
-        T obj;
-
-        using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(xmlText)))
+        using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64Text)))
         {
             BinaryFormatter bf = new BinaryFormatter();
             ms.Seek(0, SeekOrigin.Begin);
 
-            obj = (T)bf.Deserialize(ms);
+            return (T)bf.Deserialize(ms);
         }
-
-        return obj;
     }
 
     public static T Deserialize<T>(byte[] byteData)
