@@ -23,7 +23,7 @@ public class ClientUtil : MonoBehaviour {
 		
 		// Assigning parent keeps the world pose, so local values change; the reset below snaps the
 		// child onto the parent's origin with identity rotation and unit scale.
-		attachObjectTrans.parent = parentObjectTrans as Transform;
+		attachObjectTrans.parent = parentObjectTrans;
 		if (isResetPosition) {
 			attachObjectTrans.localRotation = Quaternion.identity;
 			attachObjectTrans.localPosition = Vector3.zero;
@@ -114,8 +114,7 @@ public class ClientUtil : MonoBehaviour {
 	/// </summary>
 	/// <returns>The random key.</returns>
 	public static float GetRandomKey () {
-		float rand = UnityEngine.Random.Range(float.MinValue / 2, float.MaxValue / 2);	
-		return rand;
+		return UnityEngine.Random.Range(float.MinValue / 2, float.MaxValue / 2);
 	}
 	
 	/// <summary>
