@@ -11,12 +11,12 @@ public class GameDataBase
     /// </summary>
     public static GameDataBase GetInstance()
     {
-        if (_itemDataBase == null)
+        if (_instance == null)
         {
-            _itemDataBase = new GameDataBase();
+            _instance = new GameDataBase();
         }
 
-        return _itemDataBase;
+        return _instance;
     }
 
     void LoadPubItemData(ItemData itemData, JsonData jsonData)
@@ -582,7 +582,7 @@ public class GameDataBase
 
     public Dictionary<int, CrossMainBannerData> crossMainBannerDatas = new Dictionary<int, CrossMainBannerData>();
 
-    static GameDataBase _itemDataBase;
+    static GameDataBase _instance;
 
     public int timePerRewardVideo;
     public int rewardVideoPrice;
