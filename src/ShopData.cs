@@ -16,11 +16,11 @@ public class ShopData
 	/// The bonus is a percentage, floored by integer division. For example, value 250 and bonus 15
 	/// give 3750 / 100 = 37, so the total is 287.
 	/// </summary>
-	public ObscuredInt totalValue { get { return (int)value + Mathf.FloorToInt(((int)value * (int)bonus) / 100); } }
+	public ObscuredInt totalValue { get { return value + Mathf.FloorToInt((value * bonus) / 100); } }
 	/// <summary>
 	/// This is the same floored bonus share that totalValue adds to value.
 	/// </summary>
-	public ObscuredInt bonusValue { get { return Mathf.FloorToInt(((int)value * (int)bonus) / 100); } }
+	public ObscuredInt bonusValue { get { return Mathf.FloorToInt((value * bonus) / 100); } }
 
 	/// <summary>
 	/// _Size follows the real charge kinds and serves as their count.
