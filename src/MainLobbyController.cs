@@ -141,19 +141,19 @@ public class MainLobbyController : MonoBehaviour
         }
         // Hides the selection icon on every tab button. mainLobbyButtons must be indexed by
         // SelectedLobbyType and hold at least Size entries.
-        for (SelectedLobbyType selectedLobbyType = SelectedLobbyType.Stage; selectedLobbyType < SelectedLobbyType.Size; selectedLobbyType = (SelectedLobbyType)(selectedLobbyType + 1))
+        for (SelectedLobbyType lobbyType = SelectedLobbyType.Stage; lobbyType < SelectedLobbyType.Size; lobbyType++)
         {
-            mainLobbyButtons[(int)selectedLobbyType].transform.Find("ICONGroup").gameObject.SetActive(false);
+            mainLobbyButtons[(int)lobbyType].transform.Find("ICONGroup").gameObject.SetActive(false);
         }
-        // After stage index 15, once per app session, may auto-open a lobby menu. It draws num in
-        // 1..99 and picks the first entry whose cumulative probability is at least num, so the
+        // After stage index 15, once per app session, may auto-open a lobby menu. It draws roll in
+        // 1..99 and picks the first entry whose cumulative probability is at least roll, so the
         // probabilities must be sorted ascending. If none matches, no menu is forced.
         if (MoveOpenMenuManager.Instance.moveMainLobbyMenu == MainLobbyMenu.Size && Common.mainUserInfo.currentStageIndex >= 15 && !Common.isRandomShowedMainMenu)
         {
-            int num = UnityEngine.Random.Range(1, 100);
+            int roll = UnityEngine.Random.Range(1, 100);
             for (int i = 0; i < Common.randomShowMainMenu.Length; i++)
             {
-                if (Common.randomShowMainMenuProbability[i] >= num)
+                if (Common.randomShowMainMenuProbability[i] >= roll)
                 {
                     MoveOpenMenuManager.Instance.moveMainLobbyMenu = Common.randomShowMainMenu[i];
                     break;
@@ -170,7 +170,7 @@ public class MainLobbyController : MonoBehaviour
         {
             SelectedMainLobbyButton(new GameObject("TimeRace"));
         }
-        else if (3 <= (int)GameManager.Instance.gamePlayMode && (int)GameManager.Instance.gamePlayMode <= 8 || MoveOpenMenuManager.Instance.moveMainLobbyMenu == MainLobbyMenu.Multi)
+        else if (GamePlayMode.Multi_1 <= GameManager.Instance.gamePlayMode && GameManager.Instance.gamePlayMode <= GamePlayMode.OfflineBattle || MoveOpenMenuManager.Instance.moveMainLobbyMenu == MainLobbyMenu.Multi)
         {
             SelectedMainLobbyButton(new GameObject("Multi"));
         }
@@ -360,11 +360,11 @@ public class MainLobbyController : MonoBehaviour
             userExpProgressLabel.value = 1f;
             return;
         }
-        float num = GameDataBase.GetInstance().DisplayExp(Common.mainUserInfo.level, Common.mainUserInfo.expValue);
-        float num2 = GameDataBase.GetInstance().DisplayNextExp(Common.mainUserInfo.level);
-        userExpLabel.text = $"{num}/{num2}";
+        float exp = GameDataBase.GetInstance().DisplayExp(Common.mainUserInfo.level, Common.mainUserInfo.expValue);
+        float nextExp = GameDataBase.GetInstance().DisplayNextExp(Common.mainUserInfo.level);
+        userExpLabel.text = $"{exp}/{nextExp}";
         // Assumes DisplayNextExp is non-zero, e.g. 150/300 gives a progress of 0.5.
-        userExpProgressLabel.value = num / num2;
+        userExpProgressLabel.value = exp / nextExp;
     }
 
     public void SelectedMainLobbyButton(GameObject selectedButton)
@@ -379,14 +379,14 @@ public class MainLobbyController : MonoBehaviour
         // mainLobbyButtons.
         if (selectedLobbyType != SelectedLobbyType.Size)
         {
-            GameObject gameObject = mainLobbyButtons[(int)selectedLobbyType];
-            UIHelper.ResetForwardTweener(gameObject);
-            gameObject.transform.Find("ICONGroup").gameObject.SetActive(false);
+            GameObject previousButton = mainLobbyButtons[(int)selectedLobbyType];
+            UIHelper.ResetForwardTweener(previousButton);
+            previousButton.transform.Find("ICONGroup").gameObject.SetActive(false);
         }
         selectedLobbyType = EnumUtil<SelectedLobbyType>.Parse(selectedButton.name);
-        GameObject gameObject2 = mainLobbyButtons[(int)selectedLobbyType];
-        UIHelper.ResetReverseTweener(gameObject2);
-        gameObject2.transform.Find("ICONGroup").gameObject.SetActive(true);
+        GameObject currentButton = mainLobbyButtons[(int)selectedLobbyType];
+        UIHelper.ResetReverseTweener(currentButton);
+        currentButton.transform.Find("ICONGroup").gameObject.SetActive(true);
         if (null != currentViewTab)
         {
             currentViewTab.SetActive(false);
@@ -488,9 +488,9 @@ public class MainLobbyController : MonoBehaviour
                 stageData.windMax = 2.5f;
                 break;
         }
-        // Reads the current gamePlayMode, not the playMode argument. Numeric values above 4 share
+        // Reads the current gamePlayMode, not the playMode argument. Modes past Multi_2 share
         // the Multi_3 stage prefab, and lower values use "Stage_" plus the mode name.
-        if ((int)GameManager.Instance.gamePlayMode > 4)
+        if (GameManager.Instance.gamePlayMode > GamePlayMode.Multi_2)
         {
             stageData.stagePrefName = "Stage_" + GamePlayMode.Multi_3;
         }
@@ -597,7 +597,7 @@ public class MainLobbyController : MonoBehaviour
 
     public void OnChargeButton(GameObject button)
     {
-        chargeShopContainer.SetShopData(EnumUtil<ShopData.ChargeType>.Parse(button.name.ToString()), base.gameObject, "UpdateUserInfo", false);
+        chargeShopContainer.SetShopData(EnumUtil<ShopData.ChargeType>.Parse(button.name), base.gameObject, "UpdateUserInfo", false);
     }
 
     public void StartSocialCloudSave()
@@ -826,11 +826,11 @@ public class MainLobbyController : MonoBehaviour
             if (MoreGameManager.Instance.isDownloadComplete)
             {
                 GameManager.Instance.isFirstShowMoreGame = true;
-                GameObject gameObject = base.transform.Find("CenterAnchor").gameObject;
-                GameObject gameObject2 = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/UI/MoreGameContainer", FileType.prefab, true), Vector3.zero, Quaternion.identity, gameObject.transform) as GameObject;
-                gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-                gameObject2.transform.localPosition = Vector3.zero;
-                gameObject2.GetComponent<MoreGameContainer>().SetMoreGame(base.gameObject, "OnCloseMoreGame");
+                GameObject centerAnchor = base.transform.Find("CenterAnchor").gameObject;
+                GameObject moreGameContainer = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/UI/MoreGameContainer", FileType.prefab, true), Vector3.zero, Quaternion.identity, centerAnchor.transform) as GameObject;
+                moreGameContainer.transform.localScale = Vector3.one;
+                moreGameContainer.transform.localPosition = Vector3.zero;
+                moreGameContainer.GetComponent<MoreGameContainer>().SetMoreGame(base.gameObject, "OnCloseMoreGame");
             }
         }
     }
@@ -858,11 +858,11 @@ public class MainLobbyController : MonoBehaviour
             yield break;
         }
         AdMobMediationManager.Instance.HideBanner();
-        GameObject gameObject = base.transform.Find("CenterAnchor").gameObject;
-        GameObject gameObject2 = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/UI/MoreGameContainer", FileType.prefab, true), Vector3.zero, Quaternion.identity, gameObject.transform) as GameObject;
-        gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-        gameObject2.transform.localPosition = Vector3.zero;
-        gameObject2.GetComponent<MoreGameContainer>().SetMoreGame(base.gameObject, "OnCloseMoreGame");
+        GameObject centerAnchor = base.transform.Find("CenterAnchor").gameObject;
+        GameObject moreGameContainer = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/UI/MoreGameContainer", FileType.prefab, true), Vector3.zero, Quaternion.identity, centerAnchor.transform) as GameObject;
+        moreGameContainer.transform.localScale = Vector3.one;
+        moreGameContainer.transform.localPosition = Vector3.zero;
+        moreGameContainer.GetComponent<MoreGameContainer>().SetMoreGame(base.gameObject, "OnCloseMoreGame");
     }
 
     /// <summary>
@@ -873,11 +873,11 @@ public class MainLobbyController : MonoBehaviour
         ProcessThreadCollection threads = Process.GetCurrentProcess().Threads;
         if (threads != null)
         {
-            foreach (ProcessThread item in threads)
+            foreach (ProcessThread thread in threads)
             {
-                if (item != null)
+                if (thread != null)
                 {
-                    item.Dispose();
+                    thread.Dispose();
                 }
             }
             if (Process.GetCurrentProcess() != null)
