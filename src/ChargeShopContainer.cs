@@ -49,18 +49,18 @@ public class ChargeShopContainer : MonoBehaviour {
         }
        
 
-		foreach(GameObject obj in mainButtons){
+		foreach(GameObject button in mainButtons){
 
-			obj.transform.Find("SelectedBG").gameObject.SetActive(false);
-			obj.transform.Find("UnSelectedBG").gameObject.SetActive(true);
+			button.transform.Find("SelectedBG").gameObject.SetActive(false);
+			button.transform.Find("UnSelectedBG").gameObject.SetActive(true);
 		}
 
 		mainButtons[(int)chargeType].transform.Find("SelectedBG").gameObject.SetActive(true);
 		mainButtons[(int)chargeType].transform.Find("UnSelectedBG").gameObject.SetActive(false);
 
 
-		goldLabel.text = FMUtil.FormatComma((int)Common.mainUserInfo.gold);
-		cashLabel.text = FMUtil.FormatComma((int)Common.mainUserInfo.cash);
+		goldLabel.text = FMUtil.FormatComma(Common.mainUserInfo.gold);
+		cashLabel.text = FMUtil.FormatComma(Common.mainUserInfo.cash);
 		SetItems();
 
 
@@ -71,10 +71,10 @@ public class ChargeShopContainer : MonoBehaviour {
 	{
 		chargeType = EnumUtil<ShopData.ChargeType>.Parse(selectedTab.name);
 
-		foreach(GameObject obj in mainButtons){
+		foreach(GameObject button in mainButtons){
 
-			obj.transform.Find("SelectedBG").gameObject.SetActive(false);
-			obj.transform.Find("UnSelectedBG").gameObject.SetActive(true);
+			button.transform.Find("SelectedBG").gameObject.SetActive(false);
+			button.transform.Find("UnSelectedBG").gameObject.SetActive(true);
 		}
 
 		mainButtons[(int)chargeType].transform.Find("SelectedBG").gameObject.SetActive(true);
@@ -103,8 +103,8 @@ public class ChargeShopContainer : MonoBehaviour {
 		for(int i = 0; i < GameDataBase.GetInstance().shopDatase.Count ; i++){
 
 			if(chargeType == GameDataBase.GetInstance().shopDatase[i].type && GameDataBase.GetInstance().shopDatase[i].isShow == true){
-				GameObject obj = Common.ResourceLoad("Prefabs/UI/ChargeItemContainer", FileType.prefab) as GameObject;
-				NGUITools.AddChild(itemGrid.gameObject,obj).GetComponent<ChargeItemContainer>().SetItem(GameDataBase.GetInstance().shopDatase[i],this.gameObject,"OnPurchase");
+				GameObject itemPrefab = Common.ResourceLoad("Prefabs/UI/ChargeItemContainer", FileType.prefab) as GameObject;
+				NGUITools.AddChild(itemGrid.gameObject,itemPrefab).GetComponent<ChargeItemContainer>().SetItem(GameDataBase.GetInstance().shopDatase[i],this.gameObject,"OnPurchase");
 			}
 
 		}
@@ -116,9 +116,9 @@ public class ChargeShopContainer : MonoBehaviour {
 
 		int count = itemGrid.GetChildList().Count;
 		for(int i = 0; i < count; i++){
-			GameObject obj = itemGrid.GetChild(i).gameObject;
-			itemGrid.RemoveChild(obj.transform);
-			GameObject.Destroy(obj);
+			GameObject item = itemGrid.GetChild(i).gameObject;
+			itemGrid.RemoveChild(item.transform);
+			GameObject.Destroy(item);
 		}
 
 		itemGrid.GetChildList().Clear();
@@ -215,7 +215,7 @@ public class ChargeShopContainer : MonoBehaviour {
 	}
 
 	public void UpdateUserCoin(){
-		cashLabel.text = FMUtil.FormatComma((int)Common.mainUserInfo.cash);
-		goldLabel.text = FMUtil.FormatComma((int)Common.mainUserInfo.gold);
+		cashLabel.text = FMUtil.FormatComma(Common.mainUserInfo.cash);
+		goldLabel.text = FMUtil.FormatComma(Common.mainUserInfo.gold);
 	}
 } //end of class ChargeShopContainer

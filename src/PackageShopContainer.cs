@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class PackageShopContainer : MonoBehaviour {
@@ -17,21 +16,17 @@ public class PackageShopContainer : MonoBehaviour {
 
         // Counts owned packages across the whole database, ignoring isShow. When every package is
         // owned, there is nothing to offer.
-        int showPackageCount = 0;
+        int ownedPackageCount = 0;
         for (int i = 0; i < GameDataBase.GetInstance().packageDatase.Count; i++) {
-            if(Common.mainUserInfo.package[(int)GameDataBase.GetInstance().packageDatase[i].index]) showPackageCount += 1;
+            if(Common.mainUserInfo.package[(int)GameDataBase.GetInstance().packageDatase[i].index]) ownedPackageCount += 1;
         }
-        if (GameDataBase.GetInstance().packageDatase.Count == showPackageCount) return;
+        if (GameDataBase.GetInstance().packageDatase.Count == ownedPackageCount) return;
 
-        int r;
         // Range with int arguments excludes the maximum, so rand is 1 to 99 and the shop opens
         // when rand is at or below the probability. A probability of 30 opens it for 30 of 99
         // values.
         int rand = UnityEngine.Random.Range(1, 100);
-        if (rand > Common.randomShowPackageProbability) r = 0;
-        else r = 1;
-
-        if (r == 0) return;
+        if (rand > Common.randomShowPackageProbability) return;
         
         mainObject.SetActive(false);
         if (!gameObject.activeInHierarchy) gameObject.SetActive(true);
@@ -65,8 +60,7 @@ public class PackageShopContainer : MonoBehaviour {
 
     public void DestroyItems()
     {
-        List<Transform> itemTranss = itemGrid.GetChildList();
-        int itemCount = itemTranss.Count;
+        int itemCount = itemGrid.GetChildList().Count;
         for (int i = 0; i < itemCount; i++){
             GameObject item = itemGrid.GetChild(i).gameObject;
             itemGrid.RemoveChild(item.transform);
