@@ -19,9 +19,9 @@ public class AbilityInfoPopup : MonoBehaviour
         switch (currentMainTab)
         {
             case MainMenuTab.Rifle:
-                RifleData data = (RifleData)itemContainer.itemData;
-                SetPpwer(data.power);
-                SetReloadSpeed(data.reloadSpeed);
+                RifleData rifleData = (RifleData)itemContainer.itemData;
+                SetPower(rifleData.power);
+                SetReloadSpeed(rifleData.reloadSpeed);
                 SetSubWind(0);
                 SetZoomIn(0);
                 SetWinBonus(0);
@@ -29,7 +29,7 @@ public class AbilityInfoPopup : MonoBehaviour
                 break;
             case MainMenuTab.Bullet:
                 BulletData bulletData = (BulletData)itemContainer.itemData;
-                SetPpwer(bulletData.power);
+                SetPower(bulletData.power);
                 SetReloadSpeed(0);
                 SetSubWind(bulletData.decreaseWind);
                 SetZoomIn(0);
@@ -38,7 +38,7 @@ public class AbilityInfoPopup : MonoBehaviour
                 break;
             case MainMenuTab.Sights:
                 ScopeData scopeData = (ScopeData)itemContainer.itemData;
-                SetPpwer(0);
+                SetPower(0);
                 SetReloadSpeed(0);
                 SetSubWind(0);
                 SetZoomIn(scopeData.zoom);
@@ -47,7 +47,7 @@ public class AbilityInfoPopup : MonoBehaviour
                 break;
             case MainMenuTab.Gear:
                 ArmData armData = (ArmData)itemContainer.itemData;
-                SetPpwer(0);
+                SetPower(0);
                 SetReloadSpeed(0);
                 SetSubWind(0);
                 SetZoomIn(0);
@@ -55,7 +55,7 @@ public class AbilityInfoPopup : MonoBehaviour
                 SetLoseBonus(armData.loseBonus);
                 break;
             case MainMenuTab.HelpItem:
-                SetPpwer(0);
+                SetPower(0);
                 SetReloadSpeed(0);
                 SetSubWind(0);
                 SetZoomIn(0);
@@ -68,7 +68,7 @@ public class AbilityInfoPopup : MonoBehaviour
     /// <summary>
     /// Zero hides the row; other values show as a signed percent, so 0.15 reads "+15%".
     /// </summary>
-    private void SetPpwer(float value)
+    private void SetPower(float value)
     {
         if (value == 0)
         {

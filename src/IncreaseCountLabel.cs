@@ -12,15 +12,15 @@ public class IncreaseCountLabel : MonoBehaviour
 
 	public IEnumerator StartCounter(int endValue, float playTime, GameObject endEventListener = null, string endFunction = "", float eventDelayTime = 0)
 	{
-		float currnetTime = 0f;
+		float currentTime = 0f;
 		int tempValue = 0; //스트링 튜닝을 줄이기 위치 int값 처리
-		while (currnetTime < playTime)
+		while (currentTime < playTime)
 		{
 			// The value is truncated each frame; the first frame shows 0.
-			tempValue = (int)Mathf.Lerp(0f, (float)endValue, currnetTime / playTime);
+			tempValue = (int)Mathf.Lerp(0f, endValue, currentTime / playTime);
 			countLabel.text = tempValue.ToString("#,0");
 
-			currnetTime += Time.deltaTime;
+			currentTime += Time.deltaTime;
 
 			yield return null;
 		}

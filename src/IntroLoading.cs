@@ -346,14 +346,14 @@ public class IntroLoading : MonoBehaviour
     //------------------------------------------
     public void ShowSplash()
     {
-        if (!this.PlayNextMoive())
+        if (!this.PlayNextMovie())
         {
             StartCoroutine(this.StartLoading());
         }
     }
 
     //------------------------------------------
-    private bool PlayNextMoive()
+    private bool PlayNextMovie()
     {
         // playMovies is always empty after Awake, so the GUI camera is used and loading starts
         // straight away.

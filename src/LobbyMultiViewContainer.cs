@@ -191,8 +191,8 @@ public class LobbyMultiViewContainer : MonoBehaviour {
             NetworkManager.Instance._OnDisconnectedRival = OnDisconnectedRival;
             NetworkManager.Instance._OnDisconnected = OnDisconnected;
             NetworkManager.Instance._OnRoomConnected = OnRoomConnected;
-            NetworkManager.Instance._OnLoadedLocalUserIamage = OnLoadedLocalUserIamage;
-            NetworkManager.Instance._OnLoadedRivalIamage = OnLoadedRivalUserIamage;
+            NetworkManager.Instance._OnLoadedLocalUserIamage = OnLoadedLocalUserImage;
+            NetworkManager.Instance._OnLoadedRivalIamage = OnLoadedRivalUserImage;
             NetworkManager.Instance.SetEventRecvFunction(PacketHeader.FirstStartCheckNo, OnRecvFirstStartCheckNO);
             NetworkManager.Instance.SetEventRecvFunction(PacketHeader.SendPlayerInfo, OnRecvPlayerInfo);
 
@@ -236,14 +236,14 @@ public class LobbyMultiViewContainer : MonoBehaviour {
         }
     }
 
-    void OnLoadedLocalUserIamage() {
+    void OnLoadedLocalUserImage() {
         player1_Icon.gameObject.SetActive(false);
         player1_Icon.mainTexture =
             NetworkManager.Instance.playerImage;
         player1_Icon.gameObject.SetActive(true);
     }
 
-    void OnLoadedRivalUserIamage() {
+    void OnLoadedRivalUserImage() {
         player2_Icon.gameObject.SetActive(false);
 
         if (null != NetworkManager.Instance.rivalPlayerImage) {

@@ -36,7 +36,7 @@ public class LobbyStageViewContainer : MonoBehaviour
 			foreach(StagePointContainer item in stagePoints)
 			{
 				// A point is locked when its stage index is past the user's current stage index.
-				item.RefrashStagePoint(((int)item.stageData.index > (int)Common.mainUserInfo.currentStageIndex), Common.mainUserInfo.currentMedalTypes[(int)item.stageData.index]);
+				item.RefreshStagePoint(((int)item.stageData.index > (int)Common.mainUserInfo.currentStageIndex), Common.mainUserInfo.currentMedalTypes[(int)item.stageData.index]);
 			}
 			for (int i = 0; i < lines.Count; i++)
 			{

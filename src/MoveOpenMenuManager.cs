@@ -66,14 +66,14 @@ public class MoveOpenMenuManager : MonoBehaviour
    	/// </summary>
    	public bool CheckOpenMenu()
 	{
-		bool returnIsOpentMenu	= false;
+		bool isOpenMenu	= false;
         moveMainLobbyMenu       = MainLobbyMenu.Size;
         mainLobbyMenu           = MainLobbyMenu.Size;
 
 
         if (multi_1_LimitedData.level == Common.mainUserInfo.level)            
         {
-            returnIsOpentMenu   = true;
+            isOpenMenu          = true;
             mainLobbyMenu       = MainLobbyMenu.Multi;            
             // With the "#,###" format, a prize of 0 prints as an empty string and 1234567 prints
             // as "1,234,567".
@@ -81,18 +81,18 @@ public class MoveOpenMenuManager : MonoBehaviour
         }
         else if (multi_2_LimitedData.level == Common.mainUserInfo.level)            
         {
-            returnIsOpentMenu   = true;
+            isOpenMenu          = true;
             mainLobbyMenu       = MainLobbyMenu.Multi;
             PopupDialogController.Create(multi_2_LimitedData.title, string.Format(multi_2_LimitedData.message, Common.multiPrize[1].ToString("#,###")), PopupType.MB_OKCancle, this.gameObject, "OnMoveMenu", "", "" , false); 
         }
         else if (multi_3_LimitedData.level == Common.mainUserInfo.level)
         {
-            returnIsOpentMenu   = true;
+            isOpenMenu          = true;
             mainLobbyMenu       = MainLobbyMenu.Multi;
             PopupDialogController.Create(multi_3_LimitedData.title, string.Format(multi_3_LimitedData.message, Common.multiPrize[2].ToString("#,###")), PopupType.MB_OKCancle, this.gameObject, "OnMoveMenu", "", "" , false);             
         } 
 
-		return returnIsOpentMenu;                
+		return isOpenMenu;                
 	}
 
 

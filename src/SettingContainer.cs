@@ -422,14 +422,14 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.level = 1;
         Common.mainUserInfo.expValue = 0;
         Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
     }
     public void OnMaxLevel()
     {
         Common.mainUserInfo.level = GameDataBase.GetInstance().levelDatase[GameDataBase.GetInstance().levelDatase.Count].level;
         Common.mainUserInfo.expValue = GameDataBase.GetInstance().levelDatase[GameDataBase.GetInstance().levelDatase.Count].exp;
         Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnInitStage()
@@ -440,7 +440,7 @@ public class SettingContainer : MonoBehaviour
             Common.mainUserInfo.currentMedalTypes[i] = MedalType.Size;
         }
         Common.mainUserInfo.SaveData();
-        ResetMainLobyDebug();
+        ResetMainLobbyDebug();
     }
     public void OnAllStageClear()
     {
@@ -450,19 +450,19 @@ public class SettingContainer : MonoBehaviour
             Common.mainUserInfo.currentMedalTypes[i] = MedalType.BronzeMedal;
         }
         Common.mainUserInfo.SaveData();
-        ResetMainLobyDebug();
+        ResetMainLobbyDebug();
     }
 
     public void OnAddCash()
     {
         Common.mainUserInfo.SetUserCash(100000, "DebugAddDia");
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnAddGold()
     {
         Common.mainUserInfo.SetUserGold(100000, "DebugAddGold");
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnInitItem()
@@ -490,7 +490,7 @@ public class SettingContainer : MonoBehaviour
         }
 
 		Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnAddAllItem()
@@ -518,7 +518,7 @@ public class SettingContainer : MonoBehaviour
             }
         }
         Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnAddHelpItem()
@@ -527,7 +527,7 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.noWindItemCount = 99;
     }
 
-    void ResetMainLobyDebug()
+    void ResetMainLobbyDebug()
     {
 		MainLobbyController._instance.UpdateUserInfo ();
         MainLobbyController._instance.stageListReset = true;

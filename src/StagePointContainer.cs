@@ -65,7 +65,7 @@ public class StagePointContainer : MonoBehaviour
         }
     }
 
-    public void RefrashStagePoint(bool isLock, MedalType medalType)
+    public void RefreshStagePoint(bool isLock, MedalType medalType)
     {
         credleGroundSprite.alpha = (isLock ? 0.25f : 1);
 
