@@ -375,13 +375,9 @@ public class LobbyMultiViewContainer : MonoBehaviour {
 
     public void EndLoginCheck() {
         if (!GameServices.IsInitialized()) {
-            string tagName = "";
-
-            tagName = StringDatabase.GetString("SYSTEM_MSG_GooglePlayUnableConnect");
-
             MainLobbyController._instance.loadingTopPanel.SetActive(false);
             PopupDialogController.Create(StringDatabase.GetString("UI_DialogTitleMessage"),
-                tagName,
+                StringDatabase.GetString("SYSTEM_MSG_GooglePlayUnableConnect"),
                 PopupType.MB_OK, gameObject, "OnUnConnectInternetConfirm", "OnCancel", "", false);
         }
         else {

@@ -73,7 +73,7 @@ public class LobbyStageViewContainer : MonoBehaviour
 
 			// A new background starts whenever the map scene name changes between consecutive
 			// stages, so stages of one map must be adjacent in dictionary order.
-			if (null == currentBackground || (string)currentBackground.name != (string)iteratedStageData.mapSceneName)
+			if (null == currentBackground || currentBackground.name != (string)iteratedStageData.mapSceneName)
 			{
 				currentBackground = Instantiate(Common.ResourceLoad("Prefabs/UI/StageViewBackground", FileType.prefab, true), transform) as GameObject;
 				currentBackground.name = (string)(iteratedStageData.mapSceneName);

@@ -72,13 +72,13 @@ public class SettingContainer : MonoBehaviour
             OnCloseLanguageTypeSelect();
         }
 
-        userUUID = (string)Common.mainUserInfo.userUUID;
+        userUUID = Common.mainUserInfo.userUUID;
 
         if (userUUID == "" || userUUID == string.Empty)
         {
             Common.mainUserInfo.userUUID = PlatformToolsManager.Instance.GetDeviceUUID();
             Common.mainUserInfo.SaveData();
-            userUUID = (string)Common.mainUserInfo.userUUID;
+            userUUID = Common.mainUserInfo.userUUID;
         }
 
         csUserUUID = userUUID.Length > 12 ? userUUID.Substring((userUUID.Length - 12), 12) : userUUID;
@@ -195,11 +195,10 @@ public class SettingContainer : MonoBehaviour
 		{
 			if(LanguageType.Size != Assets.Scripts.Util.EnumUtil<LanguageType>.Parse(languageArray[i]))
 			{
-				GameObject tempObject = NGUITools.AddChild(languageTypeGrid.gameObject, languageTypeSelectButtonPrefab);
-				LanguageTypeSelectButton tempSelectButtonController = tempObject.GetComponent<LanguageTypeSelectButton>();
-				tempSelectButtonController.SetData(languageArray[i], this.gameObject, "OnChangelanguage");
+				GameObject languageButton = NGUITools.AddChild(languageTypeGrid.gameObject, languageTypeSelectButtonPrefab);
+				languageButton.GetComponent<LanguageTypeSelectButton>().SetData(languageArray[i], this.gameObject, "OnChangelanguage");
 
-                languageTypeContainers.Add(tempObject);
+                languageTypeContainers.Add(languageButton);
             }
 		}
 

@@ -32,27 +32,27 @@ public class SettingOnOffButton : MonoBehaviour
     public void UpdateButton()
     {
         isOn = Prefs.GetBoolean(settingOnOffType, true);
-        string tempStr = null;
+        string labelText = null;
 
         if (isOn)
         {
             if (PrefsKeys.SettingBGM == settingOnOffType)
             {
-                tempStr = StringDatabase.GetString("UI_BGM") + " " + StringDatabase.GetString("UI_SettingOn");
+                labelText = StringDatabase.GetString("UI_BGM") + " " + StringDatabase.GetString("UI_SettingOn");
             }
             else if (PrefsKeys.SettingSFX == settingOnOffType)
             {
-                tempStr = StringDatabase.GetString("UI_SFX");
-                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOn");
+                labelText = StringDatabase.GetString("UI_SFX");
+                labelText = labelText + " " + StringDatabase.GetString("UI_SettingOn");
             }
             else if (PrefsKeys.Vibrate == settingOnOffType)
             {
-                tempStr = StringDatabase.GetString("UI_Vibrate");
-                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOn");
+                labelText = StringDatabase.GetString("UI_Vibrate");
+                labelText = labelText + " " + StringDatabase.GetString("UI_SettingOn");
             }
             else
             {
-                tempStr = "";
+                labelText = "";
             }
 
             GetComponentInChildren<UISprite>().color = Assets.Scripts.Util.FMUtil.ColorPercentFromBinary(0, 192, 255, 210);
@@ -61,26 +61,26 @@ public class SettingOnOffButton : MonoBehaviour
         {
             if (PrefsKeys.SettingBGM == settingOnOffType)
             {
-                tempStr = StringDatabase.GetString("UI_BGM") + " " + StringDatabase.GetString("UI_SettingOff");
+                labelText = StringDatabase.GetString("UI_BGM") + " " + StringDatabase.GetString("UI_SettingOff");
             }
             else if (PrefsKeys.SettingSFX == settingOnOffType)
             {
-                tempStr = StringDatabase.GetString("UI_SFX");
-                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOff");
+                labelText = StringDatabase.GetString("UI_SFX");
+                labelText = labelText + " " + StringDatabase.GetString("UI_SettingOff");
             }
             else if (PrefsKeys.Vibrate == settingOnOffType)
             {
-                tempStr = StringDatabase.GetString("UI_Vibrate");
-                tempStr = tempStr + " " + StringDatabase.GetString("UI_SettingOff");
+                labelText = StringDatabase.GetString("UI_Vibrate");
+                labelText = labelText + " " + StringDatabase.GetString("UI_SettingOff");
             }
             else
             {
-                tempStr = "";
+                labelText = "";
             }
 
             GetComponentInChildren<UISprite>().color = Assets.Scripts.Util.FMUtil.ColorPercentFromBinary(160, 160, 160, 255);
         }
 
-        GetComponentInChildren<UILabel>().text = tempStr;
+        GetComponentInChildren<UILabel>().text = labelText;
     }
 }
