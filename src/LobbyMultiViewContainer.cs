@@ -61,7 +61,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
         coinEffect.SetActive(false);
 
         if (MoveOpenMenuManager.Instance.multi_1_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             multi_1_LimitedLabel.gameObject.SetActive(true);
             multi_1_LimitedLabel.text =
                 "LV." + MoveOpenMenuManager.Instance.multi_1_LimitedData.level.ToString();
@@ -71,7 +71,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
         }
 
         if (MoveOpenMenuManager.Instance.multi_2_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             multi_2_LimitedLabel.gameObject.SetActive(true);
             multi_2_LimitedLabel.text =
                 "LV." + MoveOpenMenuManager.Instance.multi_2_LimitedData.level.ToString();
@@ -81,7 +81,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
         }
 
         if (MoveOpenMenuManager.Instance.multi_3_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             multi_3_LimitedLabel.gameObject.SetActive(true);
             multi_4_LimitedLabel.gameObject.SetActive(true);
             multi_5_LimitedLabel.gameObject.SetActive(true);
@@ -109,33 +109,33 @@ public class LobbyMultiViewContainer : MonoBehaviour {
 
     public void OnStartMultiPlay(GameObject selected) {
         if ((int.Parse(selected.name) + 3) == 3 && MoveOpenMenuManager.Instance.multi_1_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             return;
         }
 
         if ((int.Parse(selected.name) + 3) == 4 && MoveOpenMenuManager.Instance.multi_2_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             return;
         }
 
         if ((int.Parse(selected.name) + 3) == 5 && MoveOpenMenuManager.Instance.multi_3_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             return;
         }
 
         if ((int.Parse(selected.name) + 3) == 6 && MoveOpenMenuManager.Instance.multi_3_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             return;
         }
 
         if ((int.Parse(selected.name) + 3) == 7 && MoveOpenMenuManager.Instance.multi_3_LimitedData.level >
-            (int)Common.mainUserInfo.level) {
+            Common.mainUserInfo.level) {
             return;
         }
 
         NetworkManager.Instance.ResetBattleInfo();
 
-        if ((int.Parse(selected.name) + 3) == 3 && Common.multiEasyLimitCoin <= (int)Common.mainUserInfo.gold) {
+        if ((int.Parse(selected.name) + 3) == 3 && Common.multiEasyLimitCoin <= Common.mainUserInfo.gold) {
             PopupDialogController.Create(StringDatabase.GetString("UI_DialogTitleMessage"),
                 string.Format(StringDatabase.GetString("UI_MultiPlayLimitCoin"),
                     FMUtil.FormatComma(Common.multiEasyLimitCoin)),
@@ -143,7 +143,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
             return;
         }
 
-        if ((int.Parse(selected.name) + 3) == 4 && Common.multiNomalLimitCoin <= (int)Common.mainUserInfo.gold) {
+        if ((int.Parse(selected.name) + 3) == 4 && Common.multiNomalLimitCoin <= Common.mainUserInfo.gold) {
             PopupDialogController.Create(StringDatabase.GetString("UI_DialogTitleMessage"),
                 string.Format(StringDatabase.GetString("UI_MultiPlayLimitCoin"),
                     FMUtil.FormatComma(Common.multiNomalLimitCoin)),
@@ -168,7 +168,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
             int needPrice =
                 GameManager.Instance.GetMultiPlayBettingPrice(System.Convert.ToInt32(selected.name));
             
-            if ((int)Common.mainUserInfo.gold < needPrice) {
+            if (Common.mainUserInfo.gold < needPrice) {
                 PopupDialogController.Create(StringDatabase.GetString("UI_DialogTitleMessage"),
                     string.Format(StringDatabase.GetString("UI_MultiStartNeedPrice"),
                         FMUtil.FormatComma(needPrice)),
@@ -220,7 +220,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
                 (Common.ResourceLoad("Graphics/Texture/man_icon_red", FileType.prefab, true)) as Texture;
             player2_NameLabel.text = "";
 
-            player1_flag.spriteName = CountryCodeDatabase.GetNationalFlagName((string)Common.mainUserInfo.countryCode);
+            player1_flag.spriteName = CountryCodeDatabase.GetNationalFlagName(Common.mainUserInfo.countryCode);
             player2_flag.gameObject.SetActive(false);
 
             prizeLabel.text = Common.multiPrize[System.Convert.ToInt32(selected.name)].ToString("#,###");
@@ -394,7 +394,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
         packet.header = PacketHeader.FirstStartCheckNo.ToString();
         packet.checkNo = myFirstTurnCheckNum = UnityEngine.Random.Range(0, int.MaxValue);
         packet.iconImageURL = GameServices.RealTime.GetSelf().Player.mPlayGamesUserProfile.AvatarURL;
-        packet.countryCode = (string)Common.mainUserInfo.countryCode;
+        packet.countryCode = Common.mainUserInfo.countryCode;
 
         NetworkManager.Instance.SendPacket<FirstStartCheck_Packet>(packet);
     }
@@ -538,7 +538,7 @@ public class LobbyMultiViewContainer : MonoBehaviour {
         player2_Icon.mainTexture = NetworkManager.Instance.rivalPlayerImage;
 
         player2_flag.gameObject.SetActive(true);
-        player2_flag.spriteName = CountryCodeDatabase.GetNationalFlagName((string)Common.rivalUserInfo.countryCode);
+        player2_flag.spriteName = CountryCodeDatabase.GetNationalFlagName(Common.rivalUserInfo.countryCode);
 
         SoundManager.Instance.PlaySFX("sys_coin", 0, false);
         coinEffect.SetActive(true);
