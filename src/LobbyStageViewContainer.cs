@@ -36,7 +36,7 @@ public class LobbyStageViewContainer : MonoBehaviour
 			foreach(StagePointContainer item in stagePoints)
 			{
 				// A point is locked when its stage index is past the user's current stage index.
-				item.RefrashStagePoint(((int)item.stageData.index > (int)Common.mainUserInfo.currentStageIndex), Common.mainUserInfo.currentMedalTypes[(int)item.stageData.index]);
+				item.RefreshStagePoint(((int)item.stageData.index > (int)Common.mainUserInfo.currentStageIndex), Common.mainUserInfo.currentMedalTypes[(int)item.stageData.index]);
 			}
 			for (int i = 0; i < lines.Count; i++)
 			{
@@ -73,7 +73,7 @@ public class LobbyStageViewContainer : MonoBehaviour
 
 			// A new background starts whenever the map scene name changes between consecutive
 			// stages, so stages of one map must be adjacent in dictionary order.
-			if (null == currentBackground || (string)currentBackground.name != (string)iteratedStageData.mapSceneName)
+			if (null == currentBackground || currentBackground.name != (string)iteratedStageData.mapSceneName)
 			{
 				currentBackground = Instantiate(Common.ResourceLoad("Prefabs/UI/StageViewBackground", FileType.prefab, true), transform) as GameObject;
 				currentBackground.name = (string)(iteratedStageData.mapSceneName);

@@ -72,13 +72,13 @@ public class SettingContainer : MonoBehaviour
             OnCloseLanguageTypeSelect();
         }
 
-        userUUID = (string)Common.mainUserInfo.userUUID;
+        userUUID = Common.mainUserInfo.userUUID;
 
         if (userUUID == "" || userUUID == string.Empty)
         {
             Common.mainUserInfo.userUUID = PlatformToolsManager.Instance.GetDeviceUUID();
             Common.mainUserInfo.SaveData();
-            userUUID = (string)Common.mainUserInfo.userUUID;
+            userUUID = Common.mainUserInfo.userUUID;
         }
 
         csUserUUID = userUUID.Length > 12 ? userUUID.Substring((userUUID.Length - 12), 12) : userUUID;
@@ -195,11 +195,10 @@ public class SettingContainer : MonoBehaviour
 		{
 			if(LanguageType.Size != Assets.Scripts.Util.EnumUtil<LanguageType>.Parse(languageArray[i]))
 			{
-				GameObject tempObject = NGUITools.AddChild(languageTypeGrid.gameObject, languageTypeSelectButtonPrefab);
-				LanguageTypeSelectButton tempSelectButtonController = tempObject.GetComponent<LanguageTypeSelectButton>();
-				tempSelectButtonController.SetData(languageArray[i], this.gameObject, "OnChangelanguage");
+				GameObject languageButton = NGUITools.AddChild(languageTypeGrid.gameObject, languageTypeSelectButtonPrefab);
+				languageButton.GetComponent<LanguageTypeSelectButton>().SetData(languageArray[i], this.gameObject, "OnChangelanguage");
 
-                languageTypeContainers.Add(tempObject);
+                languageTypeContainers.Add(languageButton);
             }
 		}
 
@@ -422,14 +421,14 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.level = 1;
         Common.mainUserInfo.expValue = 0;
         Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
     }
     public void OnMaxLevel()
     {
         Common.mainUserInfo.level = GameDataBase.GetInstance().levelDatase[GameDataBase.GetInstance().levelDatase.Count].level;
         Common.mainUserInfo.expValue = GameDataBase.GetInstance().levelDatase[GameDataBase.GetInstance().levelDatase.Count].exp;
         Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnInitStage()
@@ -440,7 +439,7 @@ public class SettingContainer : MonoBehaviour
             Common.mainUserInfo.currentMedalTypes[i] = MedalType.Size;
         }
         Common.mainUserInfo.SaveData();
-        ResetMainLobyDebug();
+        ResetMainLobbyDebug();
     }
     public void OnAllStageClear()
     {
@@ -450,19 +449,19 @@ public class SettingContainer : MonoBehaviour
             Common.mainUserInfo.currentMedalTypes[i] = MedalType.BronzeMedal;
         }
         Common.mainUserInfo.SaveData();
-        ResetMainLobyDebug();
+        ResetMainLobbyDebug();
     }
 
     public void OnAddCash()
     {
         Common.mainUserInfo.SetUserCash(100000, "DebugAddDia");
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnAddGold()
     {
         Common.mainUserInfo.SetUserGold(100000, "DebugAddGold");
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnInitItem()
@@ -490,7 +489,7 @@ public class SettingContainer : MonoBehaviour
         }
 
 		Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnAddAllItem()
@@ -518,7 +517,7 @@ public class SettingContainer : MonoBehaviour
             }
         }
         Common.mainUserInfo.SaveData();
-		ResetMainLobyDebug();
+		ResetMainLobbyDebug();
 	}
 
     public void OnAddHelpItem()
@@ -527,7 +526,7 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.noWindItemCount = 99;
     }
 
-    void ResetMainLobyDebug()
+    void ResetMainLobbyDebug()
     {
 		MainLobbyController._instance.UpdateUserInfo ();
         MainLobbyController._instance.stageListReset = true;
