@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour
 		get
 		{
 			if(null == _instance){
-				_instance = (GameManager)FindObjectOfType(typeof(GameManager)) as GameManager;
+				_instance = FindObjectOfType(typeof(GameManager)) as GameManager;
 						
 				if(!_instance){
 					GameObject container = new GameObject();
@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
 
 		if(GameDataBase.GetInstance().GetArmData((int)Common.mainUserInfo.currentArmIndex).loseBonus > 0.0f && multiStartNeedPrice > 0)
 		{
-			multiStartNeedPrice -= (int)Mathf.RoundToInt(multiStartNeedPrice * (float)GameDataBase.GetInstance().GetArmData((int)Common.mainUserInfo.currentArmIndex).loseBonus);
+			multiStartNeedPrice -= Mathf.RoundToInt(multiStartNeedPrice * (float)GameDataBase.GetInstance().GetArmData((int)Common.mainUserInfo.currentArmIndex).loseBonus);
 		}
 
 		return multiStartNeedPrice;

@@ -86,7 +86,7 @@ public class GunBaseController : MonoBehaviour
 
         bulletObject.transform.localScale = Vector3.one;
 
-        BulletController script = bulletObject.GetComponent<BulletController>() as BulletController;
+        BulletController script = bulletObject.GetComponent<BulletController>();
 
         script.bulletFollowCamera = player.bulletFollowCamera;
 

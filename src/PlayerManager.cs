@@ -1046,7 +1046,7 @@ public class PlayerManager : MonoBehaviour
                         Common.InGmaeManager.exitButton.SetActive(false);
                         // The AI shot uses the aim kept at its fire request and the fetched target
                         // point. The state is then cleared so the next turn fetches a new target.
-                        ForceShoot(shootLastHitRotation, new Vector3(aiTargetPosition.x, aiTargetPosition.y, aiTargetPosition.z));
+                        ForceShoot(shootLastHitRotation, aiTargetPosition);
                         aiTargetPosition = Vector3.zero;
 
                         shootLastHitRotation = this.transform.rotation.eulerAngles;

@@ -25,7 +25,7 @@ public class TargetHPContainer : MonoBehaviour
     public void Damage (int damageValue, int remainHP)
     {
         hpLabel.text = remainHP.ToString();
-        hpGage.value = (float)remainHP /(float)maxHP;
+        hpGage.value = (float)remainHP / maxHP;
         UIHelper.ResetForwardTweener(this.gameObject, true);
     }
 
