@@ -46,8 +46,8 @@ public class MultiResultController : MonoBehaviour
 		{
 			isMainPlayerWin = true;
 		}
-		// Play mode values from 3 up index multiPrize, so mode 3 uses entry 0.
-		int		prizeValue = Common.multiPrize[(int)GameManager.Instance.gamePlayMode - 3];
+		// Play modes from Multi_1 up index multiPrize, so Multi_1 uses entry 0.
+		int		prizeValue = Common.multiPrize[(int)GameManager.Instance.gamePlayMode - (int)GamePlayMode.Multi_1];
 
 		p1_name.text = NetworkManager.Instance.playerID;
 		p2_name.text = NetworkManager.Instance.rivalPlayerID;

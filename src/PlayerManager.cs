@@ -254,9 +254,9 @@ public class PlayerManager : MonoBehaviour
         if (isPlayerControl == false)
             return;
 
-        // These are the AI match modes, by the enum's numbers 3 to 7. The AI acts only when it is
+        // These are the AI match modes, Multi_1 to Multi_5. The AI acts only when it is
         // not the local turn, the network is not connected, and the AI match has started.
-        if(3 <= (int)GameManager.Instance.gamePlayMode && (int)GameManager.Instance.gamePlayMode <= 7 && NetworkManager.Instance.isMyTurn == false && !NetworkManager.Instance.isConnected && MultiAIManager.Instance.isMultiAIStart == true)
+        if(GamePlayMode.Multi_1 <= GameManager.Instance.gamePlayMode && GameManager.Instance.gamePlayMode <= GamePlayMode.Multi_5 && NetworkManager.Instance.isMyTurn == false && !NetworkManager.Instance.isConnected && MultiAIManager.Instance.isMultiAIStart == true)
         {
             // When both the timer and the wait are at zero, the AI starts a new turn. The wait is
             // 6 or 7 seconds and the start facing is 2 degrees left or right.
@@ -407,7 +407,7 @@ public class PlayerManager : MonoBehaviour
 
                                 // During the rival's turn in AI modes, the scope time bar stays
                                 // hidden.
-                                if (!NetworkManager.Instance.isMyTurn && (3 <= (int)GameManager.Instance.gamePlayMode && (int)GameManager.Instance.gamePlayMode <= 7))
+                                if (!NetworkManager.Instance.isMyTurn && (GamePlayMode.Multi_1 <= GameManager.Instance.gamePlayMode && GameManager.Instance.gamePlayMode <= GamePlayMode.Multi_5))
                                 {
                                     // 상대방 난사 할 때는 가로 조준선이 표시 안되도록 함
                                     Common.InGmaeManager.remainScopeTimeGameZoomUI.gameObject.SetActive(false);
@@ -669,8 +669,8 @@ public class PlayerManager : MonoBehaviour
         // The rotation is applied first and the result checked afterward. The saved rotation is
         // put back when ClampAngle returns a bound.
         transform.Rotate(Vector3.up, hori);
-        float horiClampAngleValue = ClientUtil.ClampAngle(transform.localRotation.y, horiRotMaxValue, -0.16f);
-        if (horiClampAngleValue == horiRotMaxValue || horiClampAngleValue == -0.16f)
+        float horiClampAngleValue = ClientUtil.ClampAngle(transform.localRotation.y, horiRotMaxValue, -horiRotMaxValue);
+        if (horiClampAngleValue == horiRotMaxValue || horiClampAngleValue == -horiRotMaxValue)
         {
             this.transform.rotation = originRotValue;
         }
@@ -679,8 +679,8 @@ public class PlayerManager : MonoBehaviour
         originRotValue = this.transform.rotation;
         transform.Rotate(Vector3.left, vert);
 
-        float vertClampAngleValue = ClientUtil.ClampAngle(transform.localRotation.x, vertRotMaxValue, -0.2f);
-        if (vertClampAngleValue == 0.2f || vertClampAngleValue == -0.2f)
+        float vertClampAngleValue = ClientUtil.ClampAngle(transform.localRotation.x, vertRotMaxValue, -vertRotMaxValue);
+        if (vertClampAngleValue == vertRotMaxValue || vertClampAngleValue == -vertRotMaxValue)
         {
             this.transform.rotation = originRotValue;
         }
