@@ -483,8 +483,6 @@ public class PlayerManager : MonoBehaviour
                         // it.
                         if (Physics.Raycast(shootPosition.position, shootPosition.forward * 1.1f, out hit, 50f))
                         {
-                            GameObject obj = hit.collider.gameObject;
-
                             if (hit.collider.gameObject.tag.Contains("ScoreHitPoint") && hit.collider.gameObject.name.Contains("10"))
                             {
                                 isScoreHitPoint = true;
@@ -539,8 +537,6 @@ public class PlayerManager : MonoBehaviour
                                 RaycastHit hit;
                                 if (Physics.Raycast(shootPosition.position, shootPosition.forward * 1.1f, out hit, 50f))
                                 {
-                                    GameObject obj = hit.collider.gameObject;
-
                                     // In the tutorial, a release is ignored unless the ray hits an
                                     // object named with "10". The drag stays active in that case.
                                     if (!hit.collider.gameObject.name.Contains("10"))

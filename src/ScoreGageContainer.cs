@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ScoreGageContainer : MonoBehaviour {
 
@@ -97,11 +96,10 @@ public class ScoreGageContainer : MonoBehaviour {
 	/// </summary>
 	private void ChangeStarColor(GameObject starGroup, bool isGray)
 	{
-		List<UISprite> list = new List<UISprite>(starGroup.GetComponentsInChildren<UISprite>());
-		foreach(UISprite iter in list)
+		foreach(UISprite sprite in starGroup.GetComponentsInChildren<UISprite>())
 		{
 			if (!isGray)
-				UIHelper.ResetForwardTweener(iter.gameObject);
+				UIHelper.ResetForwardTweener(sprite.gameObject);
 		}
 	}
 }

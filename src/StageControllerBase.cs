@@ -247,13 +247,11 @@ public class StageControllerBase : MonoBehaviour {
     /// </summary>
     public void AllStopMoveTarget(bool isStop)
     {
-        var allTarget = new System.Collections.Generic.List<GameObject>();
+        var allTargets = new System.Collections.Generic.List<GameObject>();
 
-        Assets.Scripts.Util.FMUtil.GetAllChilds(ref allTarget, gameObject, typeof(TargetBoardContatiner));
+        Assets.Scripts.Util.FMUtil.GetAllChilds(ref allTargets, gameObject, typeof(TargetBoardContatiner));
 
-        var allTargets = allTarget.ToArray();
-
-        for (int i = 0; i < allTargets.Length; i++)
+        for (int i = 0; i < allTargets.Count; i++)
         {
             allTargets[i].GetComponent<TargetBoardContatiner>().StopMoveTarget(isStop);
         }
