@@ -190,7 +190,7 @@ public class PlayerManager : MonoBehaviour
         isContiShoot = state;
     }
 
-    private IEnumerator ZoomScope(bool flag)
+    private IEnumerator ZoomScope(bool isZoomIn)
     {
         // A zoom move already in progress makes this call return at once.
         if (playerState == PlayerActionState.Zoom)
@@ -198,7 +198,7 @@ public class PlayerManager : MonoBehaviour
 
         playerState = PlayerActionState.Zoom;
         Transform endTrans = zoomPoint;
-        if (flag == true)
+        if (isZoomIn == true)
         {
         }
         else
@@ -226,7 +226,7 @@ public class PlayerManager : MonoBehaviour
             yield return null;
         }
 
-        if (flag == false)
+        if (isZoomIn == false)
         {
             equipGunController.gameObject.transform.parent = equipPosition.transform;
             playerState = PlayerActionState.FireReady;
@@ -266,8 +266,8 @@ public class PlayerManager : MonoBehaviour
 
                 isAIReady = true;
                 fireAIwaitingTime = UnityEngine.Random.Range(6, 8);
-                float randomX = UnityEngine.Random.Range(0, 2) == 0 ? -2f : 2f;
-                transform.rotation = Quaternion.Euler(new Vector3(3, randomX, 0));
+                float randomYaw = UnityEngine.Random.Range(0, 2) == 0 ? -2f : 2f;
+                transform.rotation = Quaternion.Euler(new Vector3(3, randomYaw, 0));
             }
 
             // Scope time counts down only in FireReady. The tutorial stage is left out unless the
@@ -394,8 +394,8 @@ public class PlayerManager : MonoBehaviour
 
                                 isMovePlayer = true;
 
-                                var aniPrefab = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
-                                aniPrefab.transform.localPosition = new Vector3(0, -1.5f, 1f);
+                                var readyEffect = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
+                                readyEffect.transform.localPosition = new Vector3(0, -1.5f, 1f);
 
                                 SoundManager.Instance.PlaySFX("std_shotready", 0f, false);
 
@@ -443,8 +443,8 @@ public class PlayerManager : MonoBehaviour
 
                             isMovePlayer = true;
 
-                            var aniPrefab = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
-                            aniPrefab.transform.localPosition = new Vector3(0, -1.5f, 1f);
+                            var readyEffect = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
+                            readyEffect.transform.localPosition = new Vector3(0, -1.5f, 1f);
 
                             SoundManager.Instance.PlaySFX("std_shotready", 0f, false);
                         }
@@ -753,8 +753,8 @@ public class PlayerManager : MonoBehaviour
 
                 isMovePlayer = true;
 
-                var aniPrefab = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
-                aniPrefab.transform.localPosition = new Vector3(0, -1.5f, 1f);
+                var readyEffect = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
+                readyEffect.transform.localPosition = new Vector3(0, -1.5f, 1f);
 
                 Common.InGmaeManager.warringAlertUI.gameObject.SetActive(false);
                 break;
@@ -899,8 +899,8 @@ public class PlayerManager : MonoBehaviour
 
                     isMovePlayer = true;
 
-                    var aniPrefab = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
-                    aniPrefab.transform.localPosition = new Vector3(0, -1.5f, 1f);
+                    var readyEffect = UnityEngine.Object.Instantiate(Common.ResourceLoad("Prefabs/Effect/ReadyEffect", FileType.prefab, true), playerCamera.transform) as GameObject;
+                    readyEffect.transform.localPosition = new Vector3(0, -1.5f, 1f);
 
                     SoundManager.Instance.PlaySFX("std_shotready", 0f, false);
                 }
@@ -929,33 +929,33 @@ public class PlayerManager : MonoBehaviour
 
 
                 Transform targetTransform = Common.InGmaeManager.stageController.transform.Find("NormalCircleTarget_Rival/TargetCore/" + aiTargetNo.ToString());
-                GameObject targetPosition = targetTransform != null ? targetTransform.gameObject : null;
+                GameObject targetObject = targetTransform != null ? targetTransform.gameObject : null;
 
                 // Without a named target core, the AI drifts: its fake touch start moves 5 to 9 px
                 // each frame, away from the current tilt, which turns the aim.
-                if( targetPosition == null)
+                if( targetObject == null)
                 {
                     float controlBoost = remainZoomTime < (zoomTime * 0.5f) ? ((0.5f - (remainZoomTime / zoomTime)) * 50f) : 0f;
 
 
-                    float c = UnityEngine.Random.Range(5, 10);
-                    float d = UnityEngine.Random.Range(10, 15);
+                    float drift = UnityEngine.Random.Range(5, 10);
+                    float turnSpeed = UnityEngine.Random.Range(10, 15);
 
                     if (transform.rotation.x > 0f)
-                        touchStartPoz.x -= c;
+                        touchStartPoz.x -= drift;
                     else
-                        touchStartPoz.x += c;
+                        touchStartPoz.x += drift;
 
                     if (transform.rotation.y > 0f)
-                        touchStartPoz.y -= c;
+                        touchStartPoz.y -= drift;
                     else
-                        touchStartPoz.y += c;
+                        touchStartPoz.y += drift;
 
                     // 수평회전 = (수평입력값) * (조작 속도) * (스코프 확대 시) / (스크린 너비) / 2
-                    float horValue = ((mousePos.x - touchStartPoz.x) * (controlPower + controlBoost) / Screen.width / 2f * Time.deltaTime * d);
+                    float horValue = ((mousePos.x - touchStartPoz.x) * (controlPower + controlBoost) / Screen.width / 2f * Time.deltaTime * turnSpeed);
 
                     // 수직회전 = (수직입력값) * (조작 속도) * (스코프 확대 시) / (스크린 높이) / 2
-                    float verValue = ((mousePos.y - touchStartPoz.y) * (controlPower + controlBoost) / Screen.height / 2f * Time.deltaTime * d);
+                    float verValue = ((mousePos.y - touchStartPoz.y) * (controlPower + controlBoost) / Screen.height / 2f * Time.deltaTime * turnSpeed);
 
                     Rotation(horValue, verValue);
                 }
@@ -996,7 +996,7 @@ public class PlayerManager : MonoBehaviour
 
 
                     Debug.Log("====================== fireAIwaitingTime : " + fireAIwaitingTime + " ,aiTargetNo : " + aiTargetNo);
-                    Quaternion rotationTo = Quaternion.LookRotation(targetPosition.transform.position - transform.position);
+                    Quaternion rotationTo = Quaternion.LookRotation(targetObject.transform.position - transform.position);
                     // Each frame picks the slow or the fast speed at random, so the aim moves
                     // unevenly.
                     float randomSpeed = UnityEngine.Random.Range(0, 2) == 0 ? Time.deltaTime * aiMoveDelaySpeed : Time.deltaTime * aiMoveSpeed;
@@ -1049,10 +1049,10 @@ public class PlayerManager : MonoBehaviour
 
                         isAIEquipGun = false;
                         aiTargetNo = 0;
-                        float randomValue = UnityEngine.Random.Range(0, 2) == 0 ? -2f : 2f;
+                        float randomYaw = UnityEngine.Random.Range(0, 2) == 0 ? -2f : 2f;
                         // After firing, the rival is turned back to a start facing 2 degrees left
                         // or right, ready for its next turn.
-                        transform.rotation = Quaternion.Euler(new Vector3(3, randomValue, 0));
+                        transform.rotation = Quaternion.Euler(new Vector3(3, randomYaw, 0));
                         aiMoveSpeed = 0;
                         aiMoveDelaySpeed = 0;
                     }
