@@ -15,14 +15,14 @@ public class AnimationEventCaller : MonoBehaviour {
     /// </summary>
     public void OnRunParticle(string param)
     {
-        string[] paramss = param.Split(',');
+        string[] fields = param.Split(',');
 
         // The fields are read with dot decimals whatever the device's locale; fewer than seven
         // fields throws.
-        Vector3 position = new Vector3(float.Parse(paramss[1], CultureInfo.InvariantCulture), float.Parse(paramss[2], CultureInfo.InvariantCulture), float.Parse(paramss[3], CultureInfo.InvariantCulture));
-        Quaternion rotation = Quaternion.Euler(float.Parse(paramss[4], CultureInfo.InvariantCulture), float.Parse(paramss[5], CultureInfo.InvariantCulture), float.Parse(paramss[6], CultureInfo.InvariantCulture));
+        Vector3 position = new Vector3(float.Parse(fields[1], CultureInfo.InvariantCulture), float.Parse(fields[2], CultureInfo.InvariantCulture), float.Parse(fields[3], CultureInfo.InvariantCulture));
+        Quaternion rotation = Quaternion.Euler(float.Parse(fields[4], CultureInfo.InvariantCulture), float.Parse(fields[5], CultureInfo.InvariantCulture), float.Parse(fields[6], CultureInfo.InvariantCulture));
         // The effect is parented to this transform, so it follows the animated object.
-        GameObject go = Instantiate(Common.ResourceLoad("Prefabs/Effect/" + paramss[0], FileType.prefab), transform) as GameObject;
+        GameObject go = Instantiate(Common.ResourceLoad("Prefabs/Effect/" + fields[0], FileType.prefab), transform) as GameObject;
         go.transform.localPosition = position;
         go.transform.localRotation = rotation;
 

@@ -169,7 +169,7 @@ public class BulletController : MonoBehaviour
                     // Score colliders must be named with an integer, or int.Parse throws.
                     addScore += int.Parse(hit.collider.gameObject.name);
 
-                    GameObject bullhole = Instantiate(Common.ResourceLoad("Prefabs/BulletHole/default_bullethole_" + Random.Range(0, 5),
+                    GameObject bulletHole = Instantiate(Common.ResourceLoad("Prefabs/BulletHole/default_bullethole_" + Random.Range(0, 5),
                         FileType.prefab), hit.point, Quaternion.identity, hit.collider.gameObject.transform.parent) as GameObject;
 
 
@@ -195,7 +195,7 @@ public class BulletController : MonoBehaviour
 
 
                     hit.collider.gameObject.transform.GetComponentInParent<TargetBoardBase>().DamagedTarget(addScore);
-                    bullhole.transform.localScale *= hit.collider.gameObject.transform.GetComponentInParent<TargetBoardBase>().bulletHoleScale;
+                    bulletHole.transform.localScale *= hit.collider.gameObject.transform.GetComponentInParent<TargetBoardBase>().bulletHoleScale;
 
                     if (null != targetBoard)
                     {
@@ -252,7 +252,7 @@ public class BulletController : MonoBehaviour
 
         //==========================================================
 
-        float TargetBoardDist = -1f;
+        float rayLength = -1f;
 
 
         float moveTargetDist = Vector3.Distance(transform.position, startPoition);
@@ -302,7 +302,7 @@ public class BulletController : MonoBehaviour
 
                 // Travel during this step becomes the raycast length, so hits are checked only
                 // along the ground just covered; it stays -1 within the first 2 units.
-                TargetBoardDist = Vector3.Distance(beforePosition, transform.position);
+                rayLength = Vector3.Distance(beforePosition, transform.position);
             }
         }
         else
@@ -338,7 +338,7 @@ public class BulletController : MonoBehaviour
         // repeated object.
         while (true)
         {
-            if (Physics.Raycast(transform.position + distVector, transform.forward, out hit, TargetBoardDist) && !isReachedToTarget && Vector3.Distance(transform.position, (transform.position + distVector)) <= TargetBoardDist)
+            if (Physics.Raycast(transform.position + distVector, transform.forward, out hit, rayLength) && !isReachedToTarget && Vector3.Distance(transform.position, (transform.position + distVector)) <= rayLength)
             {
                 if (beforeHitObject != hit.collider.gameObject)
                 {
@@ -397,7 +397,7 @@ public class BulletController : MonoBehaviour
                             goldScore = curScore;
                         }
 
-                        GameObject bullhole = Instantiate(Common.ResourceLoad("Prefabs/BulletHole/default_bullethole_" + Random.Range(0, 5),
+                        GameObject bulletHole = Instantiate(Common.ResourceLoad("Prefabs/BulletHole/default_bullethole_" + Random.Range(0, 5),
                             FileType.prefab), hit.point, Quaternion.identity, hit.collider.gameObject.transform.parent) as GameObject;
 
                         hittedPosition = hit.point;
@@ -421,7 +421,7 @@ public class BulletController : MonoBehaviour
                         }
 
                         hit.collider.gameObject.transform.GetComponentInParent<TargetBoardBase>().DamagedTarget(addScore);
-                        bullhole.transform.localScale *= hit.collider.gameObject.transform.GetComponentInParent<TargetBoardBase>().bulletHoleScale;
+                        bulletHole.transform.localScale *= hit.collider.gameObject.transform.GetComponentInParent<TargetBoardBase>().bulletHoleScale;
 
                         if (null != targetBoard)
                         {

@@ -14,16 +14,16 @@ public class DecreaseCountLabel : MonoBehaviour
 	
 	public IEnumerator StartCounter(int startValue, float playTime, GameObject endEventListener = null, string endFunction = "")
 	{
-		float currnetTime = 0f;
+		float currentTime = 0f;
 
-		int returnValue = 0;
+		int currentValue = 0;
 
-		while(currnetTime < playTime){
+		while(currentTime < playTime){
 
-			returnValue = (int)Mathf.Lerp(startValue,0,(currnetTime/playTime));
+			currentValue = (int)Mathf.Lerp(startValue,0,(currentTime/playTime));
 
-			countLabel.text = returnValue.ToString("#,0");
-			currnetTime += Time.deltaTime;
+			countLabel.text = currentValue.ToString("#,0");
+			currentTime += Time.deltaTime;
 			yield return null;
 		}
 		countLabel.text = "0";

@@ -66,42 +66,42 @@ public class GunBaseController : MonoBehaviour
             Vibration.Vibrate(100);
         }
 
-        // Must run before ShotBullet so that the last-bullet flag above sees the new count.
+        // Must run before ShotBullet so that the last-bullet flag below sees the new count.
         --remainBulletCount;
 
         SoundManager.Instance.PlaySFX(player.userInfo.GetEquipRifleData().shotSoundName);
 
         lastShootTime = Time.time;
 
-        Transform objectTransform = playerCamera.transform;
+        Transform shootPoint = playerCamera.transform;
 
         if (null != player.shootPosition)
         {
-            objectTransform = player.shootPosition;
+            shootPoint = player.shootPosition;
         }
 
         // The bullet spawns one unit ahead of the shoot point, or of the camera when no shoot
         // point is set.
-        GameObject bulletObject = Instantiate(Common.ResourceLoad("Prefabs/Bullet/" + GameDataBase.GetInstance().GetBulletData(player.userInfo.currentBulletIndex).prefName, FileType.prefab, true), objectTransform.position + objectTransform.forward, Quaternion.identity) as GameObject;
+        GameObject bulletObject = Instantiate(Common.ResourceLoad("Prefabs/Bullet/" + GameDataBase.GetInstance().GetBulletData(player.userInfo.currentBulletIndex).prefName, FileType.prefab, true), shootPoint.position + shootPoint.forward, Quaternion.identity) as GameObject;
 
         bulletObject.transform.localScale = Vector3.one;
 
-        BulletController script = bulletObject.GetComponent<BulletController>();
+        BulletController bullet = bulletObject.GetComponent<BulletController>();
 
-        script.bulletFollowCamera = player.bulletFollowCamera;
+        bullet.bulletFollowCamera = player.bulletFollowCamera;
 
 
         // Aims the bullet along the muzzle's forward direction.
-        script.transform.LookAt(objectTransform.position + objectTransform.forward * 2);
+        bullet.transform.LookAt(shootPoint.position + shootPoint.forward * 2);
 
-        Vector3 inVelocity = objectTransform.forward * Common.defaultFlyBulletSpeed; // 총구 방향
+        Vector3 inVelocity = shootPoint.forward * Common.defaultFlyBulletSpeed; // 총구 방향
         // Wind is doubled, then reduced by the equipped wind resistance, e.g. with a resistance of
         // 0.25 the bullet gets 2 × 0.75 = 1.5 times the raw wind.
         Vector3 windVector = Common.InGmaeManager.windVector * 2 * (1 - player.userInfo.GetDecreaseWindPower());
 
         // The count was already decremented, so this flag is true only for the shot that used the
         // last bullet.
-        script.ShotBullet(inVelocity, player.userInfo.GetAddBulletSpeed(), windVector, remainBulletCount == 0, hitPosition);
+        bullet.ShotBullet(inVelocity, player.userInfo.GetAddBulletSpeed(), windVector, remainBulletCount == 0, hitPosition);
 
         // Equipment wear and bullet swaps are applied offline when no AI match is running, or on
         // this player's own turn, so the opponent's shots never change local equipment.

@@ -43,11 +43,11 @@ public class ScoreGageContainer : MonoBehaviour {
 		twoStar.transform.localPosition = new Vector3(scoreProgress.backgroundWidget.width * (twoStarScore / (float)threeStarScore), 0.0f, 0.0f);
 		threeStar.transform.localPosition = new Vector3(scoreProgress.backgroundWidget.width / 1.0f, 0.0f, 0.0f);
 
-		Transform trans_3 = oneStar.gameObject.transform.Find("Star");
-		Transform trans_6 = twoStar.gameObject.transform.Find("Star");
-		Transform trans_9 = threeStar.gameObject.transform.Find("Star");
+		Transform oneStarIcon = oneStar.gameObject.transform.Find("Star");
+		Transform twoStarIcon = twoStar.gameObject.transform.Find("Star");
+		Transform threeStarIcon = threeStar.gameObject.transform.Find("Star");
 
-		trans_9.localScale = trans_6.localScale = trans_3.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+		threeStarIcon.localScale = twoStarIcon.localScale = oneStarIcon.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 
 		starStep = StarStepType.Zero;
 	}

@@ -194,14 +194,14 @@ public class StageControllerBase : MonoBehaviour {
                 {
                     if (lastApearTime < Time.time)
                     {
-                        Vector3 temp;
+                        Vector3 spawnPosition;
 
                         // x spreads evenly around the centre: randomWidth 4 gives -2 to 2.
-                        temp.x = UnityEngine.Random.Range((randomWidth / 2)*-1, (randomWidth / 2));
-                        temp.y = 0;
-                        temp.z = UnityEngine.Random.Range(minDist, maxDist);
+                        spawnPosition.x = UnityEngine.Random.Range((randomWidth / 2)*-1, (randomWidth / 2));
+                        spawnPosition.y = 0;
+                        spawnPosition.z = UnityEngine.Random.Range(minDist, maxDist);
 
-                        Instantiate(randomTargetResource, temp, Quaternion.identity, this.transform);
+                        Instantiate(randomTargetResource, spawnPosition, Quaternion.identity, this.transform);
 
                         // Next spawn is allowed apearDelayTime seconds later.
                         lastApearTime = Time.time + apearDelayTime;
@@ -213,22 +213,22 @@ public class StageControllerBase : MonoBehaviour {
                 if (isRandomStage && randomFixTargetResources != null && lastApearTime < Time.time)
                 {
 
-                    var canSelecRandomTargets = new System.Collections.Generic.List<GameObject>();
+                    var readyTargets = new System.Collections.Generic.List<GameObject>();
 
                     for (int i = 0; i < randomFixTargetResources.Length; i++)
                     {
                         if (randomFixTargetResources[i].GetComponent<TargetBoardContatiner>().IsReadyTarget())
                         {
-                            canSelecRandomTargets.Add(randomFixTargetResources[i]);
+                            readyTargets.Add(randomFixTargetResources[i]);
                         }
                     }
 
 
                     // Open targets are total minus ready ones; a new one opens only while that
                     // count stays under randomMaxCount.
-                    if(canSelecRandomTargets.Count>0 && randomFixTargetResources.Length - canSelecRandomTargets.Count < randomMaxCount)
+                    if(readyTargets.Count>0 && randomFixTargetResources.Length - readyTargets.Count < randomMaxCount)
                     { 
-                        canSelecRandomTargets[UnityEngine.Random.Range(0, canSelecRandomTargets.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
+                        readyTargets[UnityEngine.Random.Range(0, readyTargets.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
 
 
                         lastApearTime = Time.time + apearDelayTime;

@@ -149,12 +149,12 @@ public class TargetBoardContatiner : MonoBehaviour {
 
 
 
-        var targePos = uiTweners.ToArray();
+        var tweenerObjects = uiTweners.ToArray();
 
-        for (int i = 0; i < targePos.Length; i++)
+        for (int i = 0; i < tweenerObjects.Length; i++)
         {
             // Disabling an NGUI tweener freezes it where it is; enabling resumes it.
-            targePos[i].GetComponent<UITweener>().enabled = (isStop) ? false : true;
+            tweenerObjects[i].GetComponent<UITweener>().enabled = (isStop) ? false : true;
         }
         uiTweners.Clear();
 
@@ -170,11 +170,11 @@ public class TargetBoardContatiner : MonoBehaviour {
         Assets.Scripts.Util.FMUtil.GetAllChilds(ref uiTweners, gameObject, typeof(TweenPosition));
 
 
-        var targPos = uiTweners.ToArray();
+        var tweenPositionObjects = uiTweners.ToArray();
 
-        for (int i = 0; i < targPos.Length; i++)
+        for (int i = 0; i < tweenPositionObjects.Length; i++)
         {
-            targPos[i].GetComponent<TweenPosition>().enabled = (isStop) ? false : true;
+            tweenPositionObjects[i].GetComponent<TweenPosition>().enabled = (isStop) ? false : true;
         }
         uiTweners.Clear();
 

@@ -17,13 +17,13 @@ public class TargetHPInTimeStageController : StageControllerBase {
         StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());
 
         // Rerolls until the step differs from the current one, unless there is only one group.
-        int nowStep=0;
+        int nextStep=0;
         do
         {
-            nowStep = UnityEngine.Random.Range(0, stageTarget_Group.Length);
-        } while (currentStep == nowStep && stageTarget_Group.Length > 1);
+            nextStep = UnityEngine.Random.Range(0, stageTarget_Group.Length);
+        } while (currentStep == nextStep && stageTarget_Group.Length > 1);
 
-        currentStep = nowStep;
+        currentStep = nextStep;
         
 
         // The end check runs before the wait so an ended stage spawns nothing more.
