@@ -50,7 +50,7 @@ public class HumanPaperTargetBoard : TargetBoardBase {
         yield return new WaitForSeconds(0.5f);
 	}
 
-	public override IEnumerator DisapearTargetBoard()
+	public override IEnumerator DisappearTargetBoard()
 	{
         this.gameObject.GetComponent<Animator>().SetTrigger("Destroy");
 

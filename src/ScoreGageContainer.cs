@@ -5,7 +5,7 @@ public class ScoreGageContainer : MonoBehaviour {
 	int oneStarScore = 0;
 	int twoStarScore = 0;
 	int threeStarScore = 0;
-	int currentSocre = 0;
+	int currentScore = 0;
 	enum StarStepType
 	{
 		Zero = 0,
@@ -27,9 +27,9 @@ public class ScoreGageContainer : MonoBehaviour {
 		oneStarScore = (int)Common.nowStageData.score0;
 		twoStarScore = (int)Common.nowStageData.score1;
 		threeStarScore = (int)Common.nowStageData.score2;
-		currentSocre = 0;
+		currentScore = 0;
 
-		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentSocre.ToString(), threeStarScore.ToString());
+		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentScore.ToString(), threeStarScore.ToString());
 
 		scoreProgress.value = 0.0f;
 
@@ -54,31 +54,31 @@ public class ScoreGageContainer : MonoBehaviour {
 
 	public void AddScore(int addScore)
 	{
-		currentSocre += addScore;
-		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentSocre.ToString(), threeStarScore.ToString());
+		currentScore += addScore;
+		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentScore.ToString(), threeStarScore.ToString());
 
 		UIHelper.ResetForwardTweener(scoreLabel.gameObject);
 		// Progress is relative to the three-star score, e.g. 1500 of 3000 gives 0.5; the bar value
 		// can exceed 1 past three stars.
-		scoreProgress.value = currentSocre / (float)threeStarScore;
+		scoreProgress.value = currentScore / (float)threeStarScore;
 
         // One large gain can pass several thresholds, so the loop lights every star reached, one
         // step per pass, in order. starStep keeps a star from lighting twice.
         while(true)
         {
-			if (starStep < StarStepType.One && currentSocre >= oneStarScore)
+			if (starStep < StarStepType.One && currentScore >= oneStarScore)
 			{
 				starStep++;
 				ChangeStarColor(oneStar, false);
                 SoundManager.Instance.PlaySFX("std_medal");
             }
-			else if (starStep < StarStepType.Two && currentSocre >= twoStarScore)
+			else if (starStep < StarStepType.Two && currentScore >= twoStarScore)
 			{
 				starStep++;
 				ChangeStarColor(twoStar, false);
                 SoundManager.Instance.PlaySFX("std_medal");
             }
-            else if (starStep < StarStepType.Three && currentSocre >= threeStarScore)
+            else if (starStep < StarStepType.Three && currentScore >= threeStarScore)
 			{
 				starStep++;
 				ChangeStarColor(threeStar, false);

@@ -134,7 +134,7 @@ public class StageControllerBase : MonoBehaviour {
     /// <summary>
     /// Holds the Time.time before which no new random target may appear.
     /// </summary>
-    private float lastApearTime = 0;
+    private float nextAppearTime = 0;
     private int nowRandomIndex = 0;
 
     public void ResetTargetBoardMovePosition()
@@ -152,7 +152,7 @@ public class StageControllerBase : MonoBehaviour {
             var container = child.GetComponent<TargetBoardContatiner>();
             if (container != null)
             {
-                container.ResetMovePotision();
+                container.ResetMovePosition();
                
             }
             ResetTargetBoardMovePosition(child);
@@ -188,11 +188,11 @@ public class StageControllerBase : MonoBehaviour {
                 // pushed forward each frame, holding spawning back, fixed targets too.
                 if (Common.InGmaeManager.gameFlowState != InGameFlowState.Wait && Common.InGmaeManager.gameFlowState != InGameFlowState.Start)
                 {
-                    lastApearTime = Mathf.Max(lastApearTime, Time.time) + Time.deltaTime;
+                    nextAppearTime = Mathf.Max(nextAppearTime, Time.time) + Time.deltaTime;
                 }
                 else if (isRandomStage && randomFixTargetResources.Length == 0 && gameObject.GetComponentsInChildren<TargetBoardBase>().Length < randomMaxCount)
                 {
-                    if (lastApearTime < Time.time)
+                    if (nextAppearTime < Time.time)
                     {
                         Vector3 spawnPosition;
 
@@ -204,13 +204,13 @@ public class StageControllerBase : MonoBehaviour {
                         Instantiate(randomTargetResource, spawnPosition, Quaternion.identity, this.transform);
 
                         // Next spawn is allowed apearDelayTime seconds later.
-                        lastApearTime = Time.time + apearDelayTime;
+                        nextAppearTime = Time.time + apearDelayTime;
                     }
 
                 }
 
                 // Opens one idle fixed target at a time, spaced by apearDelayTime.
-                if (isRandomStage && randomFixTargetResources != null && lastApearTime < Time.time)
+                if (isRandomStage && randomFixTargetResources != null && nextAppearTime < Time.time)
                 {
 
                     var readyTargets = new System.Collections.Generic.List<GameObject>();
@@ -231,7 +231,7 @@ public class StageControllerBase : MonoBehaviour {
                         readyTargets[UnityEngine.Random.Range(0, readyTargets.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
 
 
-                        lastApearTime = Time.time + apearDelayTime;
+                        nextAppearTime = Time.time + apearDelayTime;
                     }
                 }
            }

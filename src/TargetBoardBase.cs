@@ -19,7 +19,7 @@ public class TargetBoardBase : MonoBehaviour {
     {
         yield return null;
     }
-    public virtual IEnumerator DisapearTargetBoard()
+    public virtual IEnumerator DisappearTargetBoard()
     {
         yield return null;
     }
@@ -54,7 +54,7 @@ public class TargetBoardBase : MonoBehaviour {
     {
     }
 
-    public IEnumerator SpwanTarget(bool isViewHPCont = false)
+    public IEnumerator SpawnTarget(bool isViewHPCont = false)
     {
         yield return null;
     }

@@ -36,7 +36,7 @@ public class TargetBoardContatiner : MonoBehaviour {
     public bool isCompleteAutoDestory;
 
     public Animator animator= null;
-    private float lastDisaApearTime=0;
+    private float reopenTime=0;
 
     private List<Transform> pathTrans = new List<Transform>();
 
@@ -49,7 +49,7 @@ public class TargetBoardContatiner : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
     {
-        ResetMovePotision();
+        ResetMovePosition();
 
 
 
@@ -64,7 +64,7 @@ public class TargetBoardContatiner : MonoBehaviour {
     /// <summary>
     /// Movement is stopped first and restarted last so tweens do not run while the path is rebuilt.
     /// </summary>
-    public void ResetMovePotision()
+    public void ResetMovePosition()
     {
         StopMoveTarget(true);
 
@@ -237,7 +237,7 @@ public class TargetBoardContatiner : MonoBehaviour {
         {
             // Keeps this target from reopening for aliveDelayTimeForRandomStage seconds after a
             // hit.
-            lastDisaApearTime = Time.time + aliveDelayTimeForRandomStage;
+            reopenTime = Time.time + aliveDelayTimeForRandomStage;
             this.animator.Play("Close");
 
             if (this.animator.GetCurrentAnimatorStateInfo(0).IsName("Close"))
@@ -280,7 +280,7 @@ public class TargetBoardContatiner : MonoBehaviour {
     {
         if (null != this.animator)
         {
-            if (animator.GetCurrentAnimatorStateInfo(0).IsName("Open") || Time.time < lastDisaApearTime)
+            if (animator.GetCurrentAnimatorStateInfo(0).IsName("Open") || Time.time < reopenTime)
             {
                 return false;
             }

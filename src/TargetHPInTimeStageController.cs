@@ -14,7 +14,7 @@ public class TargetHPInTimeStageController : StageControllerBase {
 
     public override IEnumerator GoNextTarget()
     {
-        StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());
+        StartCoroutine(stageTarget_Group[currentStep].DisappearTargetBoard());
 
         // Rerolls until the step differs from the current one, unless there is only one group.
         int nextStep=0;
@@ -35,6 +35,6 @@ public class TargetHPInTimeStageController : StageControllerBase {
 
         yield return new WaitForSeconds(nextTargetWaitSec); //의도적 Delay
 
-        StartCoroutine(stageTarget_Group[currentStep].SpwanTarget());
+        StartCoroutine(stageTarget_Group[currentStep].SpawnTarget());
     }
 }

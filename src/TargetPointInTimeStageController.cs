@@ -40,7 +40,7 @@ public class TargetPointInTimeStageController : StageControllerBase
     /// </summary>
     public override IEnumerator GoNextTarget()
     {
-        StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());
+        StartCoroutine(stageTarget_Group[currentStep].DisappearTargetBoard());
 
         currentStep++;
 
@@ -51,6 +51,6 @@ public class TargetPointInTimeStageController : StageControllerBase
 
 
         yield return new WaitForSeconds(nextTargetWaitSec); //의도적 Delay
-        StartCoroutine(stageTarget_Group[currentStep].SpwanTarget());
+        StartCoroutine(stageTarget_Group[currentStep].SpawnTarget());
     }
 }
