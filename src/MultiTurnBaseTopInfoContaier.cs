@@ -46,7 +46,7 @@ public class MultiTurnBaseTopInfoContaier : MonoBehaviour
 		playerInfos[myPlayer == true ? 0 : 1].SetShootOffValue(value);
 	}
 
-	public void ResetShootOfValue(bool myPlayer)
+	public void ResetShootOffValue(bool myPlayer)
 	{
 		playerInfos[myPlayer == true ? 0 : 1].ResetShootOffValue();
 	}
@@ -62,8 +62,8 @@ public class MultiTurnBaseTopInfoContaier : MonoBehaviour
 		currentTime = Common.multiMaxTime;
 		isStartTimmer = false;
 
-		playerInfos[0].SetTurrn(isMyPlayer);
-		playerInfos[1].SetTurrn(!isMyPlayer);
+		playerInfos[0].SetTurn(isMyPlayer);
+		playerInfos[1].SetTurn(!isMyPlayer);
 
 	}
 	public void StartTimmer()
