@@ -1,12 +1,11 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ScoreGageContainer : MonoBehaviour {
 
 	int oneStarScore = 0;
 	int twoStarScore = 0;
 	int threeStarScore = 0;
-	int currentSocre = 0;
+	int currentScore = 0;
 	enum StarStepType
 	{
 		Zero = 0,
@@ -28,9 +27,9 @@ public class ScoreGageContainer : MonoBehaviour {
 		oneStarScore = (int)Common.nowStageData.score0;
 		twoStarScore = (int)Common.nowStageData.score1;
 		threeStarScore = (int)Common.nowStageData.score2;
-		currentSocre = 0;
+		currentScore = 0;
 
-		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentSocre.ToString(), threeStarScore.ToString());
+		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentScore.ToString(), threeStarScore.ToString());
 
 		scoreProgress.value = 0.0f;
 
@@ -44,42 +43,42 @@ public class ScoreGageContainer : MonoBehaviour {
 		twoStar.transform.localPosition = new Vector3(scoreProgress.backgroundWidget.width * (twoStarScore / (float)threeStarScore), 0.0f, 0.0f);
 		threeStar.transform.localPosition = new Vector3(scoreProgress.backgroundWidget.width / 1.0f, 0.0f, 0.0f);
 
-		Transform trans_3 = oneStar.gameObject.transform.Find("Star");
-		Transform trans_6 = twoStar.gameObject.transform.Find("Star");
-		Transform trans_9 = threeStar.gameObject.transform.Find("Star");
+		Transform oneStarIcon = oneStar.gameObject.transform.Find("Star");
+		Transform twoStarIcon = twoStar.gameObject.transform.Find("Star");
+		Transform threeStarIcon = threeStar.gameObject.transform.Find("Star");
 
-		trans_9.localScale = trans_6.localScale = trans_3.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+		threeStarIcon.localScale = twoStarIcon.localScale = oneStarIcon.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 
 		starStep = StarStepType.Zero;
 	}
 
 	public void AddScore(int addScore)
 	{
-		currentSocre += addScore;
-		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentSocre.ToString(), threeStarScore.ToString());
+		currentScore += addScore;
+		scoreLabel.text = string.Format("[FFB800FF]{0}[-]/{1}", currentScore.ToString(), threeStarScore.ToString());
 
 		UIHelper.ResetForwardTweener(scoreLabel.gameObject);
 		// Progress is relative to the three-star score, e.g. 1500 of 3000 gives 0.5; the bar value
 		// can exceed 1 past three stars.
-		scoreProgress.value = currentSocre / (float)threeStarScore;
+		scoreProgress.value = currentScore / (float)threeStarScore;
 
         // One large gain can pass several thresholds, so the loop lights every star reached, one
         // step per pass, in order. starStep keeps a star from lighting twice.
         while(true)
         {
-			if (starStep < StarStepType.One && currentSocre >= oneStarScore)
+			if (starStep < StarStepType.One && currentScore >= oneStarScore)
 			{
 				starStep++;
 				ChangeStarColor(oneStar, false);
                 SoundManager.Instance.PlaySFX("std_medal");
             }
-			else if (starStep < StarStepType.Two && currentSocre >= twoStarScore)
+			else if (starStep < StarStepType.Two && currentScore >= twoStarScore)
 			{
 				starStep++;
 				ChangeStarColor(twoStar, false);
                 SoundManager.Instance.PlaySFX("std_medal");
             }
-            else if (starStep < StarStepType.Three && currentSocre >= threeStarScore)
+            else if (starStep < StarStepType.Three && currentScore >= threeStarScore)
 			{
 				starStep++;
 				ChangeStarColor(threeStar, false);
@@ -97,11 +96,10 @@ public class ScoreGageContainer : MonoBehaviour {
 	/// </summary>
 	private void ChangeStarColor(GameObject starGroup, bool isGray)
 	{
-		List<UISprite> list = new List<UISprite>(starGroup.GetComponentsInChildren<UISprite>());
-		foreach(UISprite iter in list)
+		foreach(UISprite sprite in starGroup.GetComponentsInChildren<UISprite>())
 		{
 			if (!isGray)
-				UIHelper.ResetForwardTweener(iter.gameObject);
+				UIHelper.ResetForwardTweener(sprite.gameObject);
 		}
 	}
 }

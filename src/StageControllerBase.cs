@@ -134,7 +134,7 @@ public class StageControllerBase : MonoBehaviour {
     /// <summary>
     /// Holds the Time.time before which no new random target may appear.
     /// </summary>
-    private float lastApearTime = 0;
+    private float nextAppearTime = 0;
     private int nowRandomIndex = 0;
 
     public void ResetTargetBoardMovePosition()
@@ -152,7 +152,7 @@ public class StageControllerBase : MonoBehaviour {
             var container = child.GetComponent<TargetBoardContatiner>();
             if (container != null)
             {
-                container.ResetMovePotision();
+                container.ResetMovePosition();
                
             }
             ResetTargetBoardMovePosition(child);
@@ -188,50 +188,50 @@ public class StageControllerBase : MonoBehaviour {
                 // pushed forward each frame, holding spawning back, fixed targets too.
                 if (Common.InGmaeManager.gameFlowState != InGameFlowState.Wait && Common.InGmaeManager.gameFlowState != InGameFlowState.Start)
                 {
-                    lastApearTime = Mathf.Max(lastApearTime, Time.time) + Time.deltaTime;
+                    nextAppearTime = Mathf.Max(nextAppearTime, Time.time) + Time.deltaTime;
                 }
                 else if (isRandomStage && randomFixTargetResources.Length == 0 && gameObject.GetComponentsInChildren<TargetBoardBase>().Length < randomMaxCount)
                 {
-                    if (lastApearTime < Time.time)
+                    if (nextAppearTime < Time.time)
                     {
-                        Vector3 temp;
+                        Vector3 spawnPosition;
 
                         // x spreads evenly around the centre: randomWidth 4 gives -2 to 2.
-                        temp.x = UnityEngine.Random.Range((randomWidth / 2)*-1, (randomWidth / 2));
-                        temp.y = 0;
-                        temp.z = UnityEngine.Random.Range(minDist, maxDist);
+                        spawnPosition.x = UnityEngine.Random.Range((randomWidth / 2)*-1, (randomWidth / 2));
+                        spawnPosition.y = 0;
+                        spawnPosition.z = UnityEngine.Random.Range(minDist, maxDist);
 
-                        Instantiate(randomTargetResource, temp, Quaternion.identity, this.transform);
+                        Instantiate(randomTargetResource, spawnPosition, Quaternion.identity, this.transform);
 
                         // Next spawn is allowed apearDelayTime seconds later.
-                        lastApearTime = Time.time + apearDelayTime;
+                        nextAppearTime = Time.time + apearDelayTime;
                     }
 
                 }
 
                 // Opens one idle fixed target at a time, spaced by apearDelayTime.
-                if (isRandomStage && randomFixTargetResources != null && lastApearTime < Time.time)
+                if (isRandomStage && randomFixTargetResources != null && nextAppearTime < Time.time)
                 {
 
-                    var canSelecRandomTargets = new System.Collections.Generic.List<GameObject>();
+                    var readyTargets = new System.Collections.Generic.List<GameObject>();
 
                     for (int i = 0; i < randomFixTargetResources.Length; i++)
                     {
                         if (randomFixTargetResources[i].GetComponent<TargetBoardContatiner>().IsReadyTarget())
                         {
-                            canSelecRandomTargets.Add(randomFixTargetResources[i]);
+                            readyTargets.Add(randomFixTargetResources[i]);
                         }
                     }
 
 
                     // Open targets are total minus ready ones; a new one opens only while that
                     // count stays under randomMaxCount.
-                    if(canSelecRandomTargets.Count>0 && randomFixTargetResources.Length - canSelecRandomTargets.Count < randomMaxCount)
+                    if(readyTargets.Count>0 && randomFixTargetResources.Length - readyTargets.Count < randomMaxCount)
                     { 
-                        canSelecRandomTargets[UnityEngine.Random.Range(0, canSelecRandomTargets.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
+                        readyTargets[UnityEngine.Random.Range(0, readyTargets.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
 
 
-                        lastApearTime = Time.time + apearDelayTime;
+                        nextAppearTime = Time.time + apearDelayTime;
                     }
                 }
            }
@@ -247,13 +247,11 @@ public class StageControllerBase : MonoBehaviour {
     /// </summary>
     public void AllStopMoveTarget(bool isStop)
     {
-        var allTarget = new System.Collections.Generic.List<GameObject>();
+        var allTargets = new System.Collections.Generic.List<GameObject>();
 
-        Assets.Scripts.Util.FMUtil.GetAllChilds(ref allTarget, gameObject, typeof(TargetBoardContatiner));
+        Assets.Scripts.Util.FMUtil.GetAllChilds(ref allTargets, gameObject, typeof(TargetBoardContatiner));
 
-        var allTargets = allTarget.ToArray();
-
-        for (int i = 0; i < allTargets.Length; i++)
+        for (int i = 0; i < allTargets.Count; i++)
         {
             allTargets[i].GetComponent<TargetBoardContatiner>().StopMoveTarget(isStop);
         }

@@ -14,16 +14,16 @@ public class TargetHPInTimeStageController : StageControllerBase {
 
     public override IEnumerator GoNextTarget()
     {
-        StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());
+        StartCoroutine(stageTarget_Group[currentStep].DisappearTargetBoard());
 
         // Rerolls until the step differs from the current one, unless there is only one group.
-        int nowStep=0;
+        int nextStep=0;
         do
         {
-            nowStep = UnityEngine.Random.Range(0, stageTarget_Group.Length);
-        } while (currentStep == nowStep && stageTarget_Group.Length > 1);
+            nextStep = UnityEngine.Random.Range(0, stageTarget_Group.Length);
+        } while (currentStep == nextStep && stageTarget_Group.Length > 1);
 
-        currentStep = nowStep;
+        currentStep = nextStep;
         
 
         // The end check runs before the wait so an ended stage spawns nothing more.
@@ -35,6 +35,6 @@ public class TargetHPInTimeStageController : StageControllerBase {
 
         yield return new WaitForSeconds(nextTargetWaitSec); //의도적 Delay
 
-        StartCoroutine(stageTarget_Group[currentStep].SpwanTarget());
+        StartCoroutine(stageTarget_Group[currentStep].SpawnTarget());
     }
 }
