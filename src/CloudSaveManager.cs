@@ -31,7 +31,7 @@ public class CloudSaveManager : MonoBehaviour
 	public static CloudSaveManager Instance{
 		get{
 			if(null == _instance){
-				_instance = (CloudSaveManager)FindObjectOfType(typeof(CloudSaveManager)) as CloudSaveManager;
+				_instance = FindObjectOfType(typeof(CloudSaveManager)) as CloudSaveManager;
 					
 				if(!_instance){
 					GameObject container = new GameObject();

@@ -18,7 +18,7 @@ public class ExtraSDKManager : UnityEngine.MonoBehaviour
 		get
 		{
 			if(null == _instance){
-				_instance = (ExtraSDKManager)FindObjectOfType(typeof(ExtraSDKManager)) as ExtraSDKManager;
+				_instance = FindObjectOfType(typeof(ExtraSDKManager)) as ExtraSDKManager;
 						
 				if(!_instance){
 					GameObject container = new GameObject();
