@@ -303,15 +303,15 @@ public class NetworkManager : MonoBehaviour, IRealTimeMultiplayerListener{
         }
         string recvPacketStr = System.Text.Encoding.UTF8.GetString(data);
 
-        JsonData itemData = JsonMapper.ToObject(recvPacketStr);
+        JsonData packetData = JsonMapper.ToObject(recvPacketStr);
 
         // The header field is parsed by name into PacketHeader; a header that is present but
         // unregistered is logged and dropped.
-        if (!packetEventHandlers.ContainsKey(Assets.Scripts.Util.EnumUtil<PacketHeader>.Parse((string)itemData["header"]))) {
-            Debug.LogError("[NetworkManager] not found packetHeader : " + ((string)itemData["header"]));
+        if (!packetEventHandlers.ContainsKey(Assets.Scripts.Util.EnumUtil<PacketHeader>.Parse((string)packetData["header"]))) {
+            Debug.LogError("[NetworkManager] not found packetHeader : " + ((string)packetData["header"]));
             return;
         }
-        packetEventHandlers[Assets.Scripts.Util.EnumUtil<PacketHeader>.Parse((string)itemData["header"])](recvPacketStr);
+        packetEventHandlers[Assets.Scripts.Util.EnumUtil<PacketHeader>.Parse((string)packetData["header"])](recvPacketStr);
     }
 
 	/// <summary>
@@ -329,12 +329,12 @@ public class NetworkManager : MonoBehaviour, IRealTimeMultiplayerListener{
         }
         // The packet is serialized whole, so its header field must hold the PacketHeader name for
         // the receiver to route it.
-        string recvPacketStr = JsonMapper.ToJson(packetBase);
-        Debug.Log("[NetworkManager] SendPacket(" + recvPacketStr.Length + ")> " + recvPacketStr);
+        string sendPacketStr = JsonMapper.ToJson(packetBase);
+        Debug.Log("[NetworkManager] SendPacket(" + sendPacketStr.Length + ")> " + sendPacketStr);
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
 
         // Sent to every participant with the reliable flag set.
-        GameServices.RealTime.SendMessageToAll(true, encoding.GetBytes(recvPacketStr));
+        GameServices.RealTime.SendMessageToAll(true, encoding.GetBytes(sendPacketStr));
     }
 
 
