@@ -83,18 +83,18 @@ public class PlatformToolsManager : MonoBehaviour {
     /// 앱 설치 여부
     /// </summary>
     public bool IsAppInstalled(string bundleID) {
-        AndroidJavaObject c = null;
+        AndroidJavaObject launchIntent = null;
         using (AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
             using (AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity")) {
                 using (AndroidJavaObject PackageManager = currentActivity.Call<AndroidJavaObject>("getApplicationContext").Call<AndroidJavaObject>("getPackageManager")) {
                     try {
-                        // A missing package yields a null intent, and an exception leaves c null
+                        // A missing package yields a null intent, and an exception leaves it null
                         // as well; both report the app as not installed.
-                        c = PackageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID);
+                        launchIntent = PackageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID);
                     } catch (System.Exception e) {
                         Debug.Log("exception" + e.Message);
                     }
-        if (c == null) {
+        if (launchIntent == null) {
                         return false;
                     } else {
                         return true;
