@@ -29,9 +29,9 @@ public class MoreGameContainer : MonoBehaviour
         moreBGTexture.mainTexture  = MoreGameManager.Instance.moreBGTexture;
         startBGTexture.mainTexture = MoreGameManager.Instance.startBGTexture;
 
-        int[                   ] randomValues;
+        int[] randomValues;
         if(MoreGameManager.Instance.moreGamePackages.Count >= 12)
-            randomValues = new int[12                                     ];
+            randomValues = new int[12];
         else
             randomValues = new int[MoreGameManager.Instance.moreGamePackages.Count];
         // 중복하지 않도록 랜덤값 생성
