@@ -97,7 +97,7 @@ public class MoreGameManager : MonoBehaviour
             // 거부된 AppID는 json을 받지 않음
             for (int i = 0; i < moreGameDenyAppID.Length; i++) 
             { 
-                // Returning here skips line 432, so isDownloadComplete stays false for a denied
+                // Returning here skips the rest, so isDownloadComplete stays false for a denied
                 // app.
                 if(moreGameDenyAppID[i] == Application.identifier) 
                 {                    
