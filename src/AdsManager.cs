@@ -287,7 +287,7 @@ public class AdsManager : MonoBehaviour
 		Debug.Log("OnAdLoadedInterstitial");
     }
 	
-    public void OnAdFailedToLoadInterstitial(object sender, EventArgs AdFailedToLoadEventArgs)
+    public void OnAdFailedToLoadInterstitial(object sender, EventArgs args)
     {
 		isLoadedInterstitial = false;
 		isInterstitialLoading = false;
