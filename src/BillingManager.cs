@@ -330,16 +330,16 @@ public class BillingManager : MonoBehaviour
 		{
 			MainLobbyController._instance.UpdateUserInfo();
 		}
-		ChargeShopContainer container = GameObject.FindObjectOfType<ChargeShopContainer>();
-		if (container != null)
+		ChargeShopContainer chargeShopContainer = GameObject.FindObjectOfType<ChargeShopContainer>();
+		if (chargeShopContainer != null)
 		{
-			container.UpdateUserCoin();
+			chargeShopContainer.UpdateUserCoin();
 		}
 
-		EquipmentViewContainer container2 = GameObject.FindObjectOfType<EquipmentViewContainer>();
-		if (container2 != null)
+		EquipmentViewContainer equipmentViewContainer = GameObject.FindObjectOfType<EquipmentViewContainer>();
+		if (equipmentViewContainer != null)
 		{
-			container2.UpdateUserCoin();
+			equipmentViewContainer.UpdateUserCoin();
 		}
 		isRestored = false;
 		restoreCashSum = 0;
