@@ -119,8 +119,8 @@ public class PlatformToolsManager : MonoBehaviour {
     /// </summary>
     public static string GetCurrentLanguage() {
         string language = "";
-        using (AndroidJavaClass _jc = new AndroidJavaClass("java.util.Locale")) {
-            using (AndroidJavaObject locale = _jc.CallStatic<AndroidJavaObject>("getDefault")) {
+        using (AndroidJavaClass localeClass = new AndroidJavaClass("java.util.Locale")) {
+            using (AndroidJavaObject locale = localeClass.CallStatic<AndroidJavaObject>("getDefault")) {
                 // Locale.toString gives language and region together, such as "ko_KR", not just a
                 // language code.
                 language = locale.Call<string>("toString");
@@ -179,10 +179,10 @@ public class PlatformToolsManager : MonoBehaviour {
     public string GetGDPRCoumtryCode() {
         using (AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
             using (AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity")) {
-                using (AndroidJavaObject tm = currentActivity.Call<AndroidJavaObject>("getSystemService", "phone")) {
+                using (AndroidJavaObject telephonyManager = currentActivity.Call<AndroidJavaObject>("getSystemService", "phone")) {
                     // Returns the country of the current mobile network, which can be empty when
                     // there is no cellular network.
-                    string region = tm.Call<string>("getNetworkCountryIso");
+                    string region = telephonyManager.Call<string>("getNetworkCountryIso");
                     return region;
                 }
             }
